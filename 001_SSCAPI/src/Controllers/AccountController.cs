@@ -13,7 +13,6 @@ using SSC.Entity.Models;
 using SSC.Entity.Models.APIViewModel;
 using SSC.Entity.Models.APIViewModel.Account;
 using SSC.Entity.Models.ViewModel.Account;
-using SSC.Entity.Models.ViewModel.Token;
 using SSC.Entity.System;
 using Swashbuckle.Swagger.Annotations;
 

@@ -1,8 +1,8 @@
 using System.Net;
 using System.Net.Http;
 using System.Web.Http.Filters;
-using paul;
-using paul.services;
+using mibelio;
+using mibelio.services;
 using SSC.Entity.System;
 
 namespace SSC.API.Filters

@@ -1,11 +1,8 @@
-using paul.services;
-using paul.user;
-using Redis.Api;
+using mibelio.services;
+using mibelio.user;
 using SSC.API.Models;
-using SSC.API.Models.JsonModels;
 using SSC.API.Models.ViewModel;
 using System.Web;
-using Utility;
 
 namespace SSC.API.Service
 {
@@ -13,7 +10,7 @@ namespace SSC.API.Service
     {
         private string token;
         private string userId;
-        private paul.services.serverUser_sub myserverUser;
+        private mibelio.services.serverUser_sub myserverUser;
         private bool isLogin = false;
         private userClass user;
 
@@ -25,7 +22,7 @@ namespace SSC.API.Service
         {
             token = JwtManager.GetToken(jwtToken);
             userId = JwtManager.GetUserId(jwtToken);
-            myserverUser = new paul.services.serverUser_sub();
+            myserverUser = new mibelio.services.serverUser_sub();
             // Not acting on the result here: the user is still read whatever CheckLoginStatus
             // returns.
             isLogin = myserverUser.CheckLoginStatus(token);

@@ -1,0 +1,13 @@
+using System.Web.Http;
+
+namespace SSC.API
+{
+    public class WebApiApplication : System.Web.HttpApplication
+    {
+        protected void Application_Start()
+        {
+            log4net.Config.XmlConfigurator.Configure();
+            GlobalConfiguration.Configure(WebApiConfig.Register);
+        }
+    }
+}
