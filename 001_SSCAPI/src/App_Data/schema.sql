@@ -41,3 +41,133 @@ CREATE TABLE system_config (
     name TEXT PRIMARY KEY,
     value TEXT NOT NULL DEFAULT ''
 );
+
+INSERT INTO system_config (name, value) VALUES
+    ('ANDROID_MOBILE_DOWNLOAD_URL', 'http://127.0.0.1:8080/download/ssc.apk'),
+    ('ANDROID_MOBILE_H5_DOWNLOAD_URL', 'http://127.0.0.1:8080/m/'),
+    ('IOS_MOBILE_DOWNLOAD_URL', 'http://127.0.0.1:8080/download/ssc.ipa'),
+    ('IOS_MOBILE_H5_DOWNLOAD_URL', 'http://127.0.0.1:8080/m/'),
+    -- 撤单: free cancels a member has | fee rate of a paid cancel | cancels allowed (是/否)
+    ('chedan', '3|0.01|是'),
+    ('SYSTEM_DEPOSIT_URL', 'http://127.0.0.1:8080/deposit'),
+    ('IS_SENDSMS', '否'),
+    ('REGSMS', '尊敬的{0}，欢迎您注册成为本站会员！'),
+    ('REGSMS_TEMPLATE_ID', '1001'),
+    ('COMPANY_CODE', 'SSC'),
+    ('COMPANY_NAME', 'SSC');
+
+-- 会员VIP等级
+CREATE TABLE vip_level (
+    vip_code TEXT PRIMARY KEY,
+    vip_name TEXT NOT NULL,
+    vip_kefu TEXT NOT NULL DEFAULT ''
+);
+
+INSERT INTO vip_level (vip_code, vip_name, vip_kefu) VALUES
+    ('VIP1', '普通会员', 'http://127.0.0.1:8080/kefu/1'),
+    ('VIP2', '白银会员', 'http://127.0.0.1:8080/kefu/2'),
+    ('VVIP', '钻石会员', 'http://127.0.0.1:8080/kefu/vvip');
+
+-- 彩种: template is a LotteryTemplateCode; is_hot marks the popular lotteries.
+CREATE TABLE lottery_type (
+    lottery_id INTEGER PRIMARY KEY,
+    lottery_name TEXT NOT NULL,
+    lottery_code TEXT NOT NULL UNIQUE,
+    template TEXT NOT NULL,
+    is_open TEXT NOT NULL DEFAULT '是',
+    is_hot TEXT NOT NULL DEFAULT '否',
+    sort INTEGER NOT NULL DEFAULT 0
+);
+
+INSERT INTO lottery_type (lottery_id, lottery_name, lottery_code, template, is_hot, sort) VALUES
+    (1, '重庆时时彩', 'CQSSC', 'SSC', '是', 1),
+    (5, '广东11选5', 'GD11X5', '11X5', '是', 2),
+    (10, '福彩3D', 'F3D', '3D', '否', 3),
+    (12, '香港六合彩', 'HK6', 'HK6', '是', 4),
+    (14, '江苏快三', 'JSK3', 'K3', '否', 5),
+    (18, '秒秒彩', 'MMC', 'SSC', '否', 6),
+    (19, 'PC蛋蛋', 'PCEGG', 'PCEGG', '否', 7),
+    (20, '北京PK10', 'BJPK10', 'PK10', '是', 8);
+
+-- 开奖计划 (LotteryPlan): issue_count draws a day, the first interval_seconds after begin_time and
+-- then every interval_seconds; betting on an issue closes stop_seconds before its draw.
+CREATE TABLE lottery_plan (
+    lottery_type INTEGER PRIMARY KEY,
+    begin_time TEXT NOT NULL,
+    interval_seconds INTEGER NOT NULL,
+    issue_count INTEGER NOT NULL,
+    stop_seconds INTEGER NOT NULL,
+    order_digits INTEGER NOT NULL
+);
+
+INSERT INTO lottery_plan (lottery_type, begin_time, interval_seconds, issue_count, stop_seconds, order_digits) VALUES
+    (1, '00:00:00', 300, 288, 30, 3),
+    (5, '00:00:00', 600, 144, 60, 3),
+    (10, '00:00:00', 86400, 1, 1800, 3),
+    (14, '00:00:00', 600, 144, 60, 3),
+    (19, '00:00:00', 300, 288, 30, 3),
+    (20, '00:00:00', 300, 288, 30, 3);
+
+-- 香港六合彩 (lottery 12): its listed draws.
+CREATE TABLE lhc_schedule (
+    issue_order INTEGER PRIMARY KEY,
+    start_time TEXT NOT NULL,
+    end_time TEXT NOT NULL,
+    announce_time TEXT NOT NULL
+);
+
+INSERT INTO lhc_schedule (issue_order, start_time, end_time, announce_time) VALUES
+    (2026140, datetime('now','localtime','-9 days'), datetime('now','localtime','-5 days'), datetime('now','localtime','-5 days','+1 hour')),
+    (2026141, datetime('now','localtime','-5 days'), datetime('now','localtime','+30 days'), datetime('now','localtime','+30 days','+1 hour')),
+    (2026142, datetime('now','localtime','+30 days'), datetime('now','localtime','+34 days'), datetime('now','localtime','+34 days','+1 hour'));
+
+-- 开奖记录
+CREATE TABLE lottery_info (
+    id INTEGER PRIMARY KEY AUTOINCREMENT,
+    lottery_type INTEGER NOT NULL,
+    expect_number TEXT NOT NULL,
+    open_number TEXT NOT NULL,
+    open_time TEXT NOT NULL,
+    UNIQUE (lottery_type, expect_number)
+);
+
+INSERT INTO lottery_info (lottery_type, expect_number, open_number, open_time) VALUES
+    (1, strftime('%Y%m%d','now','localtime','-1 day') || '286', '3,5,0,8,1', datetime('now','localtime','start of day','-10 minutes')),
+    (1, strftime('%Y%m%d','now','localtime','-1 day') || '287', '9,2,2,6,4', datetime('now','localtime','start of day','-5 minutes')),
+    (1, strftime('%Y%m%d','now','localtime','-1 day') || '288', '1,7,4,4,9', datetime('now','localtime','start of day')),
+    (5, strftime('%Y%m%d','now','localtime','-1 day') || '143', '01,05,09,11,03', datetime('now','localtime','start of day','-10 minutes')),
+    (5, strftime('%Y%m%d','now','localtime','-1 day') || '144', '07,02,10,04,08', datetime('now','localtime','start of day')),
+    (10, strftime('%Y%m%d','now','localtime','-2 days') || '001', '4,4,7', datetime('now','localtime','start of day','-1 day')),
+    (10, strftime('%Y%m%d','now','localtime','-1 day') || '001', '2,6,9', datetime('now','localtime','start of day')),
+    (12, '2026140', '05,12,23,31,38,44,49', datetime('now','localtime','-5 days','+1 hour')),
+    (14, strftime('%Y%m%d','now','localtime','-1 day') || '143', '2,2,5', datetime('now','localtime','start of day','-10 minutes')),
+    (14, strftime('%Y%m%d','now','localtime','-1 day') || '144', '1,3,6', datetime('now','localtime','start of day')),
+    (19, strftime('%Y%m%d','now','localtime','-1 day') || '287', '3,8,6', datetime('now','localtime','start of day','-5 minutes')),
+    (19, strftime('%Y%m%d','now','localtime','-1 day') || '288', '9,1,0', datetime('now','localtime','start of day')),
+    (20, strftime('%Y%m%d','now','localtime','-1 day') || '287', '03,10,07,01,05,02,09,04,08,06', datetime('now','localtime','start of day','-5 minutes')),
+    (20, strftime('%Y%m%d','now','localtime','-1 day') || '288', '08,01,06,10,02,05,03,07,04,09', datetime('now','localtime','start of day'));
+
+-- 注单 (each server_zone's bet database): bet_money is frozen while status is 否; a settled bet
+-- (是) with no open_number was cancelled. bet_record is "lottery_id|rule|bonus-0|unit|total|content"
+-- (bets in content split by '-', numbers by ' '); account is the settled win or loss, reward the
+-- prize.
+CREATE TABLE lottery_bet (
+    id INTEGER PRIMARY KEY AUTOINCREMENT,
+    order_id TEXT NOT NULL UNIQUE,
+    user_id TEXT NOT NULL,
+    lottery_type INTEGER NOT NULL,
+    expect_number TEXT NOT NULL,
+    bet_id INTEGER NOT NULL DEFAULT 0,
+    bet_content TEXT NOT NULL DEFAULT '',
+    bet_money REAL NOT NULL,
+    bet_record TEXT NOT NULL DEFAULT '',
+    bet_record_bz TEXT NOT NULL DEFAULT '',
+    bet_mode INTEGER NOT NULL DEFAULT 1,
+    odds REAL NOT NULL DEFAULT 0,
+    lottery_pan TEXT NOT NULL DEFAULT 'A',
+    status TEXT NOT NULL DEFAULT '否',
+    account REAL NOT NULL DEFAULT 0,
+    reward REAL NOT NULL DEFAULT 0,
+    open_number TEXT NOT NULL DEFAULT '',
+    date_time TEXT NOT NULL
+);

@@ -39,5 +39,20 @@ namespace ClsDatabase
         {
             Execute("UPDATE users SET token = @p1, login_type = @p2, login_time = datetime('now','localtime') WHERE user_id = @p0", user_id, token, login_type);
         }
+
+        public void AddMoney(string user_id, double money)
+        {
+            Execute("UPDATE users SET user_money = user_money + @p1 WHERE user_id = @p0", user_id, money);
+        }
+
+        public void UpdateMoney_dongjie(string user_id, double money)
+        {
+            Execute("UPDATE users SET money_dongjie = @p1 WHERE user_id = @p0", user_id, money);
+        }
+
+        public void UpdateOnlineTime(string user_id)
+        {
+            Execute("UPDATE users SET online_time = datetime('now','localtime') WHERE user_id = @p0", user_id);
+        }
     }
 }

@@ -1,0 +1,31 @@
+using System;
+
+namespace ClsDatabase
+{
+    /// <summary>
+    /// 资金订单: one table a month, money_order_yyyyMM, made when first written.
+    /// </summary>
+    public class CDBMoney_order : CDBServer
+    {
+        public static string TableName(DateTime date)
+        {
+            return "money_order_" + date.ToString("yyyyMM");
+        }
+
+        /// <summary>
+        /// Writes a money order into the table of the month of now; user_money is the balance
+        /// after it.
+        /// </summary>
+        public void AddOrder(string is_xuxian, string order_id, string order_type, string user_id, double order_money, double user_money, string money_from, string order_bz, string other_order_id, string status)
+        {
+            string table = TableName(GetServerCurrentTime());
+            Execute("CREATE TABLE IF NOT EXISTS " + table + " (" +
+                "id INTEGER PRIMARY KEY AUTOINCREMENT, order_id TEXT NOT NULL, order_type INTEGER NOT NULL, user_id TEXT NOT NULL, " +
+                "order_money REAL NOT NULL, user_money REAL NOT NULL, money_from TEXT NOT NULL, order_bz TEXT NOT NULL, " +
+                "other_order_id TEXT NOT NULL, status TEXT NOT NULL, is_xuxian TEXT NOT NULL, date_time TEXT NOT NULL)");
+            Execute("INSERT INTO " + table + " (order_id, order_type, user_id, order_money, user_money, money_from, order_bz, other_order_id, status, is_xuxian, date_time) " +
+                "VALUES (@p0, @p1, @p2, @p3, @p4, @p5, @p6, @p7, @p8, @p9, datetime('now','localtime'))",
+                order_id, Convert.ToInt32(order_type), user_id, order_money, user_money, money_from, order_bz, other_order_id ?? "", status, is_xuxian);
+        }
+    }
+}
