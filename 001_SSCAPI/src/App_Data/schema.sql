@@ -171,3 +171,37 @@ CREATE TABLE lottery_bet (
     open_number TEXT NOT NULL DEFAULT '',
     date_time TEXT NOT NULL
 );
+
+-- 玩法赔率: the odds of each play (bet_id) of a lottery class and pan; a member's odds are
+-- begin_bonus + level_value / 0.005 × bonus_distance.
+CREATE TABLE lottery_setting (
+    id INTEGER PRIMARY KEY AUTOINCREMENT,
+    lottery_class INTEGER NOT NULL,
+    lottery_pan TEXT NOT NULL DEFAULT 'A',
+    bet_id INTEGER NOT NULL,
+    bet_name TEXT NOT NULL,
+    begin_bonus REAL NOT NULL,
+    bonus_distance REAL NOT NULL DEFAULT 0,
+    bet_peilv_free TEXT NOT NULL DEFAULT ''
+);
+
+-- 子玩法赔率 (the items of plays such as 牛牛, bet_id 80, and 斗牛大小单双, 81)
+CREATE TABLE lottery_setting_sub (
+    id INTEGER PRIMARY KEY AUTOINCREMENT,
+    lottery_class INTEGER NOT NULL,
+    bet_id INTEGER NOT NULL,
+    bet_name TEXT NOT NULL,
+    begin_bonus REAL NOT NULL,
+    bonus_distance REAL NOT NULL DEFAULT 0
+);
+
+-- 会员讯息
+CREATE TABLE message (
+    id INTEGER PRIMARY KEY AUTOINCREMENT,
+    user_id TEXT NOT NULL,
+    message_type TEXT NOT NULL DEFAULT '1',
+    message_title TEXT NOT NULL,
+    message_content TEXT NOT NULL,
+    is_read TEXT NOT NULL DEFAULT '否',
+    date_time TEXT NOT NULL
+);

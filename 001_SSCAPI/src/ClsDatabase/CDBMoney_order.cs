@@ -13,6 +13,28 @@ namespace ClsDatabase
         }
 
         /// <summary>
+        /// The money orders of the months from begin to end, as one table expression for FROM:
+        /// the union of those month tables that exist (an empty set when none does).
+        /// </summary>
+        public string MonthTables(DateTime begin, DateTime end)
+        {
+            System.Collections.Generic.List<string> parts = new System.Collections.Generic.List<string>();
+            for (DateTime month = new DateTime(begin.Year, begin.Month, 1); month <= end; month = month.AddMonths(1))
+            {
+                if (Scalar("SELECT name FROM sqlite_master WHERE type = 'table' AND name = @p0", TableName(month)) != null)
+                {
+                    parts.Add("SELECT * FROM " + TableName(month));
+                }
+            }
+            if (parts.Count == 0)
+            {
+                parts.Add("SELECT NULL AS order_id, 0 AS order_type, NULL AS user_id, 0 AS order_money, 0 AS user_money, NULL AS money_from, " +
+                    "NULL AS order_bz, NULL AS other_order_id, NULL AS status, NULL AS is_xuxian, NULL AS date_time WHERE 0");
+            }
+            return "(" + string.Join(" UNION ALL ", parts) + ")";
+        }
+
+        /// <summary>
         /// Writes a money order into the table of the month of now; user_money is the balance
         /// after it.
         /// </summary>

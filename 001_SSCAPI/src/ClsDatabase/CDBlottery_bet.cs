@@ -1,3 +1,5 @@
+using System.Data;
+
 namespace ClsDatabase
 {
     /// <summary>
@@ -16,6 +18,14 @@ namespace ClsDatabase
         public double GetUnsettledMoney(string user_id)
         {
             return System.Convert.ToDouble(Scalar("SELECT IFNULL(SUM(bet_money), 0) FROM lottery_bet WHERE user_id = @p0 AND status = '否'", user_id));
+        }
+
+        /// <summary>
+        /// The member's latest five bets on one lottery, newest first.
+        /// </summary>
+        public DataTable loadUserLotteryBet(string user_id, string lottery_id, string lottery_pan)
+        {
+            return Query("SELECT * FROM lottery_bet WHERE user_id = @p0 AND lottery_type = @p1 AND lottery_pan = @p2 ORDER BY id DESC LIMIT 5", user_id, lottery_id, lottery_pan);
         }
     }
 }
