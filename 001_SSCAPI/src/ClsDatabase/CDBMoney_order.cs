@@ -28,7 +28,7 @@ namespace ClsDatabase
             }
             if (parts.Count == 0)
             {
-                parts.Add("SELECT NULL AS order_id, 0 AS order_type, NULL AS user_id, 0 AS order_money, 0 AS user_money, NULL AS money_from, " +
+                parts.Add("SELECT NULL AS id, NULL AS order_id, 0 AS order_type, NULL AS user_id, 0 AS order_money, 0 AS user_money, NULL AS money_from, " +
                     "NULL AS order_bz, NULL AS other_order_id, NULL AS status, NULL AS is_xuxian, NULL AS date_time WHERE 0");
             }
             return "(" + string.Join(" UNION ALL ", parts) + ")";
