@@ -205,3 +205,8 @@ CREATE TABLE message (
     is_read TEXT NOT NULL DEFAULT '否',
     date_time TEXT NOT NULL
 );
+
+-- 示范代理 (password demo1234): its user_number 10214 is the default invite code, so members who
+-- register without one are referred by it.
+INSERT INTO users (user_id, password, user_type, user_number, user_money, vip, register_time, update_time) VALUES
+    ('demo01', '6E9BECE1914809FB8493146417E722F6', 1, '10214', 1000, 'VIP2', datetime('now','localtime','-60 days'), datetime('now','localtime','-60 days'));
