@@ -49,5 +49,30 @@ namespace ClsDatabase
                 "VALUES (@p0, @p1, @p2, @p3, @p4, @p5, @p6, @p7, @p8, @p9, datetime('now','localtime'))",
                 order_id, Convert.ToInt32(order_type), user_id, order_money, user_money, money_from, order_bz, other_order_id ?? "", status, is_xuxian);
         }
+
+        /// <summary>
+        /// The money of the member's done (是) bet settlement orders (投注结算订单) from begin to end.
+        /// </summary>
+        public decimal GetTotalOrderMoneyById(string user_id, string begin_date, string end_date)
+        {
+            DateTime begin = Convert.ToDateTime(begin_date), end = Convert.ToDateTime(end_date);
+            return Convert.ToDecimal(Scalar("SELECT IFNULL(SUM(order_money), 0) FROM " + MonthTables(begin, end) +
+                " WHERE user_id = @p0 AND order_type = @p1 AND status = '是' AND date_time BETWEEN @p2 AND @p3",
+                user_id, (int)SSC.Entity.System.OrderTypeEnum.bet_settle, begin.ToString("yyyy-MM-dd HH:mm:ss"), end.ToString("yyyy-MM-dd HH:mm:ss")));
+        }
+
+        /// <summary>
+        /// One page (from 1) of the member's money orders from begin to end in the month table
+        /// table_name, newest first; no rows when that month has no table.
+        /// </summary>
+        public System.Data.DataTable GetOrderByUserIDAndPeriod(string user_id, string table_name, DateTime begin, DateTime end, int current_page, int page_size)
+        {
+            if (Scalar("SELECT name FROM sqlite_master WHERE type = 'table' AND name = @p0", table_name) == null)
+            {
+                return new System.Data.DataTable();
+            }
+            return Query("SELECT * FROM " + table_name + " WHERE user_id = @p0 AND date_time BETWEEN @p1 AND @p2 ORDER BY id DESC LIMIT @p3 OFFSET @p4",
+                user_id, begin.ToString("yyyy-MM-dd HH:mm:ss"), end.ToString("yyyy-MM-dd HH:mm:ss"), page_size, (current_page - 1) * page_size);
+        }
     }
 }

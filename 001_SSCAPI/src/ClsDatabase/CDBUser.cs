@@ -54,5 +54,31 @@ namespace ClsDatabase
         {
             Execute("UPDATE users SET online_time = datetime('now','localtime') WHERE user_id = @p0", user_id);
         }
+
+        /// <summary>
+        /// The members referred by this member (their invite_code is its user_number) who
+        /// registered from begin to end.
+        /// </summary>
+        public string GetUserCountByID(string user_id, System.DateTime begin, System.DateTime end)
+        {
+            return GetUserCntByID(user_id, begin, end);
+        }
+
+        /// <summary>
+        /// All members referred by this member.
+        /// </summary>
+        public string GetUserCntByID(string user_id)
+        {
+            return System.Convert.ToString(Scalar("SELECT COUNT(*) FROM users WHERE invite_code = (SELECT user_number FROM users WHERE user_id = @p0)", user_id));
+        }
+
+        /// <summary>
+        /// The members referred by this member who registered from begin to end.
+        /// </summary>
+        public string GetUserCntByID(string user_id, System.DateTime begin, System.DateTime end)
+        {
+            return System.Convert.ToString(Scalar("SELECT COUNT(*) FROM users WHERE invite_code = (SELECT user_number FROM users WHERE user_id = @p0) AND register_time BETWEEN @p1 AND @p2",
+                user_id, begin.ToString("yyyy-MM-dd HH:mm:ss"), end.ToString("yyyy-MM-dd HH:mm:ss")));
+        }
     }
 }

@@ -7,7 +7,7 @@ using SSC.Entity.Models;
 using mibelio;
 using log4net;
 using SSC.Entity.Models.APIViewModel.Money;
-using Utity.Common;
+using SSC.Entity.Common;
 
 namespace SSC.API.Service
 {
@@ -70,12 +70,12 @@ namespace SSC.API.Service
                 var dt = usingDb.GetUserAnalysisById(_user.user_id, queryModel.begin_date, queryModel.end_date);
                 // This assumes the report always returns at least one row. An empty table throws,
                 // and the catch turns that into a 400.
-                var chongzhi = CUtil.string2decimal(dt.Rows[0]["chongzhi"].ToString());
-                var tixian = CUtil.string2decimal(dt.Rows[0]["tixian"].ToString());
-                var bet = CUtil.string2decimal(dt.Rows[0]["bet"].ToString());
-                var fanshui = CUtil.string2decimal(dt.Rows[0]["return_point"].ToString());
-                var caijin = CUtil.string2decimal(dt.Rows[0]["caijin"].ToString());
-                var count = CUtil.string2decimal(dt.Rows[0]["acount"].ToString());
+                var chongzhi = SystemTool.StringToDecimal(dt.Rows[0]["chongzhi"].ToString());
+                var tixian = SystemTool.StringToDecimal(dt.Rows[0]["tixian"].ToString());
+                var bet = SystemTool.StringToDecimal(dt.Rows[0]["bet"].ToString());
+                var fanshui = SystemTool.StringToDecimal(dt.Rows[0]["return_point"].ToString());
+                var caijin = SystemTool.StringToDecimal(dt.Rows[0]["caijin"].ToString());
+                var count = SystemTool.StringToDecimal(dt.Rows[0]["acount"].ToString());
                 var cdbMoneyOrder = new CDBMoney_order();
                 var totalBet = cdbMoneyOrder.GetTotalOrderMoneyById(_user.user_id, queryModel.begin_date, queryModel.end_date);
                 var resultMoneyModel = new
@@ -142,21 +142,21 @@ namespace SSC.API.Service
                 // are still filled in.
                 if (result1.Rows.Count > 0)
                 {
-                    model.bet = CUtil.string2decimal(result1.Rows[0]["bet"].ToString());
-                    model.bet_tuandui = CUtil.string2decimal(result1.Rows[0]["bet_tuandui"].ToString());
-                    model.return_point = CUtil.string2decimal(result1.Rows[0]["return_point"].ToString());
-                    model.return_point_tuandui = CUtil.string2decimal(result1.Rows[0]["return_point_tuandui"].ToString());
-                    model.acount = CUtil.string2decimal(result1.Rows[0]["acount"].ToString());
-                    model.acount_tuandui = CUtil.string2decimal(result1.Rows[0]["acount_tuandui"].ToString());
-                    model.return_point_other = CUtil.string2decimal(result1.Rows[0]["return_point_other"].ToString());
-                    model.return_point_other_tuandui = CUtil.string2decimal(result1.Rows[0]["return_point_other_tuandui"].ToString());
-                    model.chongzhi = CUtil.string2decimal(result1.Rows[0]["chongzhi"].ToString());
-                    model.chongzhi_tuandui = CUtil.string2decimal(result1.Rows[0]["chongzhi_tuandui"].ToString());
-                    model.tixian = CUtil.string2decimal(result1.Rows[0]["tixian"].ToString());
-                    model.tixian_tuandui = CUtil.string2decimal(result1.Rows[0]["tixian_tuandui"].ToString());
-                    model.caijin = CUtil.string2decimal(result1.Rows[0]["caijin"].ToString());
-                    model.caijin_tuandui = CUtil.string2decimal(result1.Rows[0]["caijin_tuandui"].ToString());
-                    model.fenhong_tuandui = CUtil.string2decimal(result1.Rows[0]["fenhong_tuandui"].ToString());
+                    model.bet = SystemTool.StringToDecimal(result1.Rows[0]["bet"].ToString());
+                    model.bet_tuandui = SystemTool.StringToDecimal(result1.Rows[0]["bet_tuandui"].ToString());
+                    model.return_point = SystemTool.StringToDecimal(result1.Rows[0]["return_point"].ToString());
+                    model.return_point_tuandui = SystemTool.StringToDecimal(result1.Rows[0]["return_point_tuandui"].ToString());
+                    model.acount = SystemTool.StringToDecimal(result1.Rows[0]["acount"].ToString());
+                    model.acount_tuandui = SystemTool.StringToDecimal(result1.Rows[0]["acount_tuandui"].ToString());
+                    model.return_point_other = SystemTool.StringToDecimal(result1.Rows[0]["return_point_other"].ToString());
+                    model.return_point_other_tuandui = SystemTool.StringToDecimal(result1.Rows[0]["return_point_other_tuandui"].ToString());
+                    model.chongzhi = SystemTool.StringToDecimal(result1.Rows[0]["chongzhi"].ToString());
+                    model.chongzhi_tuandui = SystemTool.StringToDecimal(result1.Rows[0]["chongzhi_tuandui"].ToString());
+                    model.tixian = SystemTool.StringToDecimal(result1.Rows[0]["tixian"].ToString());
+                    model.tixian_tuandui = SystemTool.StringToDecimal(result1.Rows[0]["tixian_tuandui"].ToString());
+                    model.caijin = SystemTool.StringToDecimal(result1.Rows[0]["caijin"].ToString());
+                    model.caijin_tuandui = SystemTool.StringToDecimal(result1.Rows[0]["caijin_tuandui"].ToString());
+                    model.fenhong_tuandui = SystemTool.StringToDecimal(result1.Rows[0]["fenhong_tuandui"].ToString());
                 }
                 var mUser = new CDBUser();
                 model.cnt = mUser.GetUserCountByID(_userId, Convert.ToDateTime(queryModel.begin_date), Convert.ToDateTime(queryModel.end_date));
