@@ -71,7 +71,7 @@ namespace ClsDatabase
             {
                 return new System.Data.DataTable();
             }
-            return Query("SELECT * FROM " + table_name + " WHERE user_id = @p0 AND date_time BETWEEN @p1 AND @p2 ORDER BY id DESC LIMIT @p3 OFFSET @p4",
+            return Query("SELECT * FROM " + table_name + " WHERE user_id = @p0 AND date_time BETWEEN @p1 AND @p2 ORDER BY date_time DESC, id DESC LIMIT @p3 OFFSET @p4",
                 user_id, begin.ToString("yyyy-MM-dd HH:mm:ss"), end.ToString("yyyy-MM-dd HH:mm:ss"), page_size, (current_page - 1) * page_size);
         }
     }
