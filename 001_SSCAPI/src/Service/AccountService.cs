@@ -39,6 +39,7 @@ namespace SSC.API.Service
                 return result;
             }
             db.AddUser(model.user_id, Security.Md5(model.password), 3, model.mobile ?? "", model.email ?? "", model.wechat ?? "", model.QQ ?? "", model.invite_code ?? "");
+            new SystemService().SendRegSMS(model.mobile, model.user_id);
             result.status_code = 200;
             result.result = "注册成功";
             return result;

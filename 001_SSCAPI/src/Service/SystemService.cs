@@ -2,11 +2,11 @@ using System;
 using System.Collections.Generic;
 using SSC.Entity.Models;
 using ClsDatabase;
-using paul.SMSSendService;
+using mibelio.SMSSendService;
 using log4net;
-using paul.services;
+using mibelio.services;
 using System.Xml;
-using paul.user;
+using mibelio.user;
 using SSC.Entity.Models.ViewModel;
 using Newtonsoft.Json;
 using SSC.Entity.Models.APIViewModel.System;
@@ -95,7 +95,7 @@ namespace SSC.API.Service
                     serverMoney server = new serverMoney();
                     server.Login(_token);
 
-                    txpassword = paul.validator.md5.getMd5(txpassword);
+                    txpassword = SSC.API.Common.Security.Md5(txpassword);
 
                     string data2 = server.moneyGet(DateTime.Now.AddSeconds(-5d).ToString(), txmoney, txpassword);
                     XmlDocument doc2 = new XmlDocument();
