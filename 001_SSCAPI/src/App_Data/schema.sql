@@ -210,3 +210,29 @@ CREATE TABLE message (
 -- register without one are referred by it.
 INSERT INTO users (user_id, password, user_type, user_number, user_money, vip, register_time, update_time) VALUES
     ('demo01', '6E9BECE1914809FB8493146417E722F6', 1, '10214', 1000, 'VIP2', datetime('now','localtime','-60 days'), datetime('now','localtime','-60 days'));
+
+-- 会员资料 (issue 7, the user jobs) --------------------------------------------------------------
+-- 开户省份, 开户城市, 开户支行 of the bound card (user-bind-bank leaves them empty).
+ALTER TABLE users ADD COLUMN bank_province TEXT NOT NULL DEFAULT '';
+ALTER TABLE users ADD COLUMN bank_city TEXT NOT NULL DEFAULT '';
+ALTER TABLE users ADD COLUMN bank_branch TEXT NOT NULL DEFAULT '';
+
+-- 收件登记: one mailing record a member (user-address).
+CREATE TABLE register_record (
+    id INTEGER PRIMARY KEY AUTOINCREMENT,
+    user_id TEXT NOT NULL UNIQUE,
+    name TEXT NOT NULL,
+    phone TEXT NOT NULL,
+    address TEXT NOT NULL,
+    postcode TEXT NOT NULL DEFAULT '',
+    email TEXT NOT NULL DEFAULT '',
+    remark TEXT NOT NULL DEFAULT '',
+    date_time TEXT NOT NULL,
+    update_time TEXT NOT NULL
+);
+
+-- 示范讯息 for demo01
+INSERT INTO message (user_id, message_type, message_title, message_content, is_read, date_time) VALUES
+    ('demo01', '1', '欢迎加入', '尊敬的代理，欢迎您加入本站！', '是', datetime('now','localtime','-60 days')),
+    ('demo01', '1', '推广活动', '推荐好友注册并充值，即可获得推广奖励。', '否', datetime('now','localtime','-3 days')),
+    ('demo01', '2', '系统维护通知', '本站将于本周日凌晨 02:00-04:00 进行系统维护。', '否', datetime('now','localtime','-1 days'));

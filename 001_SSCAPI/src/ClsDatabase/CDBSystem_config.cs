@@ -13,5 +13,26 @@ namespace ClsDatabase
             object value = Scalar("SELECT value FROM system_config WHERE name = @p0", name);
             return value == null ? null : value.ToString();
         }
+
+        private static readonly System.Collections.Concurrent.ConcurrentDictionary<string, string> cache = new System.Collections.Concurrent.ConcurrentDictionary<string, string>();
+
+        /// <summary>
+        /// The value of one setting, or null when it is missing; with useCache the value read first
+        /// is kept for the rest of the run, without it the database is read now.
+        /// </summary>
+        public string GetInfo(string name, bool useCache)
+        {
+            string value;
+            if (useCache && cache.TryGetValue(name, out value))
+            {
+                return value;
+            }
+            value = GetInfo(name);
+            if (value != null)
+            {
+                cache[name] = value;
+            }
+            return value;
+        }
     }
 }

@@ -54,5 +54,66 @@ namespace ClsDatabase
         {
             Execute("UPDATE users SET online_time = datetime('now','localtime') WHERE user_id = @p0", user_id);
         }
+
+        /// <summary>
+        /// 昵称
+        /// </summary>
+        public void UpdateUser_name(string user_id, string user_name)
+        {
+            Execute("UPDATE users SET user_name = @p1 WHERE user_id = @p0", user_id, user_name ?? "");
+        }
+
+        /// <summary>
+        /// 停投弹窗开关
+        /// </summary>
+        public void update_user_bet_alert(string user_id, string setting)
+        {
+            Execute("UPDATE users SET is_bet_alert = @p1 WHERE user_id = @p0", user_id, setting);
+        }
+
+        /// <summary>
+        /// 选号弹窗开关
+        /// </summary>
+        public void update_user_show_betconfirm(string user_id, string setting)
+        {
+            Execute("UPDATE users SET is_show_betconfirm = @p1 WHERE user_id = @p0", user_id, setting);
+        }
+
+        /// <summary>
+        /// 绑定银行卡: the card and the province, city and branch of its account.
+        /// </summary>
+        public void UpdateBank(string user_id, string bank_province, string bank_city, string bank_branch, string bank_name, string bank_number, string bank_user)
+        {
+            Execute("UPDATE users SET bank_province = @p1, bank_city = @p2, bank_branch = @p3, bank_name = @p4, bank_number = @p5, bank_user = @p6 WHERE user_id = @p0",
+                user_id, bank_province, bank_city, bank_branch, bank_name, bank_number, bank_user);
+        }
+
+        /// <summary>
+        /// 登录密码 (md5)
+        /// </summary>
+        public void UpdatePassword(string user_id, string md5_password)
+        {
+            Execute("UPDATE users SET password = @p1 WHERE user_id = @p0", user_id, md5_password);
+        }
+
+        /// <summary>
+        /// 资金密码 (md5)
+        /// </summary>
+        public void UpdateBankPassword(string user_id, string md5_password)
+        {
+            Execute("UPDATE users SET bank_password = @p1 WHERE user_id = @p0", user_id, md5_password);
+        }
+
+        /// <summary>
+        /// The member's completed deposits (money orders of OrderTypeEnum.deposit) from begin to
+        /// now: one row of times and money.
+        /// </summary>
+        public DataRow GetDepositSum(string user_number, System.DateTime begin)
+        {
+            string orders = new CDBMoney_order().MonthTables(begin, GetServerCurrentTime());
+            return QueryRow("SELECT COUNT(o.id) AS times, IFNULL(SUM(o.order_money), 0) AS money FROM " + orders + " o " +
+                "JOIN users u ON u.user_id = o.user_id WHERE u.user_number = @p0 AND o.order_type = @p1 AND o.status = '是' AND o.date_time >= @p2",
+                user_number, (int)SSC.Entity.System.OrderTypeEnum.deposit, begin.ToString("yyyy-MM-dd HH:mm:ss"));
+        }
     }
 }

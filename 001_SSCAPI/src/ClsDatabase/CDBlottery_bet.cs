@@ -27,5 +27,13 @@ namespace ClsDatabase
         {
             return Query("SELECT * FROM lottery_bet WHERE user_id = @p0 AND lottery_type = @p1 AND lottery_pan = @p2 ORDER BY id DESC LIMIT 5", user_id, lottery_id, lottery_pan);
         }
+
+        /// <summary>
+        /// The money of the member's bets since begin, cancelled bets left out.
+        /// </summary>
+        public double GetBetMoney(string user_id, string begin)
+        {
+            return System.Convert.ToDouble(Scalar("SELECT IFNULL(SUM(bet_money), 0) FROM lottery_bet WHERE user_id = @p0 AND date_time >= @p1 AND NOT (status = '是' AND open_number = '')", user_id, begin));
+        }
     }
 }

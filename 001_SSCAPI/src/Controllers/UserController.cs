@@ -3,7 +3,6 @@ using System.Linq;
 using System.Net;
 using System.Net.Http;
 using System.Web;
-using System.Web.Cors;
 using System.Web.Http;
 using SSC.API.Common;
 using Swashbuckle.Swagger.Annotations;

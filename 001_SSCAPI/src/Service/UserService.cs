@@ -113,8 +113,8 @@ namespace SSC.API.Service
 
                     var resultModel = new { bank_names = banknames };
                     result.result = resultModel;
+                    result.status_code = 200;
                 } 
-                result.status_code = 200;
             }
             catch (Exception ex)
             {
@@ -197,8 +197,8 @@ namespace SSC.API.Service
 
             try
             {
-                string oldpassword = mibelio.validator.md5.getMd5(model.old_password);
-                string newpassword = mibelio.validator.md5.getMd5(model.new_password);
+                string oldpassword = SSC.API.Common.Security.Md5(model.old_password);
+                string newpassword = SSC.API.Common.Security.Md5(model.new_password);
                 object[] obs = _myserverUser.UpdateUserLoginPassword(newpassword, oldpassword);
                 if (System.Convert.ToBoolean(obs[0]) == true)
                 {
@@ -233,8 +233,8 @@ namespace SSC.API.Service
 
             try
             {
-                string oldpassword = mibelio.validator.md5.getMd5(model.old_password);
-                string newpassword = mibelio.validator.md5.getMd5(model.new_password);
+                string oldpassword = SSC.API.Common.Security.Md5(model.old_password);
+                string newpassword = SSC.API.Common.Security.Md5(model.new_password);
                 object[] obs = _myserverUser.UpdateUserPassword(newpassword, oldpassword);
                 if (System.Convert.ToBoolean(obs[0]) == true)
                 {
