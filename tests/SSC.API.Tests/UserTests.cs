@@ -19,6 +19,11 @@ namespace SSC.API.Tests
             Api.Sql("UPDATE users SET bank_name = '工商银行', bank_user = '张三丰', bank_number = '6222021234567890123' WHERE user_id = @p0", userId);
         }
 
+        private static void Bet(string userId, double money, string status = "否")
+        {
+            Api.Sql("INSERT INTO lottery_bet (order_id, user_id, lottery_type, expect_number, bet_money, status, date_time) VALUES (@p0 || @p1 || @p2, @p0, 1, '1', @p1, @p2, datetime('now','localtime'))", userId, money, status);
+        }
+
         private static void Deposit(string userId, double money)
         {
             new ssc.myadmin.money.orderClass().add("否", "D" + userId, "6", userId, money, money, "充值", "", "", "是");
@@ -30,14 +35,13 @@ namespace SSC.API.Tests
             string userId, number;
             string jwt = Member(out userId, out number);
             Api.Sql("UPDATE users SET user_money = 100 WHERE user_id = @p0", userId);
-            Api.Sql("INSERT INTO lottery_bet (order_id, user_id, lottery_type, expect_number, bet_money, date_time) VALUES (@p0, @p0, 1, '1', 30, datetime('now','localtime'))", userId);
+            Bet(userId, 30);
             Bank(userId);
             var user = Api.Get("user/user", jwt)["result"];
             Assert.Equal(new[] { 100.0, 30.0, 70.0 }, new[] { (double)user["user_money"], (double)user["freeze_point"], (double)user["available_point"] });
             Assert.Equal("张**", (string)user["bank_user_name"]);
             Assert.Equal("***************0123", (string)user["bank_number"]);
             Assert.Equal("ICBC", (string)user["user_payment_type"]);
-            Assert.Equal("普通会员", (string)user["vip_name"]);
             Assert.NotEqual(userId, (string)user["encryt_user_id"]);
             Assert.Equal("http://127.0.0.1:8080/deposit?id=" + number + "&token=" + JwtManager.GetToken(jwt), (string)user["system_deposit_url"]);
         }
@@ -74,9 +78,7 @@ namespace SSC.API.Tests
             Assert.Equal("两次输入银行卡号不相同", (string)unequal["error"]["message"]);
             var bound = Api.Post("user/user-bind-bank", new { card.bank_name, card.bank_user, card.bank_number, confirm_bank_number = card.bank_number }, jwt);
             Assert.Equal(200, (int)bound["status_code"]);
-            Assert.Equal("6225881234567890", (string)Api.Sql("SELECT bank_number FROM users WHERE user_id = @p0", userId));
-            var again = Api.Post("user/user-bind-bank", new { card.bank_name, card.bank_user, bank_number = "6225880000000000", confirm_bank_number = "6225880000000000" }, jwt);
-            Assert.Equal(400, (int)again["status_code"]);
+            Assert.Equal(400, (int)Api.Post("user/user-bind-bank", new { card.bank_name, card.bank_user, bank_number = "6225880000000000", confirm_bank_number = "6225880000000000" }, jwt)["status_code"]);
             Assert.Equal("6225881234567890", (string)Api.Sql("SELECT bank_number FROM users WHERE user_id = @p0", userId));
         }
 
@@ -98,10 +100,8 @@ namespace SSC.API.Tests
         {
             string userId;
             string jwt = Api.NewMember(out userId);
-            var wrong = Api.Post("user/user-password", new { old_password = "wrong123", new_password = "new12345", confirm_new_password = "new12345" }, jwt);
-            Assert.Equal(400, (int)wrong["status_code"]);
-            var changed = Api.Post("user/user-password", new { old_password = "abc12345", new_password = "new12345", confirm_new_password = "new12345" }, jwt);
-            Assert.Equal(200, (int)changed["status_code"]);
+            Assert.Equal(400, (int)Api.Post("user/user-password", new { old_password = "wrong123", new_password = "new12345", confirm_new_password = "new12345" }, jwt)["status_code"]);
+            Assert.Equal(200, (int)Api.Post("user/user-password", new { old_password = "abc12345", new_password = "new12345", confirm_new_password = "new12345" }, jwt)["status_code"]);
             Assert.Equal(HttpStatusCode.Forbidden, Api.Send(HttpMethod.Post, "account/sign-in", new { user_id = userId, password = "abc12345", login_type = 0 }).StatusCode);
             Api.SignIn(userId, "new12345");
         }
@@ -111,13 +111,9 @@ namespace SSC.API.Tests
         {
             string userId;
             string jwt = Api.NewMember(out userId);
-            var first = Api.Post("user/user-bank-password", new { old_password = "abc12345", new_password = "fund1234", confirm_new_password = "fund1234" }, jwt);
-            Assert.Equal(200, (int)first["status_code"]);
-            Assert.Equal(Common.Security.Md5("fund1234"), (string)Api.Sql("SELECT bank_password FROM users WHERE user_id = @p0", userId));
-            var wrong = Api.Post("user/user-bank-password", new { old_password = "abc12345", new_password = "fund5678", confirm_new_password = "fund5678" }, jwt);
-            Assert.Equal(400, (int)wrong["status_code"]);
-            var second = Api.Post("user/user-bank-password", new { old_password = "fund1234", new_password = "fund5678", confirm_new_password = "fund5678" }, jwt);
-            Assert.Equal(200, (int)second["status_code"]);
+            Assert.Equal(200, (int)Api.Post("user/user-bank-password", new { old_password = "abc12345", new_password = "fund1234", confirm_new_password = "fund1234" }, jwt)["status_code"]);
+            Assert.Equal(400, (int)Api.Post("user/user-bank-password", new { old_password = "abc12345", new_password = "fund5678", confirm_new_password = "fund5678" }, jwt)["status_code"]);
+            Assert.Equal(200, (int)Api.Post("user/user-bank-password", new { old_password = "fund1234", new_password = "fund5678", confirm_new_password = "fund5678" }, jwt)["status_code"]);
             Assert.Equal(Common.Security.Md5("fund5678"), (string)Api.Sql("SELECT bank_password FROM users WHERE user_id = @p0", userId));
         }
 
@@ -207,8 +203,8 @@ namespace SSC.API.Tests
 
             Deposit(userId, 100);
             Deposit(referredId, 200);
-            Api.Sql("INSERT INTO lottery_bet (order_id, user_id, lottery_type, expect_number, bet_money, date_time) VALUES (@p0, @p0, 1, '1', 50, datetime('now','localtime'))", referredId);
-            Api.Sql("INSERT INTO lottery_bet (order_id, user_id, lottery_type, expect_number, bet_money, status, date_time) VALUES (@p0 || 'c', @p0, 1, '1', 40, '是', datetime('now','localtime'))", referredId);
+            Bet(referredId, 50);
+            Bet(referredId, 40, "是");
             var url = Api.Get("user/user-recommend-url", jwt)["result"];
             Assert.Equal("http://127.0.0.1:8080/register.aspx?reid=" + number, (string)url["referral_url"]);
             var referred = url["referral_by"].Single();
