@@ -54,5 +54,13 @@ namespace ClsDatabase
         {
             Execute("UPDATE users SET online_time = datetime('now','localtime') WHERE user_id = @p0", user_id);
         }
+
+        /// <summary>
+        /// 撤单资讯: "date|free cancels left".
+        /// </summary>
+        public void UpdateChedan(string user_id, string chedan)
+        {
+            Execute("UPDATE users SET chedan = @p1 WHERE user_id = @p0", user_id, chedan);
+        }
     }
 }

@@ -27,5 +27,75 @@ namespace ClsDatabase
         {
             return Query("SELECT * FROM lottery_bet WHERE user_id = @p0 AND lottery_type = @p1 AND lottery_pan = @p2 ORDER BY id DESC LIMIT 5", user_id, lottery_id, lottery_pan);
         }
+
+        /// <summary>
+        /// 按注单号查询: the member's bet with this order id (no row when it is another's).
+        /// </summary>
+        public DataTable GetBetRecordByID(string user_id, string order_id)
+        {
+            return Query("SELECT * FROM lottery_bet WHERE user_id = @p0 AND order_id = @p1", user_id, order_id);
+        }
+
+        /// <summary>
+        /// 分页查询: the member's bets numbered begin to end (from 1), newest first.
+        /// </summary>
+        public DataTable GetBetRecord(string user_id, int begin, int end)
+        {
+            return Query("SELECT * FROM lottery_bet WHERE user_id = @p0 ORDER BY id DESC LIMIT @p1 OFFSET @p2", user_id, end - begin + 1, begin - 1);
+        }
+
+        /// <summary>
+        /// The number of the member's bets.
+        /// </summary>
+        public int GetTotalRecordCount(string user_id)
+        {
+            return System.Convert.ToInt32(Scalar("SELECT COUNT(*) FROM lottery_bet WHERE user_id = @p0", user_id));
+        }
+
+        /// <summary>
+        /// 个人游戏记录: one page (newest first) of the member's bets of one pan placed from bdate to
+        /// edate; lottery_id (empty: every lottery) and order_status (empty: all; 未结算 unsettled,
+        /// 已结算 settled with a draw, 已撤单 cancelled) narrow it.
+        /// </summary>
+        public DataTable loadUserLetteryBet(string user_id, System.DateTime bdate, System.DateTime edate, int page_size, int current_page, string lottery_id, string lottery_pan, string order_status)
+        {
+            string sql = "SELECT * FROM lottery_bet WHERE user_id = @p0 AND lottery_pan = @p1 AND date_time >= @p2 AND date_time <= @p3";
+            if (!string.IsNullOrWhiteSpace(lottery_id))
+            {
+                sql += " AND lottery_type = @p4";
+            }
+            switch (order_status)
+            {
+                case "未结算":
+                    sql += " AND status = '否'";
+                    break;
+                case "已结算":
+                    sql += " AND status = '是' AND open_number <> ''";
+                    break;
+                case "已撤单":
+                    sql += " AND status = '是' AND open_number = ''";
+                    break;
+            }
+            sql += " ORDER BY id DESC LIMIT @p5 OFFSET @p6";
+            return Query(sql, user_id, lottery_pan, bdate.ToString("yyyy-MM-dd HH:mm:ss"), edate.ToString("yyyy-MM-dd HH:mm:ss"),
+                lottery_id, page_size, (current_page - 1) * page_size);
+        }
+
+        /// <summary>
+        /// The bet with this order id, whoever placed it.
+        /// </summary>
+        public DataView GetOrderByorderid(string order_id)
+        {
+            return Query("SELECT * FROM lottery_bet WHERE order_id = @p0", order_id).DefaultView;
+        }
+
+        /// <summary>
+        /// 撤单: settles the bet without a draw (status 是, empty open_number), so
+        /// its money is no longer frozen; bet_record_bz takes the note of the cancel.
+        /// </summary>
+        public void updateStatus(string bet_record_bz, string order_id)
+        {
+            Execute("UPDATE lottery_bet SET status = '是', open_number = '', bet_record_bz = @p0 WHERE order_id = @p1", bet_record_bz, order_id);
+        }
     }
 }

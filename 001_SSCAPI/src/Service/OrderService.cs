@@ -1,31 +1,26 @@
 using ClsDatabase;
 using log4net;
-using paul.Plan;
-using paul.services;
-using paul.user;
-using paul.validator;
+using mibelio.Plan;
+using mibelio.services;
+using mibelio.user;
 using Newtonsoft.Json;
 using SSC.Entity.Common;
 using SSC.Entity.Models;
 using SSC.Entity.Models.APIViewModel.Order;
 using SSC.Entity.Models.APIViewModel.System;
 using SSC.Entity.Models.ViewModel;
-using SSC.Entity.Models.ViewModel.Order;
-using SSC.Entity.System;
 using SSCMobile.Controllers;
 using SSCMobile.Models;
 using ssc.myadmin.money;
 using ssc.system;
-using SSC.Entity.Log;
-using paul.SMSSendService;
 using SSC.API.Service;
 using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using System.Web;
-using BraveNo.Entity;
-using paul;
+using mibelio;
+using UULottery.Entity;
 
 namespace SSC.API.Service
 {
@@ -60,7 +55,7 @@ namespace SSC.API.Service
             {
                 int rps = 5;
 
-                string connectionString = paul.SLApi.CUser_lottery_pan.GetConnectionString(_user.server_zone);
+                string connectionString = mibelio.SLApi.CUser_lottery_pan.GetConnectionString(_user.server_zone);
                 CDBlottery_bet cb = new CDBlottery_bet(connectionString);
 
                 int _totalCount = 1;
@@ -258,7 +253,7 @@ namespace SSC.API.Service
 
                 List<object> saveLogs = new List<object>();
 
-                string cc = paul.SLApi.CUser_lottery_pan.GetConnectionString(_user.server_zone);
+                string cc = mibelio.SLApi.CUser_lottery_pan.GetConnectionString(_user.server_zone);
 
                 CDBlottery_bet cb = new CDBlottery_bet(cc);
                 settingClass set = new settingClass();
@@ -440,7 +435,7 @@ namespace SSC.API.Service
                 return result;
             }
 
-            string connectionString = paul.SLApi.CUser_lottery_pan.GetConnectionString(_user.server_zone);
+            string connectionString = mibelio.SLApi.CUser_lottery_pan.GetConnectionString(_user.server_zone);
             CDBlottery_bet cb = new CDBlottery_bet(connectionString);
             DataView myview = cb.GetOrderByorderid(order_id);
 
@@ -554,11 +549,11 @@ namespace SSC.API.Service
             ResultViewModel vm = new ResultViewModel();
             try
             {
-                List<Lottery_Info> gList = new List<Lottery_Info>();
+                List<LotteryInfo> gList = new List<LotteryInfo>();
 
                 if (lottery_id == 18)
                 {
-                    string connectionString = paul.SLApi.CUser_lottery_pan.GetConnectionString(_user.server_zone);
+                    string connectionString = mibelio.SLApi.CUser_lottery_pan.GetConnectionString(_user.server_zone);
 
                     CDBlottery_bet cb = new CDBlottery_bet(connectionString);
 
@@ -568,7 +563,7 @@ namespace SSC.API.Service
                     {
                         foreach (DataRow dr in dt.Rows)
                         {
-                            Lottery_Info info = new Lottery_Info { expect_number = dr["expect_number"].ToString(), open_number = dr["open_number"].ToString() };
+                            LotteryInfo info = new LotteryInfo { expect_number = dr["expect_number"].ToString(), open_number = dr["open_number"].ToString() };
                             gList.Add(info);
                         }
                     }
