@@ -141,5 +141,13 @@ namespace ClsDatabase
                 "JOIN users u ON u.user_id = o.user_id WHERE u.user_number = @p0 AND o.order_type = @p1 AND o.status = '是' AND o.date_time >= @p2",
                 user_number, (int)SSC.Entity.System.OrderTypeEnum.deposit, begin.ToString("yyyy-MM-dd HH:mm:ss"));
         }
+
+        /// <summary>
+        /// 撤单资讯: "date|free cancels left".
+        /// </summary>
+        public void UpdateChedan(string user_id, string chedan)
+        {
+            Execute("UPDATE users SET chedan = @p1 WHERE user_id = @p0", user_id, chedan);
+        }
     }
 }
