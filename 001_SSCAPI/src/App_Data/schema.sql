@@ -210,3 +210,51 @@ CREATE TABLE message (
 -- register without one are referred by it.
 INSERT INTO users (user_id, password, user_type, user_number, user_money, vip, register_time, update_time) VALUES
     ('demo01', '6E9BECE1914809FB8493146417E722F6', 1, '10214', 1000, 'VIP2', datetime('now','localtime','-60 days'), datetime('now','localtime','-60 days'));
+
+-- 投注 (lottery page, betting and rates). panel groups a class's plays on the betting page.
+ALTER TABLE lottery_setting ADD COLUMN panel TEXT NOT NULL DEFAULT '';
+
+-- 秒秒彩 (18) draws at each bet (issue = the bet's time, open number drawn then); its plan only
+-- keeps betting open all day.
+INSERT INTO lottery_plan (lottery_type, begin_time, interval_seconds, issue_count, stop_seconds, order_digits) VALUES
+    (18, '00:00:00', 86400, 1, 0, 3);
+
+-- Odds of pan A: official plays per 2 yuan (时时彩, 11选5, 3D, 快三, PK10), the others per 1 yuan.
+INSERT INTO lottery_setting (lottery_class, lottery_pan, bet_id, bet_name, begin_bonus, bonus_distance, panel, bet_peilv_free) VALUES
+    (1, 'A', 1, '五星直选', 195000, 1000, '五星', ''),
+    (1, 'A', 3, '前三直选', 1950, 10, '三星', ''),
+    (1, 'A', 5, '后三直选', 1950, 10, '三星', ''),
+    (1, 'A', 8, '前二直选', 195, 1, '二星', ''),
+    (1, 'A', 10, '后二直选', 195, 1, '二星', ''),
+    (1, 'A', 12, '后一直选', 19.5, 0.1, '一星', ''),
+    (1, 'A', 14, '定位胆', 19.5, 0.1, '定位胆', ''),
+    (1, 'A', 80, '牛牛', 10, 0.05, '牛牛', ''),
+    (1, 'A', 81, '斗牛大小单双', 2.4, 0.01, '牛牛', ''),
+    (2, 'A', 0, '前三直选', 1940, 10, '三码', ''),
+    (2, 'A', 3, '前三组选', 323, 1.6, '三码', ''),
+    (2, 'A', 33, '前三直选单式', 1940, 10, '三码', ''),
+    (2, 'A', 6, '前二直选', 194, 1, '二码', ''),
+    (2, 'A', 8, '前二组选', 97, 0.5, '二码', ''),
+    (2, 'A', 13, '定位胆', 21.3, 0.1, '定位胆', ''),
+    (2, 'A', 14, '选一中一', 4.3, 0.02, '任选', ''),
+    (2, 'A', 15, '选二中二', 10.7, 0.05, '任选', ''),
+    (3, 'A', 44, '三星直选', 1950, 10, '直选', ''),
+    (3, 'A', 45, '组三', 650, 3, '组选', ''),
+    (3, 'A', 46, '组六', 325, 1.6, '组选', ''),
+    (4, 'A', 1, '特码', 47, 0.2, '特码', ''),
+    (4, 'A', 2, '特码大小单双', 1.97, 0.01, '特码', ''),
+    (4, 'A', 3, '正码', 7.8, 0.04, '正码', ''),
+    (5, 'A', 1, '和值', 9, 0.05, '和值', '3:216,4:72,5:36,6:21.6,7:14.4,8:10.3,9:8.6,10:8,11:8,12:8.6,13:10.3,14:14.4,15:21.6,16:36,17:72,18:216'),
+    (5, 'A', 2, '三同号通选', 40, 0.2, '三同号', ''),
+    (5, 'A', 3, '二不同号', 7.2, 0.04, '二不同号', ''),
+    (6, 'A', 1, '和值', 9.8, 0.05, '和值', ''),
+    (6, 'A', 2, '大小单双', 1.95, 0.01, '大小单双', ''),
+    (10, 'A', 1, '定位胆', 19.4, 0.1, '定位胆', ''),
+    (10, 'A', 2, '冠亚组合', 40, 0.2, '冠亚', ''),
+    (10, 'A', 3, '前二直选', 174, 1, '前二', '');
+
+INSERT INTO lottery_setting_sub (lottery_class, bet_id, bet_name, begin_bonus, bonus_distance) VALUES
+    (1, 80, '无牛', 2.3, 0.01), (1, 80, '牛1', 10, 0.05), (1, 80, '牛2', 10, 0.05), (1, 80, '牛3', 10, 0.05),
+    (1, 80, '牛4', 10, 0.05), (1, 80, '牛5', 10, 0.05), (1, 80, '牛6', 10, 0.05), (1, 80, '牛7', 10, 0.05),
+    (1, 80, '牛8', 10, 0.05), (1, 80, '牛9', 10, 0.05), (1, 80, '牛牛', 10, 0.05),
+    (1, 81, '牛大', 2.4, 0.01), (1, 81, '牛小', 2.4, 0.01), (1, 81, '牛单', 2.4, 0.01), (1, 81, '牛双', 2.4, 0.01);

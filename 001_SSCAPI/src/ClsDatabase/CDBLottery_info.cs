@@ -14,5 +14,23 @@ namespace ClsDatabase
         {
             return Query("SELECT * FROM lottery_info WHERE lottery_type = @p0 ORDER BY open_time DESC, id DESC LIMIT @p1", lottery_id, count);
         }
+
+        /// <summary>
+        /// The latest count draws of one lottery opened from begin until before end, newest first.
+        /// </summary>
+        public DataTable QueryOpenNumberByOpenTime(int lottery_id, System.DateTime begin, System.DateTime end, int count)
+        {
+            return Query("SELECT * FROM lottery_info WHERE lottery_type = @p0 AND open_time >= @p1 AND open_time < @p2 ORDER BY open_time DESC, id DESC LIMIT @p3",
+                lottery_id, begin.ToString("yyyy-MM-dd HH:mm:ss"), end.ToString("yyyy-MM-dd HH:mm:ss"), count);
+        }
+
+        /// <summary>
+        /// The days (open_time, yyyy-MM-dd) of the lottery's draws in its latest 30 draw days, newest
+        /// first.
+        /// </summary>
+        public DataTable GetBylottery_type(int lottery_id)
+        {
+            return Query("SELECT DISTINCT date(open_time) AS open_time FROM lottery_info WHERE lottery_type = @p0 ORDER BY open_time DESC LIMIT 30", lottery_id);
+        }
     }
 }

@@ -1,9 +1,7 @@
 using log4net;
 using SSC.Entity.Models;
 using SSC.Entity.Models.APIViewModel.Lottery;
-using SSC.Entity.Models.DataModel;
 using SSC.Entity.Models.ViewModel;
-using SSC.Entity.Models.ViewModel.Lottery;
 using System;
 using System.Data;
 using System.Reflection;
@@ -12,12 +10,12 @@ using SSCMobile.Controllers;
 using ssc.system;
 using ClsDatabase;
 using SSC.Entity.Common;
-using BraveNo.Entity;
 using mibelio;
 using mibelio.Plan;
 using mibelio.services;
 using SSC.API.Server.Betting;
 using mibelio.SLApi;
+using UULottery.Entity;
 
 namespace SSC.API.Service
 {

@@ -15,5 +15,63 @@ namespace SSCMobile.Controllers
         {
             return Convert.ToString(new CDBServer().Scalar("SELECT lottery_name FROM lottery_type WHERE lottery_id = @p0", lottery_id));
         }
+
+        /// <summary>
+        /// 首页玩法ID of the rule id the betting page sends: 时时彩's 后一直选 is the home rule 定位胆
+        /// (one position, stored as 定位胆); any other rule id is its own home rule.
+        /// </summary>
+        public static int GetHomeRuleId(int lottery_class, string rule_id)
+        {
+            int rule = Convert.ToInt32(rule_id);
+            if (lottery_class == (int)SSC.Entity.System.LotteryTemplate.SSC && rule == SSC.Entity.System.SSC_11X5_Bet_Type.后一直选)
+            {
+                return SSC.Entity.System.SSC_11X5_Home_Rule.定位胆;
+            }
+            return rule;
+        }
+
+        /// <summary>
+        /// 投注号码格式 (复式): positions stay split by ',', the numbers of a position are split by ' '
+        /// (two digits a number for 11选5 and PK10, one otherwise), e.g. "12,3" → "1 2,3".
+        /// </summary>
+        public static string bet_record_format(int lottery_class, string content)
+        {
+            int size = lottery_class == (int)SSC.Entity.System.LotteryTemplate.ElevenX5 || lottery_class == (int)SSC.Entity.System.LotteryTemplate.PK10 ? 2 : 1;
+            string[] positions = content.Split(',');
+            for (int i = 0; i < positions.Length; i++)
+            {
+                positions[i] = string.Join(" ", BetNumbers(positions[i], size));
+            }
+            return string.Join(",", positions);
+        }
+
+        /// <summary>
+        /// 单式: one ticket of one-digit numbers, a position each, e.g. "12345" → "1,2,3,4,5".
+        /// </summary>
+        public static string bet_record_format2(string content)
+        {
+            return string.Join(",", BetNumbers(content.Replace(",", " "), 1));
+        }
+
+        /// <summary>
+        /// 11选5单式: one ticket of two-digit numbers, a position each, e.g. "010203" → "01,02,03".
+        /// </summary>
+        public static string bet_record_format3(string content)
+        {
+            return string.Join(",", BetNumbers(content.Replace(",", " "), 2));
+        }
+
+        private static string[] BetNumbers(string text, int size)
+        {
+            System.Collections.Generic.List<string> numbers = new System.Collections.Generic.List<string>();
+            foreach (string token in text.Split((char[])null, StringSplitOptions.RemoveEmptyEntries))
+            {
+                for (int i = 0; i < token.Length; i += size)
+                {
+                    numbers.Add(token.Substring(i, Math.Min(size, token.Length - i)));
+                }
+            }
+            return numbers.ToArray();
+        }
     }
 }

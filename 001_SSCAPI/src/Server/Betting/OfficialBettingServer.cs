@@ -1,5 +1,5 @@
-using paul;
-using paul.services;
+using mibelio;
+using mibelio.services;
 using SSC.Entity;
 using SSC.Entity.Common;
 using SSC.Entity.Models.APIViewModel.Lottery;
@@ -12,7 +12,6 @@ using System.Data;
 using System.Linq;
 using System.Text;
 using UULottery.Entity;
-using Utity.Models;
 
 namespace SSC.API.Server.Betting
 {
@@ -74,7 +73,7 @@ namespace SSC.API.Server.Betting
 
                 }
 
-                paul.Plan.LotteryPlan plan = new paul.Plan.LotteryPlan(lottery_id);
+                mibelio.Plan.LotteryPlan plan = new mibelio.Plan.LotteryPlan(lottery_id);
                 UULottery.Entity.LotterySchedule ls = plan.getCurrentLotterySchedule();
                 DateTime currentTime = weekTime;
                 // Here both ends of the window count, so a bet made exactly at StartTime or
@@ -99,7 +98,7 @@ namespace SSC.API.Server.Betting
                 string expect = plan.getNextExpectNumber();
 
 
-                paul.Services.db.Lucky28ServerLottery clsservermain = new paul.Services.db.Lucky28ServerLottery();
+                mibelio.Services.db.Lucky28ServerLottery clsservermain = new mibelio.Services.db.Lucky28ServerLottery();
                 bool boolSucc;
                 clsservermain.Login(token, lottery_id.ToString(), out boolSucc);
                 clsservermain.GetUser().onlineLast();
@@ -145,7 +144,7 @@ namespace SSC.API.Server.Betting
                 int money = Int32.Parse(model.bet_total_money);
                 string content = model.bet_content;
 
-                Lottery_Type_Model lt = paul.system.Lottery_type_Cache.getById(lottery_id);
+                Lottery_Type_Model lt = mibelio.system.Lottery_type_Cache.getById(lottery_id);
                 if (lt.template != "HK6")
                 {
                     return new ResultObj(false, null, "投注失败.请刷新页面,重新投注.");
@@ -179,13 +178,13 @@ namespace SSC.API.Server.Betting
                 // issue number.
                 if (lt.lottery_code == "5FHK6")
                 {
-                    paul.Plan.LotteryPlan plan = new paul.Plan.LotteryPlan(lottery_id);
+                    mibelio.Plan.LotteryPlan plan = new mibelio.Plan.LotteryPlan(lottery_id);
                     ls = plan.getCurrentLotterySchedule();
                     expect = plan.getNextExpectNumber();
                 }
                 else
                 {
-                    ls = paul.Plan.LotteryScheduleList.getXGLHCLotterySchedule();
+                    ls = mibelio.Plan.LotteryScheduleList.getXGLHCLotterySchedule();
                     expect = Convert.ToString(ls.IssueOrder);
                 }
 
@@ -207,7 +206,7 @@ namespace SSC.API.Server.Betting
                 int bet_total_money;
                 int.TryParse(model.bet_total_money, out bet_total_money);
                 bool boolSucc;
-                paul.services.LHCServerLottery LottoServerApi = new paul.services.LHCServerLottery();
+                mibelio.services.LHCServerLottery LottoServerApi = new mibelio.services.LHCServerLottery();
                 LottoServerApi.Login(token, Convert.ToString(lottery_id), out boolSucc);
                 LottoServerApi.GetUser().onlineLast();
                 // The 0 argument is passed as a fixed value in this position of the service call.
@@ -268,7 +267,7 @@ namespace SSC.API.Server.Betting
                 }
 
 
-                paul.Plan.LotteryPlan plan = new paul.Plan.LotteryPlan(lottery_id);
+                mibelio.Plan.LotteryPlan plan = new mibelio.Plan.LotteryPlan(lottery_id);
                 UULottery.Entity.LotterySchedule ls = plan.getCurrentLotterySchedule();
                 string expect = plan.getNextExpectNumber();
 
@@ -322,7 +321,7 @@ namespace SSC.API.Server.Betting
                 {
                     foreach (var item in bettingContent_bet)
                     {
-                        if (lotteryClassId == (int)SSC.Entity.System.LotteryClass.Y11X5)
+                        if (lotteryClassId == (int)SSC.Entity.System.LotteryTemplate.ElevenX5)
                         {
                             if ((HomeRule_id == 133) || HomeRule_id == 134)
                             {
@@ -366,11 +365,11 @@ namespace SSC.API.Server.Betting
 
                 // The home-rule id for a position bet is turned into the bet-type id of its
                 // lottery class. Other classes keep the home-rule id.
-                if (lotteryClassId == (int)SSC.Entity.System.LotteryClass.SSC && HomeRule_id == SSC.Entity.System.SSC_11X5_Home_Rule.定位胆)
+                if (lotteryClassId == (int)SSC.Entity.System.LotteryTemplate.SSC && HomeRule_id == SSC.Entity.System.SSC_11X5_Home_Rule.定位胆)
                 {
                     HomeRule_id = SSC.Entity.System.SSC_11X5_Bet_Type.定位胆;
                 }
-                else if (lotteryClassId == (int)SSC.Entity.System.LotteryClass.Y11X5 && HomeRule_id == SSC.Entity.System.SSC_11X5_Home_Rule.定位胆)
+                else if (lotteryClassId == (int)SSC.Entity.System.LotteryTemplate.ElevenX5 && HomeRule_id == SSC.Entity.System.SSC_11X5_Home_Rule.定位胆)
                 {
                     HomeRule_id = SSC.Entity.System.Lottery11x5BetType.定位胆;
                 }
@@ -378,7 +377,7 @@ namespace SSC.API.Server.Betting
 
                 ClsDatabase.CDBlottery_setting ClsMenu = new ClsDatabase.CDBlottery_setting();
                 string bet_bonus_begin = "0";
-                paul.services.serverLottery clsservermain = new paul.services.serverLottery();
+                mibelio.services.serverLottery clsservermain = new mibelio.services.serverLottery();
                 bool boolSucc;
                 clsservermain.Login(token, lottery_id.ToString(), out boolSucc);
                 // The user must be logged in here, because level_value feeds the bonus rate below.

@@ -38,5 +38,10 @@ namespace SSC.Entity.Models.APIViewModel.Lottery
 
         [Required(ErrorMessage = "下注内容不完整。错误代码:07!")]
         public string bet_content { get; set; }
+
+        /// <summary>
+        /// 玩法ID (lottery_setting bet_id); 六合彩 bets need it.
+        /// </summary>
+        public string bet_type_id { get; set; }
     }
 }
