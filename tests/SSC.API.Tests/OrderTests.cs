@@ -33,6 +33,21 @@ namespace SSC.API.Tests
             return orderId;
         }
 
+        /// <summary>
+        /// Places an official 后一直选 bet on lottery 1 through official-mode-bettng once its current
+        /// issue takes bets; returns the order id that bet-records shows for it.
+        /// </summary>
+        private static string OfficialBet(string jwt, string digit, int unit)
+        {
+            var plan = new mibelio.Plan.LotteryPlan(1);
+            for (var ls = plan.getCurrentLotterySchedule(); DateTime.Now <= ls.StartTime || (ls.EndTime - DateTime.Now).TotalSeconds < 15; ls = plan.getCurrentLotterySchedule())
+                Thread.Sleep(1000);
+            string inner = Newtonsoft.Json.JsonConvert.SerializeObject(new { rule_id = "12", bet_total_count = "1", unit_price = unit.ToString(), bet_content = digit });
+            var answer = Api.Post("lottery/official-mode-bettng", new { lottery_id = "1", bet_count = "1", bet_total_money = unit.ToString(), bet_content = inner }, jwt);
+            Assert.Equal(200, (int)answer["status_code"]);
+            return (string)Api.Get("order/bet-records?current_page=1", jwt)["result"]["betlist"][0]["order_id"];
+        }
+
         private static string RichMember(out string userId)
         {
             string jwt = Api.NewMember(out userId);
@@ -125,7 +140,7 @@ namespace SSC.API.Tests
             string userId;
             string jwt = RichMember(out userId);
             string kept = Bet(userId, "1|12|19.400-0|2|4|1 2");
-            string orderId = Bet(userId, "1|12|19.400-0|50|100|1 2");
+            string orderId = OfficialBet(jwt, "5", 100);
             Assert.Equal(104.0, Convert.ToDouble(User("money_dongjie", userId)));
             var answer = Api.Get("order/cancel-order?order_id=" + orderId, jwt);
             Assert.Equal(200, (int)answer["status_code"]);
