@@ -210,3 +210,53 @@ CREATE TABLE message (
 -- register without one are referred by it.
 INSERT INTO users (user_id, password, user_type, user_number, user_money, vip, register_time, update_time) VALUES
     ('demo01', '6E9BECE1914809FB8493146417E722F6', 1, '10214', 1000, 'VIP2', datetime('now','localtime','-60 days'), datetime('now','localtime','-60 days'));
+
+-- 应用 (the application jobs): news, promotions and some settled winning bets.
+-- 公告: news_type 1 = 一般公告, 2 = 弹窗公告; status 是 = shown.
+CREATE TABLE news (
+    id INTEGER PRIMARY KEY AUTOINCREMENT,
+    company_id INTEGER NOT NULL DEFAULT 1,
+    sort INTEGER NOT NULL DEFAULT 0,
+    news_title TEXT NOT NULL,
+    news_content TEXT NOT NULL,
+    status TEXT NOT NULL DEFAULT '是',
+    date_time TEXT NOT NULL,
+    news_type INTEGER NOT NULL DEFAULT 1
+);
+
+INSERT INTO news (sort, news_title, news_content, news_type, date_time) VALUES
+    (1, '系统维护通知', '本站将于每周二凌晨 02:00-04:00 进行例行维护，期间暂停投注。', 2, datetime('now','localtime','-1 days')),
+    (2, '防诈骗提醒', '本站客服不会索取您的登录密码或资金密码，请勿泄露。', 2, datetime('now','localtime','-3 days')),
+    (3, '春节假期安排', '福彩3D春节期间休市，恢复开奖时间另行通知。', 2, datetime('now','localtime','-10 days')),
+    (4, '新彩种上线', 'PC蛋蛋现已开放投注，每 5 分钟一期。', 1, datetime('now','localtime','-2 days')),
+    (5, '提款到账时间说明', '提款申请审核通过后一般 30 分钟内到账。', 1, datetime('now','localtime','-4 days')),
+    (6, '六合彩开奖时间', '香港六合彩每期开奖时间以官方公布为准。', 1, datetime('now','localtime','-6 days')),
+    (7, '绑定银行卡', '首次提款前请先绑定本人银行卡并设置资金密码。', 1, datetime('now','localtime','-8 days')),
+    (8, '撤单规则', '每位会员享有免费撤单次数，超出后按比例收取手续费。', 1, datetime('now','localtime','-12 days'));
+
+-- 优惠活动: status 是 = shown.
+CREATE TABLE promotion (
+    id INTEGER PRIMARY KEY AUTOINCREMENT,
+    sort INTEGER NOT NULL DEFAULT 0,
+    title TEXT NOT NULL,
+    small_pic_url TEXT NOT NULL DEFAULT '',
+    big_pic_url TEXT NOT NULL DEFAULT '',
+    active_time TEXT NOT NULL DEFAULT '',
+    active_object TEXT NOT NULL DEFAULT '',
+    profile TEXT NOT NULL DEFAULT '',
+    jump_url TEXT NOT NULL DEFAULT '',
+    status TEXT NOT NULL DEFAULT '是',
+    date_time TEXT NOT NULL
+);
+
+INSERT INTO promotion (sort, title, small_pic_url, big_pic_url, active_time, active_object, profile, jump_url, date_time) VALUES
+    (1, '新会员首存送 20%', 'http://127.0.0.1:8080/img/promo1_s.jpg', 'http://127.0.0.1:8080/img/promo1_b.jpg', '长期有效', '新注册会员', '首次存款即送存款金额 20% 彩金，最高 888 元。', 'http://127.0.0.1:8080/promotion/1', datetime('now','localtime','-20 days')),
+    (2, '每日签到领彩金', 'http://127.0.0.1:8080/img/promo2_s.jpg', 'http://127.0.0.1:8080/img/promo2_b.jpg', '每日 00:00-23:59', '全体会员', '当日投注满 100 元即可签到领取彩金。', 'http://127.0.0.1:8080/promotion/2', datetime('now','localtime','-15 days')),
+    (3, 'VIP 晋级礼金', 'http://127.0.0.1:8080/img/promo3_s.jpg', 'http://127.0.0.1:8080/img/promo3_b.jpg', '长期有效', 'VIP2 及以上会员', '晋级即送晋级礼金，等级越高礼金越多。', 'http://127.0.0.1:8080/promotion/3', datetime('now','localtime','-5 days'));
+
+-- 已派奖的中奖注单 (of seed-only user ids, for winner-informations)
+INSERT INTO lottery_bet (order_id, user_id, lottery_type, expect_number, bet_id, bet_content, bet_money, status, account, reward, open_number, date_time) VALUES
+    ('W0000000000001', 'lucky888', 1, strftime('%Y%m%d','now','localtime','-1 day') || '288', 1, '1,7,4,4,9', 2, '是', 19498, 19500, '1,7,4,4,9', datetime('now','localtime','start of day','-2 minutes')),
+    ('W0000000000002', 'wanglei01', 5, strftime('%Y%m%d','now','localtime','-1 day') || '144', 2, '07 02 10', 20, '是', 1150, 1170, '07,02,10,04,08', datetime('now','localtime','start of day','-3 minutes')),
+    ('W0000000000003', 'happy2026', 20, strftime('%Y%m%d','now','localtime','-1 day') || '288', 3, '08', 100, '是', 880, 980, '08,01,06,10,02,05,03,07,04,09', datetime('now','localtime','start of day','-1 minutes')),
+    ('W0000000000004', 'lucky888', 10, strftime('%Y%m%d','now','localtime','-1 day') || '001', 1, '2,6,9', 1, '是', 999, 1000, '2,6,9', datetime('now','localtime','start of day','-40 minutes'));

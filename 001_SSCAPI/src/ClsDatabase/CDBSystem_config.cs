@@ -13,5 +13,23 @@ namespace ClsDatabase
             object value = Scalar("SELECT value FROM system_config WHERE name = @p0", name);
             return value == null ? null : value.ToString();
         }
+
+        /// <summary>
+        /// The values of several settings by name. With skipMissing a setting missing from the
+        /// table is left out of the dictionary; without it, it is there with null.
+        /// </summary>
+        public System.Collections.Generic.Dictionary<string, string> GetInfo(bool skipMissing, string[] names)
+        {
+            var values = new System.Collections.Generic.Dictionary<string, string>();
+            foreach (string name in names)
+            {
+                string value = GetInfo(name);
+                if (value != null || !skipMissing)
+                {
+                    values[name] = value;
+                }
+            }
+            return values;
+        }
     }
 }

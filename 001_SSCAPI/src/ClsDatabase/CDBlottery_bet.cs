@@ -27,5 +27,13 @@ namespace ClsDatabase
         {
             return Query("SELECT * FROM lottery_bet WHERE user_id = @p0 AND lottery_type = @p1 AND lottery_pan = @p2 ORDER BY id DESC LIMIT 5", user_id, lottery_id, lottery_pan);
         }
+
+        /// <summary>
+        /// 最新中奖注单: the latest count settled bets that won at least minReward, newest first.
+        /// </summary>
+        public DataTable GetTopBetWinner(int count, int minReward)
+        {
+            return Query("SELECT * FROM lottery_bet WHERE status = '是' AND open_number <> '' AND reward >= @p1 AND reward > 0 ORDER BY date_time DESC, id DESC LIMIT @p0", count, minReward);
+        }
     }
 }

@@ -15,13 +15,12 @@ using System.Reflection;
 using Utity;
 using Utity.Common;
 using Utity.Entity;
-using Utity.Models;
-using BraveNo.Entity;
 
 using log4net;
 
 using ssc.lottery;
 using mibelio.user;
+using UULottery.Entity;
 
 namespace SSC.API.Service
 {
@@ -49,10 +48,10 @@ namespace SSC.API.Service
                 List<object> listOther = new List<object>();
 
                 ssc.lottery.LotteryInfo lotteryInfo = new ssc.lottery.LotteryInfo();
-                List<Lottery_Info> listLotteryInfo = lotteryInfo.GetAllLotteryOpenInfo();
+                List<SSC.Entity.Models.ViewModel.LotteryInfo> listLotteryInfo = lotteryInfo.GetAllLotteryOpenInfo();
 
                 //已经开奖的彩种
-                Lottery_Info opened_lottery;
+                SSC.Entity.Models.ViewModel.LotteryInfo opened_lottery;
 
                 // Each open lottery row becomes one menu entry; the row's "template" column alone
                 // decides which family list it lands in.
@@ -348,7 +347,7 @@ namespace SSC.API.Service
                             {
                                 lotteryName = Convert.ToString(CMobileUtil.GetLotteryName(Convert.ToInt32(dr["lottery_type"]))), //彩种名称
                                 expectNumber = Convert.ToString(dr["expect_number"]), //期数
-                                loginName = CStaticUtitl.FormatUserId(Convert.ToString(dr["user_id"])), //用户名
+                                loginName = SSC.Entity.Common.SystemTool.FormatUserId(Convert.ToString(dr["user_id"])), //用户名
                                 betContent = Convert.ToString(dr["bet_content"]), //下注内容
                                 rewardAmount = Convert.ToDecimal(dr["reward"]) //中奖金额
                             });

@@ -1,0 +1,56 @@
+using System;
+using System.Collections.Generic;
+
+namespace Utity.Common
+{
+    /// <summary>
+    /// 进程内缓存, shared by all requests of the application; an entry ends at its absolute
+    /// expiry, or earlier when it has a sliding expiry and was not read for that long.
+    /// </summary>
+    public class WebCacheHelper
+    {
+        private class Entry
+        {
+            public object Value;
+            public DateTime AbsoluteExpiration;
+            public TimeSpan SlidingExpiration;
+            public DateTime LastRead;
+        }
+
+        private static readonly Dictionary<string, Entry> cache = new Dictionary<string, Entry>();
+
+        /// <summary>
+        /// The cached value, or default(T) when the key is missing, expired or of another type.
+        /// </summary>
+        public T Get<T>(string key)
+        {
+            lock (cache)
+            {
+                Entry entry;
+                if (!cache.TryGetValue(key, out entry))
+                {
+                    return default(T);
+                }
+                DateTime now = DateTime.Now;
+                if (now >= entry.AbsoluteExpiration || (entry.SlidingExpiration > TimeSpan.Zero && now - entry.LastRead >= entry.SlidingExpiration))
+                {
+                    cache.Remove(key);
+                    return default(T);
+                }
+                entry.LastRead = now;
+                return entry.Value is T ? (T)entry.Value : default(T);
+            }
+        }
+
+        /// <summary>
+        /// Caches the value until absoluteExpiration (slidingExpiration TimeSpan.Zero: no sliding expiry).
+        /// </summary>
+        public void Set(string key, object value, DateTime absoluteExpiration, TimeSpan slidingExpiration)
+        {
+            lock (cache)
+            {
+                cache[key] = new Entry() { Value = value, AbsoluteExpiration = absoluteExpiration, SlidingExpiration = slidingExpiration, LastRead = DateTime.Now };
+            }
+        }
+    }
+}
