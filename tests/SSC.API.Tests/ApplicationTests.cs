@@ -138,7 +138,7 @@ namespace SSC.API.Tests
             var last = plan.getLotterySchedule("20260301288");
             Assert.Equal(new DateTime(2026, 3, 2), last.AnnounceTime);
             Assert.Equal(new DateTime(2026, 3, 1, 0, 5, 0), plan.getLotterySchedule("20260301001").AnnounceTime);
-            foreach (string bad in new[] { null, "", "2026030100", "202603010001", "20260301000", "20260301289", "20261301001", "2026O301001", "20260301-01" })
+            foreach (string bad in new[] { null, "", "2026030100", "202603010001", "20260301000", "20260301289", "20261301001", "2026O301001", "20260301-01", "20260301+01", "20260301 01" })
                 Assert.Null(plan.getLotterySchedule(bad));
             Assert.Equal(new DateTime(2026, 3, 2), new LotteryPlan(10).getLotterySchedule("20260301001").AnnounceTime);
 

@@ -81,7 +81,7 @@ namespace mibelio.Plan
             int order;
             if (string.IsNullOrEmpty(expect) || expect.Length != 8 + orderDigits
                 || !DateTime.TryParseExact(expect.Substring(0, 8), "yyyyMMdd", null, System.Globalization.DateTimeStyles.None, out day)
-                || !int.TryParse(expect.Substring(8), out order) || order < 1 || order > issueCount)
+                || !int.TryParse(expect.Substring(8), System.Globalization.NumberStyles.None, null, out order) || order < 1 || order > issueCount)
             {
                 return null;
             }
