@@ -34,5 +34,23 @@ namespace ClsDatabase
             }
             return value;
         }
+
+        /// <summary>
+        /// The values of several settings by name. With skipMissing a setting missing from the
+        /// table is left out of the dictionary; without it, it is there with null.
+        /// </summary>
+        public System.Collections.Generic.Dictionary<string, string> GetInfo(bool skipMissing, string[] names)
+        {
+            var values = new System.Collections.Generic.Dictionary<string, string>();
+            foreach (string name in names)
+            {
+                string value = GetInfo(name);
+                if (value != null || !skipMissing)
+                {
+                    values[name] = value;
+                }
+            }
+            return values;
+        }
     }
 }

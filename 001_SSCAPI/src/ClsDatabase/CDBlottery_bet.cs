@@ -116,5 +116,13 @@ namespace ClsDatabase
                 + "VALUES (@p0, @p1, @p2, @p3, @p4, @p5, @p6, @p7, @p8, @p9, @p10, @p11, '否', @p12, datetime('now','localtime'))",
                 order_id, user_id, lottery_type, expect_number, bet_id, bet_content, bet_money, bet_record, bet_record_bz, bet_mode, odds, lottery_pan, open_number);
         }
+
+        /// <summary>
+        /// 最新中奖注单: the latest count settled bets that won at least minReward, newest first.
+        /// </summary>
+        public DataTable GetTopBetWinner(int count, int minReward)
+        {
+            return Query("SELECT * FROM lottery_bet WHERE status = '是' AND open_number <> '' AND reward >= @p1 AND reward > 0 ORDER BY date_time DESC, id DESC LIMIT @p0", count, minReward);
+        }
     }
 }
