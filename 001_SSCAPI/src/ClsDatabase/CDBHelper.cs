@@ -15,12 +15,21 @@ namespace ClsDatabase
         /// </summary>
         public List<LotteryInfo> GetLottery_Info(int lottery_id, int count)
         {
+            return ToLotteryInfo(new CDBLottery_info().QueryOpenNumberById(lottery_id, count));
+        }
+
+        /// <summary>
+        /// Draw rows of lottery_info (with lottery_name where the query joins it) as LotteryInfo.
+        /// </summary>
+        public static List<LotteryInfo> ToLotteryInfo(DataTable dt)
+        {
             List<LotteryInfo> list = new List<LotteryInfo>();
-            foreach (DataRow dr in new CDBLottery_info().QueryOpenNumberById(lottery_id, count).Rows)
+            foreach (DataRow dr in dt.Rows)
             {
                 list.Add(new LotteryInfo()
                 {
                     id = Convert.ToString(dr["id"]),
+                    lottery_name = dt.Columns.Contains("lottery_name") ? Convert.ToString(dr["lottery_name"]) : null,
                     lottery_type = Convert.ToString(dr["lottery_type"]),
                     expect_number = Convert.ToString(dr["expect_number"]),
                     open_number = Convert.ToString(dr["open_number"]),

@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.Data;
 using ClsDatabase;
@@ -17,20 +16,7 @@ namespace ssc.lottery
         {
             DataTable dt = new CDBServer().Query(@"SELECT i.*, t.lottery_name FROM lottery_info i JOIN lottery_type t ON t.lottery_id = i.lottery_type
                 WHERE i.id = (SELECT id FROM lottery_info WHERE lottery_type = i.lottery_type ORDER BY open_time DESC, id DESC LIMIT 1)");
-            List<SSC.Entity.Models.ViewModel.LotteryInfo> list = new List<SSC.Entity.Models.ViewModel.LotteryInfo>();
-            foreach (DataRow dr in dt.Rows)
-            {
-                list.Add(new SSC.Entity.Models.ViewModel.LotteryInfo()
-                {
-                    id = Convert.ToString(dr["id"]),
-                    lottery_name = Convert.ToString(dr["lottery_name"]),
-                    lottery_type = Convert.ToString(dr["lottery_type"]),
-                    expect_number = Convert.ToString(dr["expect_number"]),
-                    open_number = Convert.ToString(dr["open_number"]),
-                    open_time = Convert.ToString(dr["open_time"])
-                });
-            }
-            return list;
+            return CDBHelper.ToLotteryInfo(dt);
         }
     }
 }
