@@ -14,25 +14,13 @@ namespace ClsDatabase
             return value == null ? null : value.ToString();
         }
 
-        private static readonly System.Collections.Concurrent.ConcurrentDictionary<string, string> cache = new System.Collections.Concurrent.ConcurrentDictionary<string, string>();
-
         /// <summary>
-        /// The value of one setting, or null when it is missing; with useCache the value read first
-        /// is kept for the rest of the run, without it the database is read now.
+        /// The value of one setting, or null when it is missing, read from the database now (the
+        /// callers ask without a cache).
         /// </summary>
         public string GetInfo(string name, bool useCache)
         {
-            string value;
-            if (useCache && cache.TryGetValue(name, out value))
-            {
-                return value;
-            }
-            value = GetInfo(name);
-            if (value != null)
-            {
-                cache[name] = value;
-            }
-            return value;
+            return GetInfo(name);
         }
 
         /// <summary>

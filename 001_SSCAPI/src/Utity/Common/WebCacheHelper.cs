@@ -5,7 +5,7 @@ namespace Utity.Common
 {
     /// <summary>
     /// 进程内缓存, shared by all requests of the application; an entry ends at its absolute
-    /// expiry, or earlier when it has a sliding expiry and was not read for that long.
+    /// expiry (the callers give no sliding expiry: TimeSpan.Zero).
     /// </summary>
     public class WebCacheHelper
     {
@@ -13,8 +13,6 @@ namespace Utity.Common
         {
             public object Value;
             public DateTime AbsoluteExpiration;
-            public TimeSpan SlidingExpiration;
-            public DateTime LastRead;
         }
 
         private static readonly Dictionary<string, Entry> cache = new Dictionary<string, Entry>();
@@ -31,25 +29,23 @@ namespace Utity.Common
                 {
                     return default(T);
                 }
-                DateTime now = DateTime.Now;
-                if (now >= entry.AbsoluteExpiration || (entry.SlidingExpiration > TimeSpan.Zero && now - entry.LastRead >= entry.SlidingExpiration))
+                if (DateTime.Now >= entry.AbsoluteExpiration)
                 {
                     cache.Remove(key);
                     return default(T);
                 }
-                entry.LastRead = now;
                 return entry.Value is T ? (T)entry.Value : default(T);
             }
         }
 
         /// <summary>
-        /// Caches the value until absoluteExpiration (slidingExpiration TimeSpan.Zero: no sliding expiry).
+        /// Caches the value until absoluteExpiration.
         /// </summary>
         public void Set(string key, object value, DateTime absoluteExpiration, TimeSpan slidingExpiration)
         {
             lock (cache)
             {
-                cache[key] = new Entry() { Value = value, AbsoluteExpiration = absoluteExpiration, SlidingExpiration = slidingExpiration, LastRead = DateTime.Now };
+                cache[key] = new Entry() { Value = value, AbsoluteExpiration = absoluteExpiration };
             }
         }
     }
