@@ -153,6 +153,18 @@ namespace SSC.API.Tests
         }
 
         [Fact]
+        public void CancelOrderCancelsAnHK6BetWhileItsListedDrawIsOpen()
+        {
+            string userId;
+            string jwt = RichMember(out userId);
+            var bet = Api.Post("lottery/official-mode-bettng", new { lottery_id = "12", bet_type_id = "1", bet_count = "2", bet_total_money = "20", bet_content = "07,33" }, jwt);
+            Assert.Equal(200, (int)bet["status_code"]);
+            string orderId = (string)Api.Get("order/bet-records?current_page=1", jwt)["result"]["betlist"][0]["order_id"];
+            Assert.Equal(200, (int)Api.Get("order/cancel-order?order_id=" + orderId, jwt)["status_code"]);
+            Assert.Equal(0.0, Convert.ToDouble(User("money_dongjie", userId)));
+        }
+
+        [Fact]
         public void CancelsAreFreeWhileFreeCancelsRemainThenCostTheFee()
         {
             string userId;

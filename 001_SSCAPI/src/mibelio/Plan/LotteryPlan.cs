@@ -9,7 +9,8 @@ namespace mibelio.Plan
     /// 开奖计划: a lottery draws issue_count times a day, the first draw interval_seconds after
     /// begin_time and then every interval_seconds; betting on an issue runs from the draw before
     /// it until stop_seconds before its own draw. The issue number is the draw day as yyyyMMdd
-    /// followed by the issue order, zero-padded to order_digits.
+    /// followed by the issue order, zero-padded to order_digits. 香港六合彩 (lottery 12) has no plan
+    /// row: it draws on the listed dates of lhc_schedule.
     /// </summary>
     public class LotteryPlan
     {
@@ -18,10 +19,16 @@ namespace mibelio.Plan
         private readonly int issueCount;
         private readonly int stopSeconds;
         private readonly int orderDigits;
+        private readonly bool listed;
 
         public LotteryPlan(int lottery_id)
         {
             DataRow dr = new CDBServer().QueryRow("SELECT * FROM lottery_plan WHERE lottery_type = @p0", lottery_id);
+            listed = dr == null && lottery_id == (int)UULottery.utils.Constants.Lottery.LotteryID.HONG_KONG_LIU_HE_CAI;
+            if (listed)
+            {
+                return;
+            }
             if (dr == null)
             {
                 throw new ArgumentException("no draw plan for lottery " + lottery_id);
@@ -48,10 +55,14 @@ namespace mibelio.Plan
 
         /// <summary>
         /// The issue now taken for betting: the first whose draw is still to come, today's or
-        /// else the first of the next day.
+        /// else the first of the next day; for a listed lottery the listed draw open now.
         /// </summary>
         public LotterySchedule getCurrentLotterySchedule()
         {
+            if (listed)
+            {
+                return LotteryScheduleList.getXGLHCLotterySchedule();
+            }
             DateTime now = CDBServer.GetServerCurrentTime();
             DateTime day = now.Date;
             double sinceBegin = (now - day - beginTime).TotalSeconds;
@@ -77,6 +88,10 @@ namespace mibelio.Plan
         /// </summary>
         public LotterySchedule getLotterySchedule(string expect)
         {
+            if (listed)
+            {
+                return LotteryScheduleList.getXGLHCLotterySchedule(expect);
+            }
             DateTime day;
             int order;
             if (string.IsNullOrEmpty(expect) || expect.Length != 8 + orderDigits

@@ -15,8 +15,20 @@ namespace mibelio.Plan
         /// </summary>
         public static LotterySchedule getXGLHCLotterySchedule()
         {
-            DataRow dr = new CDBServer().QueryRow(
-                "SELECT * FROM lhc_schedule WHERE start_time <= datetime('now','localtime') AND end_time > datetime('now','localtime') ORDER BY announce_time LIMIT 1");
+            return Listed("start_time <= datetime('now','localtime') AND end_time > datetime('now','localtime') ORDER BY announce_time LIMIT 1");
+        }
+
+        /// <summary>
+        /// 香港六合彩: the listed draw whose issue number is expect, or null when none is.
+        /// </summary>
+        public static LotterySchedule getXGLHCLotterySchedule(string expect)
+        {
+            return Listed("issue_order = @p0", expect);
+        }
+
+        private static LotterySchedule Listed(string condition, params object[] args)
+        {
+            DataRow dr = new CDBServer().QueryRow("SELECT * FROM lhc_schedule WHERE " + condition, args);
             if (dr == null)
             {
                 return null;
