@@ -73,7 +73,7 @@ namespace mibelio.services
             }
             if (lottery_id != (int)LotteryType.MMC)
             {
-                LotterySchedule ls = lottery_id == (int)LotteryType.HK6 ? LotteryScheduleList.getXGLHCLotterySchedule() : new LotteryPlan(lottery_id).getCurrentLotterySchedule();
+                LotterySchedule ls = new LotteryPlan(lottery_id).getCurrentLotterySchedule();
                 if (ls == null || ls.Expect_number != expect)
                 {
                     return "投注失败,期号错误,请返回等待下一期!";
