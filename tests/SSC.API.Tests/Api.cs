@@ -83,6 +83,21 @@ namespace SSC.API.Tests
         }
 
         /// <summary>
+        /// Waits until the lottery's current issue takes bets for 15 s more, by the server's clock:
+        /// it has whole seconds, and a bet at StartTime itself is refused.
+        /// </summary>
+        public static void WaitOpen(int lottery_id)
+        {
+            while (true)
+            {
+                var ls = new mibelio.Plan.LotteryPlan(lottery_id).getCurrentLotterySchedule();
+                var now = ClsDatabase.CDBServer.GetServerCurrentTime();
+                if (now > ls.StartTime && (ls.EndTime - now).TotalSeconds > 15) return;
+                System.Threading.Thread.Sleep(1000);
+            }
+        }
+
+        /// <summary>
         /// Runs SQL against the test database, for arranging what no route sets (money, draws).
         /// </summary>
         public static object Sql(string sql, params object[] args)

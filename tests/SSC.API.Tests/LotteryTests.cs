@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Threading;
 using mibelio.Plan;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -16,18 +15,6 @@ namespace SSC.API.Tests
             string jwt = Api.NewMember(out userId);
             Api.Sql("UPDATE users SET user_money = @p0, level_value = @p1 WHERE user_id = @p2", money, level_value, userId);
             return jwt;
-        }
-
-        /// <summary>Waits until the lottery's current issue takes bets for 15 s more.</summary>
-        private static void WaitOpen(int lottery_id)
-        {
-            while (true)
-            {
-                var ls = new LotteryPlan(lottery_id).getCurrentLotterySchedule();
-                var now = ClsDatabase.CDBServer.GetServerCurrentTime();
-                if (now > ls.StartTime && (ls.EndTime - now).TotalSeconds > 15) return;
-                Thread.Sleep(1000);
-            }
         }
 
         private static JObject Official(string jwt, int lottery_id, string rule, string content, int count, double unit)
@@ -110,7 +97,7 @@ namespace SSC.API.Tests
         {
             string userId;
             string jwt = Member(100, out userId);
-            WaitOpen(1);
+            Api.WaitOpen(1);
             var result = Official(jwt, 1, "12", "5", 1, 2)["result"];
             Assert.Equal(2m, (decimal)result["dongjie_money"]);
             Assert.Equal(98m, (decimal)result["money"]);
@@ -123,7 +110,7 @@ namespace SSC.API.Tests
         public void OfficialBetsAreRefusedTooSoonBeyondTheMoneyOrWithLetters()
         {
             string jwt = Member(10, out _);
-            WaitOpen(1);
+            Api.WaitOpen(1);
             Assert.Equal(200, (int)Official(jwt, 1, "1", "1,2,3,4,5", 1, 2)["status_code"]);
             Assert.Equal("您下注速度太快,请稍等下注,请返回", (string)Official(jwt, 1, "1", "1,2,3,4,5", 1, 2)["error"]["error_message"]);
             Assert.Equal("您的可用余额不足,请充值后再投注!", (string)Official(Member(10, out _), 1, "1", "1,2,3,4,5", 6, 2)["error"]["error_message"]);
@@ -145,7 +132,7 @@ namespace SSC.API.Tests
         {
             string userId;
             string jwt = Member(100, out userId);
-            WaitOpen(19);
+            Api.WaitOpen(19);
             var result = Api.Post("lottery/official-mode-bettng", new { lottery_id = "19", bet_count = "2", bet_total_money = "10", bet_content = "13,14" }, jwt)["result"];
             Assert.Equal(10m, (decimal)result["dongjie_money"]);
             Assert.Equal("19|1|9.800-0|5|10|13,14 和值", Bet(userId, "bet_record || ' ' || bet_content"));
@@ -156,7 +143,7 @@ namespace SSC.API.Tests
         {
             string userId;
             string jwt = Member(100, out userId);
-            WaitOpen(1);
+            Api.WaitOpen(1);
             string issue = (string)Api.Get("lottery/current-schedule-issue-number?lottery_id=1", jwt)["result"]["expect_number"];
             var bets = new[] { new { game = "14", contents = "5", odds = 19.5, amount = 2.0, betCount = 1 }, new { game = "80", contents = "牛5", odds = 10.0, amount = 3.0, betCount = 1 } };
             var result = Api.Post("lottery/credit-mode-bettng", new { lottery_name = "CQSSC", issue_number = issue, bets }, jwt)["result"];

@@ -39,10 +39,7 @@ namespace SSC.API.Tests
         /// </summary>
         private static string OfficialBet(string jwt, string digit, int unit)
         {
-            var plan = new mibelio.Plan.LotteryPlan(1);
-            // The server's clock has whole seconds, and a bet at StartTime itself is refused.
-            for (var ls = plan.getCurrentLotterySchedule(); ClsDatabase.CDBServer.GetServerCurrentTime() <= ls.StartTime || (ls.EndTime - DateTime.Now).TotalSeconds < 15; ls = plan.getCurrentLotterySchedule())
-                Thread.Sleep(1000);
+            Api.WaitOpen(1);
             string inner = Newtonsoft.Json.JsonConvert.SerializeObject(new { rule_id = "12", bet_total_count = "1", unit_price = unit.ToString(), bet_content = digit });
             var answer = Api.Post("lottery/official-mode-bettng", new { lottery_id = "1", bet_count = "1", bet_total_money = unit.ToString(), bet_content = inner }, jwt);
             Assert.Equal(200, (int)answer["status_code"]);
