@@ -28,7 +28,7 @@ namespace SSC.API.Tests
         }
 
         [Fact]
-        public void CreateAccountRefusesATakenIdAnUnequalConfirmAndAnEmptyBody()
+        public void CreateAccountRefusesATakenIdAnUnequalConfirmALongWechatAndAnEmptyBody()
         {
             string userId;
             Api.NewMember(out userId);
@@ -36,6 +36,8 @@ namespace SSC.API.Tests
             Assert.Equal(403, (int)taken["status_code"]);
             var unequal = Api.Post("account/create-account", new { user_id = "other" + userId, password = "abc12345", password_confirm = "abc12346", mobile = "13812345678" });
             Assert.Equal("两次密码不一致", (string)unequal["error"]["message"]);
+            var longWechat = Api.Post("account/create-account", new { user_id = "wx" + userId, password = "abc12345", password_confirm = "abc12345", mobile = "13812345678", wechat = "abcdefghijklmnopqrstuvwxy" });
+            Assert.Equal("微信号码不正确，以字母开头，由6-20位字母，数字，减号，下划线组成", (string)longWechat["error"]["message"]);
             var empty = Api.Read(Api.Send(HttpMethod.Post, "account/create-account"));
             Assert.Equal(403, (int)empty["status_code"]);
             Assert.Equal("条件不完整!", (string)empty["error"]["message"]);

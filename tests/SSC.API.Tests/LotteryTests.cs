@@ -161,6 +161,16 @@ namespace SSC.API.Tests
             var rates = Api.Get("lottery/lottery-rates?lottery_id=1", Member(0, out _, 0.01))["result"];
             Assert.Equal("19.7", (string)rates.First(r => (string)r["betid"] == "12")["odds"]);
             Assert.Contains("牛牛:10.1", (string)rates.First(r => (string)r["betid"] == "80")["extralodds"]);
+            // A 快乐8 lottery, which has no odds set, is not taken for PC蛋蛋.
+            Api.Sql("INSERT INTO lottery_type (lottery_id, lottery_name, lottery_code, template, is_open) VALUES (99, '北京快乐8', 'BJKL8', 'KL8', '否')");
+            try
+            {
+                Assert.Empty(Api.Get("lottery/lottery-rates?lottery_id=99", Member(0, out _))["result"]);
+            }
+            finally
+            {
+                Api.Sql("DELETE FROM lottery_type WHERE lottery_id = 99");
+            }
         }
     }
 }

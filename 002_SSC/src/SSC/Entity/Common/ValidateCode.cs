@@ -96,7 +96,8 @@ namespace SSC.Entity.Common
             //先用白色填充整个图片
             g.Clear(Color.White);
             //绘制边框
-            g.DrawRectangle(new Pen(Color.LightGray, 1), 0, 0, ImageWidth - 1, (20 - 1));
+            Pen border = new Pen(Color.LightGray, 1);
+            g.DrawRectangle(border, 0, 0, ImageWidth - 1, (20 - 1));
             //设置输入字体样式
             Font ft = new Font("Arial", 10);
             Random RandomNum_First = new Random();
@@ -109,6 +110,7 @@ namespace SSC.Entity.Common
                 // Each digit sits in its 13 px cell with a jitter of 0-2 px on both axes.
                 Point thePos = new Point((i * 13) + 1 + RandomNum_First.Next(3), 1 + RandomNum_First.Next(3));
                 g.DrawString(fstr, ft, newBrush, thePos);
+                newBrush.Dispose();
             }
             //图象保存到MemoryStream中
             MemoryStream ms = new MemoryStream();
@@ -118,6 +120,8 @@ namespace SSC.Entity.Common
             //释放画布
             byte[] imgdata = ms.ToArray();
             g.Dispose();
+            border.Dispose();
+            ft.Dispose();
             img.Dispose();
             ms.Dispose();
             return imgdata;

@@ -74,7 +74,7 @@ namespace SSC.Entity.System
         HK6,
         K3,
         PCEGG,
-        KL8 = 6,
+        KL8 = 7,
         PK10 = 10,
         GXKLSF = 12,
     }

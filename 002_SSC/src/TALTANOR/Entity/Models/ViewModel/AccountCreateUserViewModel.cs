@@ -23,13 +23,13 @@ namespace TALTANOR.Entity.Models.ViewModel
         /// Three-digit prefix plus eight digits gives an eleven-digit number; null or empty passes
         /// because this field is not Required.
         /// </summary>
-        [RegularExpression("^((13[0-9])|(14[5|7])|(15([0-3]|[5-9]))|(18[0,5-9]))\\d{8}$", ErrorMessage = "手机号码不正确")]
+        [RegularExpression("^((13[0-9])|(14[57])|(15([0-3]|[5-9]))|(18[05-9]))\\d{8}$", ErrorMessage = "手机号码不正确")]
         public string mobile { get; set; }
 
         [RegularExpression("^([A-Za-z0-9_\\-\\.])+\\@([A-Za-z0-9_\\-\\.])+\\.([A-Za-z]{2,4})$", ErrorMessage = "邮箱地址格式不正确")]
         public string email { get; set; }
 
-        [RegularExpression("^[a-zA-Z]([-_a-zA-Z0-9]{5,19})+$", ErrorMessage = "微信号码不正确，以字母开头，由6-20位字母，数字，减号，下划线组成")]
+        [RegularExpression("^[a-zA-Z][-_a-zA-Z0-9]{5,19}$", ErrorMessage = "微信号码不正确，以字母开头，由6-20位字母，数字，减号，下划线组成")]
         public string wechat { get; set; }
 
         /// <summary>

@@ -19,7 +19,7 @@ namespace SSC.Entity.Models.APIViewModel.User
         /// </summary>
         [Required(ErrorMessage = "请输入手机号码!")]
         [StringLength(20, MinimumLength = 10, ErrorMessage = "手机号码不正确")]
-        [RegularExpression(@"^((13[0-9])|(14[5|7])|(15([0-3]|[5-9]))|(18[0,5-9]))\d{8}$", ErrorMessage = "手机号码不正确")]
+        [RegularExpression(@"^((13[0-9])|(14[57])|(15([0-3]|[5-9]))|(18[05-9]))\d{8}$", ErrorMessage = "手机号码不正确")]
         public string phone { get; set; }
 
         /// <summary>

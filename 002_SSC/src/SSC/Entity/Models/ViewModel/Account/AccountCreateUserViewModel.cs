@@ -25,7 +25,7 @@ namespace SSC.Entity.Models.ViewModel.Account
 
 
         [Required(ErrorMessage = "手机号码为必填")]
-        [RegularExpression(@"^((13[0-9])|(14[5|7])|(15([0-3]|[5-9]))|(18[0,5-9]))\d{8}$", ErrorMessage = "手机号码不正确")]
+        [RegularExpression(@"^((13[0-9])|(14[57])|(15([0-3]|[5-9]))|(18[05-9]))\d{8}$", ErrorMessage = "手机号码不正确")]
         public string mobile { get; set; }
 
         /// <summary>
@@ -37,7 +37,7 @@ namespace SSC.Entity.Models.ViewModel.Account
         /// <summary>
         /// Optional. A present value must start with a letter.
         /// </summary>
-        [RegularExpression(@"^[a-zA-Z]([-_a-zA-Z0-9]{5,19})+$", ErrorMessage = "微信号码不正确，以字母开头，由6-20位字母，数字，减号，下划线组成")]
+        [RegularExpression(@"^[a-zA-Z][-_a-zA-Z0-9]{5,19}$", ErrorMessage = "微信号码不正确，以字母开头，由6-20位字母，数字，减号，下划线组成")]
         public string wechat { get; set; }
 
         /// <summary>
