@@ -91,6 +91,8 @@ namespace SSC.API.Tests
             Assert.Equal("9.700", (string)record["unit_payment_price"]);
             Assert.Equal("0123456789...", (string)record["bet_number"]);
             Assert.Equal("R", (string)record["bet_mode_name"]);
+            string fiveParts = Bet(userId, "1|12|19.400-0|2|4");
+            Assert.Equal(200, (int)Api.Get("order/bet-record?order_id=" + fiveParts, jwt)["status_code"]);
             string other = Api.NewMember(out otherId);
             Assert.Empty(Api.Get("order/bet-record?order_id=" + orderId, other)["result"]["betlist"]);
         }
@@ -106,7 +108,9 @@ namespace SSC.API.Tests
             Api.Sql("UPDATE lottery_bet SET status = '是', open_number = '1,2,3,4,5' WHERE order_id = @p0", settled);
             Api.Sql("UPDATE lottery_bet SET status = '是' WHERE order_id = @p0", cancelled);
             string today = DateTime.Now.ToString("yyyy-MM-dd");
-            var rows = Api.Post("order/user-bet-record", new { begin_date = today, end_date = today }, jwt)["result"]["svrLogs"];
+            var result = Api.Post("order/user-bet-record", new { begin_date = today, end_date = today }, jwt)["result"];
+            Assert.Equal(1, (int)result["totalPage"]);
+            var rows = result["svrLogs"];
             Assert.Equal(new[] { "已撤单", "已结算", "未结算" }, rows.Select(r => (string)r["order_status"]).ToArray());
             Assert.Equal(open, (string)rows[2]["order_id"]);
             Assert.Equal("19.40/9.70", (string)rows[2]["return_point"]);

@@ -63,9 +63,9 @@ namespace ClsDatabase
         /// <summary>
         /// 个人游戏记录: one page (newest first) of the member's bets of one pan placed from bdate to
         /// edate; lottery_id (empty: every lottery) and order_status (empty: all; 未结算 unsettled,
-        /// 已结算 settled with a draw, 已撤单 cancelled) narrow it.
+        /// 已结算 settled with a draw, 已撤单 cancelled) narrow it; total_count counts all its rows.
         /// </summary>
-        public DataTable loadUserLetteryBet(string user_id, System.DateTime bdate, System.DateTime edate, int page_size, int current_page, string lottery_id, string lottery_pan, string order_status)
+        public DataTable loadUserLetteryBet(string user_id, System.DateTime bdate, System.DateTime edate, int page_size, int current_page, string lottery_id, string lottery_pan, string order_status, out int total_count)
         {
             string sql = "SELECT * FROM lottery_bet WHERE user_id = @p0 AND lottery_pan = @p1 AND date_time >= @p2 AND date_time <= @p3";
             if (!string.IsNullOrWhiteSpace(lottery_id))
@@ -84,9 +84,11 @@ namespace ClsDatabase
                     sql += " AND status = '是' AND open_number = ''";
                     break;
             }
+            object[] args = { user_id, lottery_pan, bdate.ToString("yyyy-MM-dd HH:mm:ss"), edate.ToString("yyyy-MM-dd HH:mm:ss"),
+                lottery_id, page_size, (current_page - 1) * page_size };
+            total_count = System.Convert.ToInt32(Scalar("SELECT COUNT(*) FROM (" + sql + ")", args));
             sql += " ORDER BY id DESC LIMIT @p5 OFFSET @p6";
-            return Query(sql, user_id, lottery_pan, bdate.ToString("yyyy-MM-dd HH:mm:ss"), edate.ToString("yyyy-MM-dd HH:mm:ss"),
-                lottery_id, page_size, (current_page - 1) * page_size);
+            return Query(sql, args);
         }
 
         /// <summary>

@@ -29,9 +29,12 @@ namespace SSC.API.Common
             {
                 return "";
             }
-            // The MD5 instance is created for each call and never disposed or shared, so
-            // concurrent calls do not share hash state.
-            return HashEncrypt(System.Security.Cryptography.MD5.Create(), input, DefaultEncoding);
+            // The MD5 instance is created for each call and not shared, so concurrent calls do
+            // not share hash state.
+            using (var md5 = System.Security.Cryptography.MD5.Create())
+            {
+                return HashEncrypt(md5, input, DefaultEncoding);
+            }
         }
 
     }

@@ -40,9 +40,10 @@ namespace SSC.API.Filters
             var elapsedTime = sw.Elapsed;
             sw.Reset();
 
-            // Response is null when the action threw, and this line would then throw.
-            actionExecutedContext.Response.Headers.Add("X-Stopwatch", elapsedTime.ToString());
-            actionExecutedContext.Response.Headers.Add("X-Title",ClsAppSetting.SYSTEM_NAME);
+            // Response is null when the action threw: the headers are then left out, and the
+            // action's own exception goes on.
+            actionExecutedContext.Response?.Headers.Add("X-Stopwatch", elapsedTime.ToString());
+            actionExecutedContext.Response?.Headers.Add("X-Title",ClsAppSetting.SYSTEM_NAME);
             base.OnActionExecuted(actionExecutedContext);
         }
     }

@@ -317,15 +317,14 @@ namespace SSC.API.Service
             {
    
                 // Only requests above 20 are reset to 15, while values from 1 to 20, zero or
-                // negative pass through. The count is not used further, because the query below
-                // always asks with 15.
+                // negative pass through to the query below.
                 if (count > 20)
                 {
                     count = 15;
                 }
                 // Each connection string is a separate bet database, and the winners from all of
                 // them are concatenated in hashtable order, not merged or sorted. With n
-                // databases, up to 15·n rows can be returned.
+                // databases, up to count·n rows can be returned.
                 Hashtable connectionStringHashTable = CUser_lottery_pan.GetAllConnectionString();
 
                 CDBlottery_bet currentDBLottert_bet = null;
@@ -337,8 +336,8 @@ namespace SSC.API.Service
                     // own connection string.
                     currentDBLottert_bet = new CDBlottery_bet(connectionString);
 
-                    // The query passes the constants 15 and 300 and ignores the count argument.
-                    DataTable winnerBet = currentDBLottert_bet.GetTopBetWinner(15, 300);
+                    // Wins of at least 300 count.
+                    DataTable winnerBet = currentDBLottert_bet.GetTopBetWinner(count, 300);
                     if (winnerBet != null && winnerBet.Rows.Count > 0)
                     {
                         foreach (DataRow dr in winnerBet.Rows)

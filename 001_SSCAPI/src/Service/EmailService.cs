@@ -60,13 +60,10 @@ namespace SSC.API.Service
             objSmtpClient.Host = host;
             objSmtpClient.EnableSsl = true;
 
-            object userState = Message;
             try
             {
-                // SendAsync returns before delivery. True only means the send was queued, and
-                // later SMTP failures never reach this catch. Only exceptions thrown while
-                // starting the send are logged here.
-                objSmtpClient.SendAsync(Message, userState);
+                // Send waits for the server, so a refused login or recipient reaches this catch.
+                objSmtpClient.Send(Message);
                 return true;
             }
             catch (SmtpException ex)
@@ -74,6 +71,11 @@ namespace SSC.API.Service
                 logger.Debug(ex.StackTrace);
                 logger.Debug(ex.Message);
                 return false;
+            }
+            finally
+            {
+                Message.Dispose();
+                objSmtpClient.Dispose();
             }
         }
     }

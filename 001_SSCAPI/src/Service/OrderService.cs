@@ -114,7 +114,7 @@ namespace SSC.API.Service
                     int bet_mode = Convert.ToInt32(dr["bet_mode"]);
                     record.bet_mode = bet_mode;
 
-                    if (record_bet.Length >= 5)
+                    if (record_bet.Length >= 6)
                     {
                         record.bet_unit_price = SystemTool.StringToDecimal(record_bet[3]);
                         record.bet_amount = Convert.ToString(record_bet[4]);
@@ -258,7 +258,8 @@ namespace SSC.API.Service
                 CDBlottery_bet cb = new CDBlottery_bet(cc);
                 settingClass set = new settingClass();
 
-                DataTable dtbet = cb.loadUserLetteryBet(_userId, bdate, edate, model.page_size, model.current_page, model.lottery_id, _user.lottery_pan, model.order_status);
+                int totalCount;
+                DataTable dtbet = cb.loadUserLetteryBet(_userId, bdate, edate, model.page_size, model.current_page, model.lottery_id, _user.lottery_pan, model.order_status, out totalCount);
                 foreach (DataRow dr in dtbet.Rows)
                 {
                     int lottery_id = int.Parse(dr["lottery_type"].ToString());
@@ -353,7 +354,7 @@ namespace SSC.API.Service
                     endDate = edate,
                     svrLogs = saveLogs,
                     currentPage = model.current_page,
-                    totalPage = model.page_size
+                    totalPage = Convert.ToInt32(Math.Ceiling((decimal)totalCount / model.page_size))
                 };
 
                 vm.status_code = 200;

@@ -61,8 +61,8 @@ namespace SSC.API.Service
             }
             catch (Exception ex)
             {
-                logger.Debug(ex.StackTrace);
-                logger.Debug(ex.Message);
+                logger.Error(ex.StackTrace);
+                logger.Error(ex.Message);
             }
         }
 

@@ -349,12 +349,12 @@ namespace SSC.API.Service
             try
             {
                 var db = new CDBRegister_record();
-                if (model.phone.IndexOf("*") > 0)
+                if (model.phone.IndexOf("*") >= 0)
                 {
                     result.status_code = 400;
                     result.error = new Error() { error_id = 0, message = "联系电话不可包含*，请重新填写！" };
                 }
-                else if (model.address.IndexOf("*") > 0)
+                else if (model.address.IndexOf("*") >= 0)
                 {
                     result.status_code = 400;
                     result.error = new Error() { error_id = 0, message = "联系地址不可包含*，请重新填写！" };

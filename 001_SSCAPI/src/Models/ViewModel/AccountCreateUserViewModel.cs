@@ -32,7 +32,7 @@ namespace SSC.API.Models.ViewModel
         /// Optional: the regular expression check passes on null or empty values, so only a
         /// supplied number must match an 11-digit shape.
         /// </summary>
-        [RegularExpression("^((13[0-9])|(14[5|7])|(15([0-3]|[5-9]))|(18[0,5-9]))\\d{8}$", ErrorMessage = "手机号码不正确")]
+        [RegularExpression("^((13[0-9])|(14[57])|(15([0-3]|[5-9]))|(18[05-9]))\\d{8}$", ErrorMessage = "手机号码不正确")]
         public string mobile { get; set; }
 
         [RegularExpression(@"^([A-Za-z0-9_\-\.])+\@([A-Za-z0-9_\-\.])+\.([A-Za-z]{2,4})$", ErrorMessage = "邮箱地址格式不正确")]
@@ -42,7 +42,7 @@ namespace SSC.API.Models.ViewModel
         /// Must start with a letter; the other characters may be letters, digits, hyphens or
         /// underscores.
         /// </summary>
-        [RegularExpression("^[a-zA-Z]([-_a-zA-Z0-9]{5,19})+$", ErrorMessage = "微信号码不正确，以字母开头，由6-20位字母，数字，减号，下划线组成")]
+        [RegularExpression("^[a-zA-Z][-_a-zA-Z0-9]{5,19}$", ErrorMessage = "微信号码不正确，以字母开头，由6-20位字母，数字，减号，下划线组成")]
         public string wechat { get; set; }
 
         [RegularExpression("^[1-9][0-9]{4,10}$", ErrorMessage = "QQ号码不正确")]

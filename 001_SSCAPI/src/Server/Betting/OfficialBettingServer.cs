@@ -45,32 +45,34 @@ namespace SSC.API.Server.Betting
                 // Uses database server time rather than local machine time, so the throttle and
                 // the betting window share one clock.
                 DateTime weekTime = ClsDatabase.CDBServer.GetServerCurrentTime();
-                // The check and the add are two separate calls. Two first bets on the same token
-                // arriving at once can both pass the check, and the second Add then throws, which
-                // the catch turns into a failure result.
-                if (!htBetLastTime.ContainsKey(token))
+                // The check and the update are made under one lock, so of two bets on the same
+                // token arriving at once only the first passes.
+                lock (htBetLastTime.SyncRoot)
                 {
-                    htBetLastTime.Add(token, weekTime);
-                }
-                else
-                {
-
-                    // The value is written back through ToString and then parsed, so the round
-                    // trip depends on the current culture's date format.
-                    DateTime lastTime = DateTime.Parse(htBetLastTime[token].ToString());
-                    var totalSecond = (weekTime - lastTime).TotalSeconds;
-                    // Bets less than 3 seconds apart on one token are rejected. A rejected attempt
-                    // does not update the stored time, so the wait is measured from the last
-                    // accepted bet.
-                    if (totalSecond < 3)
+                    if (!htBetLastTime.ContainsKey(token))
                     {
-                        return new ResultObj(false, null, "您下注速度太快,请稍等下注,请返回");
+                        htBetLastTime.Add(token, weekTime);
                     }
-                    // The time is stored before the window check and before the bet call. A bet
-                    // that then fails outside the window or in the service still starts a new
-                    // 3-second wait.
-                    htBetLastTime[token] = weekTime;
+                    else
+                    {
 
+                        // The value is written back through ToString and then parsed, so the round
+                        // trip depends on the current culture's date format.
+                        DateTime lastTime = DateTime.Parse(htBetLastTime[token].ToString());
+                        var totalSecond = (weekTime - lastTime).TotalSeconds;
+                        // Bets less than 3 seconds apart on one token are rejected. A rejected attempt
+                        // does not update the stored time, so the wait is measured from the last
+                        // accepted bet.
+                        if (totalSecond < 3)
+                        {
+                            return new ResultObj(false, null, "您下注速度太快,请稍等下注,请返回");
+                        }
+                        // The time is stored before the window check and before the bet call. A bet
+                        // that then fails outside the window or in the service still starts a new
+                        // 3-second wait.
+                        htBetLastTime[token] = weekTime;
+
+                    }
                 }
 
                 mibelio.Plan.LotteryPlan plan = new mibelio.Plan.LotteryPlan(lottery_id);
@@ -154,21 +156,24 @@ namespace SSC.API.Server.Betting
                 #region 確認投注時間
 
                 DateTime weekTime = ClsDatabase.CDBServer.GetServerCurrentTime();
-                if (!htBetLastTime.ContainsKey(token))
+                lock (htBetLastTime.SyncRoot)
                 {
-                    htBetLastTime.Add(token, weekTime);
-                }
-                else
-                {
-
-                    DateTime lastTime = DateTime.Parse(htBetLastTime[token].ToString());
-                    var totalSecond = (weekTime - lastTime).TotalSeconds;
-                    if (totalSecond < 3)
+                    if (!htBetLastTime.ContainsKey(token))
                     {
-                        return new ResultObj(false, null, "您下注速度太快,请稍等下注,请返回");
+                        htBetLastTime.Add(token, weekTime);
                     }
-                    htBetLastTime[token] = weekTime;
+                    else
+                    {
 
+                        DateTime lastTime = DateTime.Parse(htBetLastTime[token].ToString());
+                        var totalSecond = (weekTime - lastTime).TotalSeconds;
+                        if (totalSecond < 3)
+                        {
+                            return new ResultObj(false, null, "您下注速度太快,请稍等下注,请返回");
+                        }
+                        htBetLastTime[token] = weekTime;
+
+                    }
                 }
 
                 UULottery.Entity.LotterySchedule ls = null;
@@ -249,21 +254,24 @@ namespace SSC.API.Server.Betting
                 #region 確認投注時間
 
                 DateTime weekTime = ClsDatabase.CDBServer.GetServerCurrentTime();
-                if (!htBetLastTime.ContainsKey(token))
+                lock (htBetLastTime.SyncRoot)
                 {
-                    htBetLastTime.Add(token, weekTime);
-                }
-                else
-                {
-
-                    DateTime lastTime = DateTime.Parse(htBetLastTime[token].ToString());
-                    var totalSecond = (weekTime - lastTime).TotalSeconds;
-                    if (totalSecond < 3)
+                    if (!htBetLastTime.ContainsKey(token))
                     {
-                        return new ResultObj(false, null, "您下注速度太快,请稍等下注,请返回");
+                        htBetLastTime.Add(token, weekTime);
                     }
-                    htBetLastTime[token] = weekTime;
+                    else
+                    {
 
+                        DateTime lastTime = DateTime.Parse(htBetLastTime[token].ToString());
+                        var totalSecond = (weekTime - lastTime).TotalSeconds;
+                        if (totalSecond < 3)
+                        {
+                            return new ResultObj(false, null, "您下注速度太快,请稍等下注,请返回");
+                        }
+                        htBetLastTime[token] = weekTime;
+
+                    }
                 }
 
 
@@ -439,6 +447,10 @@ namespace SSC.API.Server.Betting
                     {
                         string str_message = x.GetElementsByTagName("message").Item(0).InnerText;
                         r = new ResultObj(false, null, str_message);
+                    }
+                    else
+                    {
+                        r = new ResultObj(false, null, "投注失败!!");
                     }
                     return r;
                 }
