@@ -18,7 +18,11 @@ namespace TALTANOR.Redis
         private static string ConnectionString = ConfigurationManager.AppSettings["RedisServer"];
         private static string Pwd= ConfigurationManager.AppSettings["RedisServerPwd"];
         private volatile IConnectionMultiplexer _connection;
-        private IDatabase _db;
+        /// <summary>
+        /// Taken from the current connection at each use, so it follows GetConnection when that
+        /// replaces a dropped multiplexer.
+        /// </summary>
+        private IDatabase _db => GetDatabase();
         /// <summary>
         /// Connects eagerly, so constructing a helper fails at once if the server is unreachable.
         /// </summary>
@@ -26,9 +30,6 @@ namespace TALTANOR.Redis
         {
             string ConfigurationOptions = $"{ConnectionString},password={Pwd}";
             _connection = ConnectionMultiplexer.Connect(ConfigurationOptions);
-            // _db is taken once here and never refreshed, so the instance methods keep using this
-            // first connection's database even after GetConnection replaces it.
-            _db = GetDatabase();
         }
 
         public static IServer RedisServer;
@@ -157,7 +158,11 @@ namespace TALTANOR.Redis
         /// <param name="flags"></param>
         public virtual void SetList(string key, string data, TimeSpan? expiry = null, When when = When.Always, CommandFlags flags = CommandFlags.None)
         {
-            _db.ListRightPush(key, data);
+            _db.ListRightPush(key, data, when, flags);
+            if (expiry.HasValue)
+            {
+                _db.KeyExpire(key, expiry, flags);
+            }
         }
 
 
@@ -267,7 +272,11 @@ namespace TALTANOR.Redis
         /// <returns></returns>
         public void DeleteByIndex(string key, int index)
         {
-            _db.ListRemove(key,_db.ListGetByIndex(key,index), 0, CommandFlags.None);
+            // The item is first overwritten with a unique marker, so that only this position is
+            // removed and not every item of the same value.
+            string marker = Guid.NewGuid().ToString();
+            _db.ListSetByIndex(key, index, marker);
+            _db.ListRemove(key, marker, 1, CommandFlags.None);
         }
     }
 }

@@ -272,9 +272,8 @@ namespace TALTANOR.Redis.Service
                 // The image is written to a dated folder only to measure its size, then deleted
                 // before upload.
                 string imgPath = $"{ChatRoomFilePath}\\{DateTime.Now.ToString("yyyyMMdd")}";
-                // Names are unique only to the second, so two uploads in the same second share a
-                // path.
-                string fileName = $"{DateTime.Now.ToString("yyyyMMddHHmmss")}.jpg";
+                // The Guid keeps two uploads in the same second apart.
+                string fileName = $"{DateTime.Now.ToString("yyyyMMddHHmmss")}{Guid.NewGuid().ToString("N")}.jpg";
                 Base64StringToImage(imgPath, fileName, base64);
                 string filePath = $"{imgPath}\\{fileName}";
 
@@ -297,7 +296,7 @@ namespace TALTANOR.Redis.Service
                 byte[] imgBuffer = Convert.FromBase64String(base64.Split(',')[1]);
                 using (var ms = new System.IO.MemoryStream(imgBuffer))
                 {
-                    Image img = Image.FromStream(ms);
+                    Image.FromStream(ms).Dispose();
                 }
 
                 ret.success = true;
@@ -321,20 +320,25 @@ namespace TALTANOR.Redis.Service
             try {
                 DateTime now = DateTime.Now;
 
-                if (!htChatLastTime.ContainsKey(userId))
+                // The check and the update are made under one lock, so of two first posts at once
+                // only one is let through.
+                lock (htChatLastTime.SyncRoot)
                 {
-                    htChatLastTime.Add(userId, DateTime.Now);
-                }
-                else
-                {
-                    DateTime thisTime = DateTime.Parse(Convert.ToString(htChatLastTime[userId]));
-                    // Posts less than 2 seconds apart are refused; the time is updated even when
-                    // refused, so a user posting continuously stays blocked.
-                    if (((TimeSpan)(now - thisTime)).TotalSeconds < 2)
+                    if (!htChatLastTime.ContainsKey(userId))
                     {
-                        ret = false;
+                        htChatLastTime.Add(userId, DateTime.Now);
                     }
-                    htChatLastTime[userId] = DateTime.Now;
+                    else
+                    {
+                        DateTime thisTime = DateTime.Parse(Convert.ToString(htChatLastTime[userId]));
+                        // Posts less than 2 seconds apart are refused; the time is updated even when
+                        // refused, so a user posting continuously stays blocked.
+                        if (((TimeSpan)(now - thisTime)).TotalSeconds < 2)
+                        {
+                            ret = false;
+                        }
+                        htChatLastTime[userId] = DateTime.Now;
+                    }
                 }
             }
             catch (Exception ex) {
@@ -387,14 +391,15 @@ namespace TALTANOR.Redis.Service
                 using (var ms = new System.IO.MemoryStream(imgBuffer))
                 {
                     // 定义Image，表示上面定义的图片
-                    Image img = Image.FromStream(ms);
-
-                    if (!Directory.Exists(path))
+                    using (Image img = Image.FromStream(ms))
                     {
-                        Directory.CreateDirectory(path);
+                        if (!Directory.Exists(path))
+                        {
+                            Directory.CreateDirectory(path);
+                        }
+                        //保存到本地
+                        img.Save($"{path}\\{fileName}", System.Drawing.Imaging.ImageFormat.Png);
                     }
-                    //保存到本地
-                    img.Save($"{path}\\{fileName}", System.Drawing.Imaging.ImageFormat.Png);
                 }
             }
             catch (Exception ex)
