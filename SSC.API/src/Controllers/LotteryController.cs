@@ -135,9 +135,7 @@ namespace SSC.API.Controllers
             if (!ModelState.IsValid)
                 return ResponseResult(403, null, new Error { error_id = 2, message = ModelState.Values.First().Errors[0].ErrorMessage });
             BetService betService = new BetService(Request.Headers.Authorization.Parameter);
-            ResultViewModel result;
-            // The doubled assignment has no extra effect; result simply holds the service outcome.
-            result = result = betService.OfficialBetting(model);
+            ResultViewModel result = betService.OfficialBetting(model);
             return ResponseResult(result.status_code, result.result, result.error);
         }
 

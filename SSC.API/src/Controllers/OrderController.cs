@@ -39,8 +39,8 @@ namespace SSC.API.Controllers
             OrderService orderService = new OrderService(Request.Headers.Authorization.Parameter);
             // Passing order_id with page 1 asks for that single order, and the response keeps the
             // same paged shape as bet-records.
-            ResultViewModel effect = orderService.GetBetRecord(order_id, 1);
-            return ResponseResult(effect.status_code, effect.result, effect.error);
+            ResultViewModel result = orderService.GetBetRecord(order_id, 1);
+            return ResponseResult(result.status_code, result.result, result.error);
         }
         #endregion
 
@@ -59,8 +59,8 @@ namespace SSC.API.Controllers
             OrderService orderService = new OrderService(Request.Headers.Authorization.Parameter);
             // A null order_id means no single-order filter, so this lists the member's bets one
             // page at a time. current_page defaults to 1 when the query string omits it.
-            ResultViewModel effect = orderService.GetBetRecord(null, current_page);
-            return ResponseResult(effect.status_code, effect.result, effect.error);
+            ResultViewModel result = orderService.GetBetRecord(null, current_page);
+            return ResponseResult(result.status_code, result.result, result.error);
         }
         #endregion
 
@@ -79,8 +79,8 @@ namespace SSC.API.Controllers
             OrderService orderService = new OrderService(Request.Headers.Authorization.Parameter);
             // lottery_id is a non-optional int, so Web API rejects a request that leaves it out
             // before this method runs.
-            ResultViewModel effect = orderService.GetLastOpenNumber(lottery_id);
-            return ResponseResult(effect.status_code, effect.result, effect.error);
+            ResultViewModel result = orderService.GetLastOpenNumber(lottery_id);
+            return ResponseResult(result.status_code, result.result, result.error);
         }
         #endregion
 
@@ -106,8 +106,8 @@ namespace SSC.API.Controllers
             OrderService orderService = new OrderService(Request.Headers.Authorization.Parameter);
             // The date range and paging in queryModel are passed through unchecked here; any
             // limits on them are left to GetUserBetRecord.
-            ResultViewModel effect = orderService.GetUserBetRecord(queryModel);
-            return ResponseResult(effect.status_code, effect.result, effect.error);
+            ResultViewModel result = orderService.GetUserBetRecord(queryModel);
+            return ResponseResult(result.status_code, result.result, result.error);
         }
         #endregion
 
@@ -121,14 +121,14 @@ namespace SSC.API.Controllers
         [HttpGet, Route("cancel-order")]
         [SwaggerResponse(HttpStatusCode.OK, Description = ("{'status_code': 200,'result': String ,'error': null }"))]
         [SwaggerResponse(HttpStatusCode.BadRequest, Description = ("{'status_code': 400,'result': null,'error': {'error_id':Int,'message':String}}"))]
-        public IHttpActionResult CancelOrdedr(string order_id)
+        public IHttpActionResult CancelOrder(string order_id)
         {
             // This is a GET that changes state, so it depends only on the bearer token and
             // order_id; a missing order_id arrives as null.
             OrderService orderService = new OrderService(Request.Headers.Authorization.Parameter);
-            var effect = orderService.CancelOrder(order_id);
+            var result = orderService.CancelOrder(order_id);
 
-            return ResponseResult(effect.status_code, effect.result, effect.error);
+            return ResponseResult(result.status_code, result.result, result.error);
         }
         #endregion
 

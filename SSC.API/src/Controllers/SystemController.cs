@@ -40,11 +40,11 @@ namespace SSC.API.Controllers
             {
                 return ResponseResult(403, null, new Error() { error_id = 2, message = "条件不完整!" });
             }
-            // The variable name says authentication, but it holds a SystemService bound to the
-            // caller's token; withdrawal rules live in UserWithdraw.
-            SystemService authenticationService = new SystemService(Request.Headers.Authorization.Parameter);
-            var effect = authenticationService.UserWithdraw(model);
-            return ResponseResult(effect.status_code, effect.result, effect.error);
+            // The SystemService is bound to the caller's token; withdrawal rules live in
+            // UserWithdraw.
+            SystemService systemService = new SystemService(Request.Headers.Authorization.Parameter);
+            var result = systemService.UserWithdraw(model);
+            return ResponseResult(result.status_code, result.result, result.error);
         }
         #endregion
 
@@ -59,11 +59,11 @@ namespace SSC.API.Controllers
         [SwaggerResponse(HttpStatusCode.BadRequest, Description = ("{'status_code': 400,'result': null,'error': {'error_id':Int,'message':String}}"))]
         public IHttpActionResult PlatformBalanceItems()
         {
-            SystemService authenticationService = new SystemService(Request.Headers.Authorization.Parameter);
+            SystemService systemService = new SystemService(Request.Headers.Authorization.Parameter);
             // This returns the list of platforms (name and platform_code) whose codes are what
             // platform-balance expects.
-            var effect = authenticationService.GetPlatformBalanceItems();
-            return ResponseResult(effect.status_code, effect.result, effect.error);
+            var result = systemService.GetPlatformBalanceItems();
+            return ResponseResult(result.status_code, result.result, result.error);
         }
         #endregion
 
@@ -77,11 +77,11 @@ namespace SSC.API.Controllers
         [SwaggerResponse(HttpStatusCode.BadRequest, Description = ("{'status_code': 400,'result': null,'error': {'error_id':Int,'message':String}}"))]
         public IHttpActionResult PlatformBalance(string platform_code)
         {
-            SystemService authenticationService = new SystemService(Request.Headers.Authorization.Parameter);
+            SystemService systemService = new SystemService(Request.Headers.Authorization.Parameter);
             // platform_code is optional in the query string and arrives as null when it is left
             // out, so GamePlatformBalance has to handle that case.
-            var effect = authenticationService.GamePlatformBalance(platform_code);
-            return ResponseResult(effect.status_code, effect.result, effect.error);
+            var result = systemService.GamePlatformBalance(platform_code);
+            return ResponseResult(result.status_code, result.result, result.error);
 
         }
         #endregion
@@ -96,11 +96,11 @@ namespace SSC.API.Controllers
         [SwaggerResponse(HttpStatusCode.BadRequest, Description = ("{'status_code': 400,'result': null,'error': {'error_id':Int,'message':String}}"))]
         public IHttpActionResult TransferPlatformItems()
         {
-            SystemService authenticationService = new SystemService(Request.Headers.Authorization.Parameter);
+            SystemService systemService = new SystemService(Request.Headers.Authorization.Parameter);
             // The transfer_code values listed here are the choices a client sends back in
             // TransferMoneyViewModel.
-            var effect = authenticationService.TransferPlatformItems();
-            return ResponseResult(effect.status_code, effect.result, effect.error);
+            var result = systemService.TransferPlatformItems();
+            return ResponseResult(result.status_code, result.result, result.error);
 
         }
         #endregion
@@ -119,11 +119,11 @@ namespace SSC.API.Controllers
             {
                 return ResponseResult(403, null, new Error() { error_id = 2, message = "条件不完整!" });
             }
-            SystemService authenticationService = new SystemService(Request.Headers.Authorization.Parameter);
+            SystemService systemService = new SystemService(Request.Headers.Authorization.Parameter);
             // The client IP is read from HttpContext.Current, so this only works under System.Web
             // hosting, and a proxy in front changes the address that gets recorded.
-            var effect = authenticationService.TransferMoney(model, HttpContext.Current.Request.UserHostAddress);
-            return ResponseResult(effect.status_code, effect.result, effect.error);
+            var result = systemService.TransferMoney(model, HttpContext.Current.Request.UserHostAddress);
+            return ResponseResult(result.status_code, result.result, result.error);
         }
         #endregion
     }

@@ -38,8 +38,8 @@ namespace SSC.API.Controllers
             // The profile includes balance, frozen and available points and bank details, all
             // looked up for the token's member.
             UserService userService = new UserService(Request.Headers.Authorization.Parameter);
-            ResultViewModel effect = userService.GetUser();
-            return ResponseResult(effect.status_code, effect.result, effect.error);
+            ResultViewModel result = userService.GetUser();
+            return ResponseResult(result.status_code, result.result, result.error);
         }
         #endregion
 
@@ -54,8 +54,8 @@ namespace SSC.API.Controllers
         public IHttpActionResult UserMoney()
         {
             UserService userService = new UserService(Request.Headers.Authorization.Parameter);
-            ResultViewModel effect = userService.GetUserMoney();
-            return ResponseResult(effect.status_code, effect.result, effect.error);
+            ResultViewModel result = userService.GetUserMoney();
+            return ResponseResult(result.status_code, result.result, result.error);
         }
         #endregion
 
@@ -70,8 +70,8 @@ namespace SSC.API.Controllers
         public IHttpActionResult UserBankAccount()
         {
             UserService userService = new UserService(Request.Headers.Authorization.Parameter);
-            ResultViewModel effect = userService.UserBankAccount();
-            return ResponseResult(effect.status_code, effect.result, effect.error);
+            ResultViewModel result = userService.UserBankAccount();
+            return ResponseResult(result.status_code, result.result, result.error);
         }
         #endregion
 
@@ -100,8 +100,8 @@ namespace SSC.API.Controllers
                 return ResponseResult(403, null, new Error() { error_id = 2, message = ModelState.Values.First().Errors[0].ErrorMessage });
             }
             UserService userService = new UserService(Request.Headers.Authorization.Parameter);
-            var effect = userService.UserBindBank(model);
-            return ResponseResult(effect.status_code, effect.result, effect.error);
+            var result = userService.UserBindBank(model);
+            return ResponseResult(result.status_code, result.result, result.error);
 
         }
         #endregion
@@ -117,8 +117,8 @@ namespace SSC.API.Controllers
         public IHttpActionResult UnReadMessages()
         {
             UserService userService = new UserService(Request.Headers.Authorization.Parameter);
-            ResultViewModel effect = userService.GetUnReadMessages();
-            return ResponseResult(effect.status_code, effect.result, effect.error);
+            ResultViewModel result = userService.GetUnReadMessages();
+            return ResponseResult(result.status_code, result.result, result.error);
         }
         #endregion
 
@@ -135,9 +135,9 @@ namespace SSC.API.Controllers
             UserService userService = new UserService(Request.Headers.Authorization.Parameter);
             // The deposit link is built server-side and carries the member's login information, so
             // it must not be cached or shared between users.
-            ResultViewModel effect = userService.GetDepositUrl();
+            ResultViewModel result = userService.GetDepositUrl();
 
-            return ResponseResult(effect.status_code, effect.result, effect.error);
+            return ResponseResult(result.status_code, result.result, result.error);
         }
 
         #endregion
@@ -153,8 +153,8 @@ namespace SSC.API.Controllers
         public IHttpActionResult UserBankInformation()
         {
             UserService userService = new UserService(Request.Headers.Authorization.Parameter);
-            ResultViewModel effect = userService.UserBankInformation();
-            return ResponseResult(effect.status_code, effect.result, effect.error);
+            ResultViewModel result = userService.UserBankInformation();
+            return ResponseResult(result.status_code, result.result, result.error);
         }
 
         #endregion
@@ -183,8 +183,8 @@ namespace SSC.API.Controllers
                 return ResponseResult(403, null, new Error() { error_id = 2, message = ModelState.Values.First().Errors[0].ErrorMessage});
             }
             UserService userService = new UserService(Request.Headers.Authorization.Parameter);
-            var effect = userService.UpdateUserPassword(model);
-            return ResponseResult(effect.status_code, effect.result, effect.error);
+            var result = userService.UpdateUserPassword(model);
+            return ResponseResult(result.status_code, result.result, result.error);
 
         }
         #endregion
@@ -203,8 +203,8 @@ namespace SSC.API.Controllers
             UserService userService = new UserService(Request.Headers.Authorization.Parameter);
             // The nickname travels as a GET query parameter and is not validated here; null or
             // empty values reach UpdateUserName unchanged.
-            var effect = userService.UpdateUserName(nick_name);
-            return ResponseResult(effect.status_code, effect.result, effect.error);
+            var result = userService.UpdateUserName(nick_name);
+            return ResponseResult(result.status_code, result.result, result.error);
 
         }
         #endregion
@@ -231,8 +231,8 @@ namespace SSC.API.Controllers
                 return ResponseResult(403, null, new Error() { error_id = 2, message = ModelState.Values.First().Errors[0].ErrorMessage });
             }
             UserService userService = new UserService(Request.Headers.Authorization.Parameter);
-            var effect = userService.UpdateUserBankPassword(model);
-            return ResponseResult(effect.status_code, effect.result, effect.error);
+            var result = userService.UpdateUserBankPassword(model);
+            return ResponseResult(result.status_code, result.result, result.error);
 
         }
         #endregion
@@ -252,8 +252,8 @@ namespace SSC.API.Controllers
             UserService userService = new UserService(Request.Headers.Authorization.Parameter);
             // type and setting are free strings passed straight through; which values are accepted
             // is decided only by UpdateAlertSetting.
-            var effect = userService.UpdateAlertSetting(type, setting);
-            return ResponseResult(effect.status_code, effect.result, effect.error);
+            var result = userService.UpdateAlertSetting(type, setting);
+            return ResponseResult(result.status_code, result.result, result.error);
 
         }
         #endregion
@@ -269,8 +269,8 @@ namespace SSC.API.Controllers
         public IHttpActionResult UserAddress()
         {
             UserService userService = new UserService(Request.Headers.Authorization.Parameter);
-            ResultViewModel effect = userService.GetUserAddress();
-            return ResponseResult(effect.status_code, effect.result, effect.error);
+            ResultViewModel result = userService.GetUserAddress();
+            return ResponseResult(result.status_code, result.result, result.error);
         }
         #endregion
 
@@ -296,8 +296,8 @@ namespace SSC.API.Controllers
                 return ResponseResult(403, null, new Error() { error_id = 2, message = ModelState.Values.First().Errors[0].ErrorMessage });
             }
             UserService userService = new UserService(Request.Headers.Authorization.Parameter);
-            var effect = userService.UpdateUserAddress(model);
-            return ResponseResult(effect.status_code, effect.result, effect.error);
+            var result = userService.UpdateUserAddress(model);
+            return ResponseResult(result.status_code, result.result, result.error);
 
         }
         #endregion
@@ -315,8 +315,8 @@ namespace SSC.API.Controllers
         {
             UserService userService = new UserService(Request.Headers.Authorization.Parameter);
             // current_page defaults to 1. Zero or negative pages are not rejected here.
-            ResultViewModel effect = userService.UserMessages(current_page);
-            return ResponseResult(effect.status_code, effect.result, effect.error);
+            ResultViewModel result = userService.UserMessages(current_page);
+            return ResponseResult(result.status_code, result.result, result.error);
         }
         #endregion
 
@@ -328,12 +328,12 @@ namespace SSC.API.Controllers
         [HttpGet, Route("user-recommend-url")]
         [SwaggerResponse(HttpStatusCode.OK, Description = ("{'status_code': 200,'result': { 'system_name' : String  'recommend_url' : String  'message' : String , 'recommend_list' : [{ 'user_id' : String , 'register_date' : String , 'deposit_times' : String , 'deposit_amount' : String , 'bet_amount' : String }] },'error': null }"))]
         [SwaggerResponse(HttpStatusCode.BadRequest, Description = ("{'status_code': 400,'result': null,'error': {'error_id':Int,'message':String}}"))]
-        public IHttpActionResult UserRecomendUrl()
+        public IHttpActionResult UserRecommendUrl()
         {
             UserService userService = new UserService(Request.Headers.Authorization.Parameter);
             // The response lists the referred members along with their deposit and bet totals.
-            ResultViewModel effect = userService.UserRecomendUrl();
-            return ResponseResult(effect.status_code, effect.result, effect.error);
+            ResultViewModel result = userService.UserRecommendUrl();
+            return ResponseResult(result.status_code, result.result, result.error);
         }
         #endregion
 
@@ -350,8 +350,8 @@ namespace SSC.API.Controllers
             UserService userService = new UserService(Request.Headers.Authorization.Parameter);
             // Logout goes through the service with the current token; the token itself is not
             // revoked in this controller.
-            var effect = userService.Logout();
-            return ResponseResult(effect.status_code, effect.result, effect.error);
+            var result = userService.Logout();
+            return ResponseResult(result.status_code, result.result, result.error);
 
         }
         #endregion

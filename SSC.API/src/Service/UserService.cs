@@ -510,7 +510,7 @@ namespace SSC.API.Service
         /// <summary>
         ///取得会员推广网址
         /// </summary>
-        public ResultViewModel UserRecomendUrl()
+        public ResultViewModel UserRecommendUrl()
         {
             ResultViewModel result = new ResultViewModel();
 
