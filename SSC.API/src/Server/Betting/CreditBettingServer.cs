@@ -42,14 +42,13 @@ namespace SSC.API.Server.Betting
             bet.bets = gamebets;
 
             GameServerLottery server = new GameServerLottery();
-            bool vip = false;
+            bool boolSucc = false;
 
-            server.Login(token, lottery_id.ToString(), out vip);
+            server.Login(token, lottery_id.ToString(), out boolSucc);
             server.GetUser().onlineLast();
             //读取当期开奖讯息
             LotteryPlan plan = new LotteryPlan(lottery_id);
             UULottery.Entity.LotterySchedule lotteryschedule = plan.getCurrentLotterySchedule();
-            string expectnumber = plan.getNextExpectNumber();
             if (!lotteryschedule.Expect_number.Equals(model.issue_number))
             {
                 return new ResultObj(false, null, "投注失败,期号错误,请返回等待下一期,104!");

@@ -44,14 +44,14 @@ namespace SSC.API.Server.Betting
 
                 // Uses database server time rather than local machine time, so the throttle and
                 // the betting window share one clock.
-                DateTime weekTime = ClsDatabase.CDBServer.GetServerCurrentTime();
+                DateTime currentTime = ClsDatabase.CDBServer.GetServerCurrentTime();
                 // The check and the update are made under one lock, so of two bets on the same
                 // token arriving at once only the first passes.
                 lock (htBetLastTime.SyncRoot)
                 {
                     if (!htBetLastTime.ContainsKey(token))
                     {
-                        htBetLastTime.Add(token, weekTime);
+                        htBetLastTime.Add(token, currentTime);
                     }
                     else
                     {
@@ -59,7 +59,7 @@ namespace SSC.API.Server.Betting
                         // The value is written back through ToString and then parsed, so the round
                         // trip depends on the current culture's date format.
                         DateTime lastTime = DateTime.Parse(htBetLastTime[token].ToString());
-                        var totalSecond = (weekTime - lastTime).TotalSeconds;
+                        var totalSecond = (currentTime - lastTime).TotalSeconds;
                         // Bets less than 3 seconds apart on one token are rejected. A rejected attempt
                         // does not update the stored time, so the wait is measured from the last
                         // accepted bet.
@@ -70,14 +70,13 @@ namespace SSC.API.Server.Betting
                         // The time is stored before the window check and before the bet call. A bet
                         // that then fails outside the window or in the service still starts a new
                         // 3-second wait.
-                        htBetLastTime[token] = weekTime;
+                        htBetLastTime[token] = currentTime;
 
                     }
                 }
 
                 mibelio.Plan.LotteryPlan plan = new mibelio.Plan.LotteryPlan(lottery_id);
                 UULottery.Entity.LotterySchedule ls = plan.getCurrentLotterySchedule();
-                DateTime currentTime = weekTime;
                 // Here both ends of the window count, so a bet made exactly at StartTime or
                 // EndTime is accepted. The other two methods exclude both ends.
                 if (currentTime >= ls.StartTime && ls.EndTime >= currentTime)
@@ -92,11 +91,6 @@ namespace SSC.API.Server.Betting
 
                 #endregion
 
-                //下注总金额
-                int bet_total_money;
-                // The parsed value is not used afterwards, and a failed parse leaves it at 0.
-                int.TryParse(model.bet_total_money, out bet_total_money);
-
                 string expect = plan.getNextExpectNumber();
 
 
@@ -107,7 +101,7 @@ namespace SSC.API.Server.Betting
 
                 // Int32.Parse on the count and the money throws on non-numeric input, which lands
                 // in the generic failure. Decimal amounts are rejected, not rounded.
-                r = clsservermain.bet(expect, Int32.Parse(model.bet_count), (Double)Int32.Parse(model.bet_total_money), model.bet_content);
+                r = clsservermain.bet(expect, Int32.Parse(model.bet_count), Int32.Parse(model.bet_total_money), model.bet_content);
                 if (r.result.Equals("no"))
                 {
                     r = new ResultObj(false, null, r.message);
@@ -123,7 +117,7 @@ namespace SSC.API.Server.Betting
                 }
 
             }
-            catch (Exception e)
+            catch (Exception)
             {
                 r = new ResultObj(false, null, "投注失败!!");
             }
@@ -155,23 +149,23 @@ namespace SSC.API.Server.Betting
                 #endregion
                 #region 確認投注時間
 
-                DateTime weekTime = ClsDatabase.CDBServer.GetServerCurrentTime();
+                DateTime currentTime = ClsDatabase.CDBServer.GetServerCurrentTime();
                 lock (htBetLastTime.SyncRoot)
                 {
                     if (!htBetLastTime.ContainsKey(token))
                     {
-                        htBetLastTime.Add(token, weekTime);
+                        htBetLastTime.Add(token, currentTime);
                     }
                     else
                     {
 
                         DateTime lastTime = DateTime.Parse(htBetLastTime[token].ToString());
-                        var totalSecond = (weekTime - lastTime).TotalSeconds;
+                        var totalSecond = (currentTime - lastTime).TotalSeconds;
                         if (totalSecond < 3)
                         {
                             return new ResultObj(false, null, "您下注速度太快,请稍等下注,请返回");
                         }
-                        htBetLastTime[token] = weekTime;
+                        htBetLastTime[token] = currentTime;
 
                     }
                 }
@@ -194,7 +188,6 @@ namespace SSC.API.Server.Betting
                 }
 
 
-                DateTime currentTime = weekTime;
                 // Both ends are excluded, so a bet made exactly at StartTime or EndTime is
                 // refused.
                 if (currentTime > ls.StartTime && ls.EndTime > currentTime)
@@ -208,8 +201,6 @@ namespace SSC.API.Server.Betting
 
 
                 #endregion
-                int bet_total_money;
-                int.TryParse(model.bet_total_money, out bet_total_money);
                 bool boolSucc;
                 mibelio.services.LHCServerLottery LottoServerApi = new mibelio.services.LHCServerLottery();
                 LottoServerApi.Login(token, Convert.ToString(lottery_id), out boolSucc);
@@ -228,7 +219,7 @@ namespace SSC.API.Server.Betting
                     r = new ResultObj(true, final_result, null);
                 }
             }
-            catch (Exception e)
+            catch (Exception)
             {
                 r = new ResultObj(false, null, "投注失败!!");
             }
@@ -253,23 +244,23 @@ namespace SSC.API.Server.Betting
 
                 #region 確認投注時間
 
-                DateTime weekTime = ClsDatabase.CDBServer.GetServerCurrentTime();
+                DateTime currentTime = ClsDatabase.CDBServer.GetServerCurrentTime();
                 lock (htBetLastTime.SyncRoot)
                 {
                     if (!htBetLastTime.ContainsKey(token))
                     {
-                        htBetLastTime.Add(token, weekTime);
+                        htBetLastTime.Add(token, currentTime);
                     }
                     else
                     {
 
                         DateTime lastTime = DateTime.Parse(htBetLastTime[token].ToString());
-                        var totalSecond = (weekTime - lastTime).TotalSeconds;
+                        var totalSecond = (currentTime - lastTime).TotalSeconds;
                         if (totalSecond < 3)
                         {
                             return new ResultObj(false, null, "您下注速度太快,请稍等下注,请返回");
                         }
-                        htBetLastTime[token] = weekTime;
+                        htBetLastTime[token] = currentTime;
 
                     }
                 }
@@ -283,7 +274,6 @@ namespace SSC.API.Server.Betting
                 // window rule for it has to be enforced by saveBet.
                 if (!lottery_id.Equals((int)UULottery.utils.Constants.Lottery.LotteryID.HONG_KONG_LIU_HE_CAI))
                 {
-                    DateTime currentTime = weekTime;
                     if (currentTime > ls.StartTime && ls.EndTime > currentTime)
                     {
                         //ok
@@ -305,7 +295,7 @@ namespace SSC.API.Server.Betting
                 // Home rules 80 and 81 skip the number check, because their content is not made of
                 // digits. Every other rule may hold only digits, whitespace, '|' and ','. An empty
                 // string fails the '+' in the pattern.
-                if (HomeRule_id != 80 && HomeRule_id != 81)/// 如果不是大小單雙,驗證投注號碼
+                if (HomeRule_id != SSC.Entity.System.SSC_11X5_Home_Rule.牛牛 && HomeRule_id != SSC.Entity.System.SSC_11X5_Home_Rule.斗牛大小单双)/// 如果不是大小單雙,驗證投注號碼
                 {
                     System.Text.RegularExpressions.Regex reg = new System.Text.RegularExpressions.Regex(@"^[\d\s|,]+$");
                     if (!reg.IsMatch(bettingContent.bet_content))
@@ -394,7 +384,7 @@ namespace SSC.API.Server.Betting
                 {
                     var databet_name = HomeRule_id == SSC.Entity.System.SSC_11X5_Home_Rule.牛牛 ? "牛牛" : "斗牛大小单双";
                     var dt = ClsMenu.GetBonusByBetId(HomeRule_id, lotteryClassId, databet_name);
-                    List<string> bouns = new List<string>();
+                    List<string> bonuses = new List<string>();
                     foreach (DataRow row in dt.Rows)
                     {
                         string databetname = row["bet_name"].ToString();
@@ -405,11 +395,11 @@ namespace SSC.API.Server.Betting
                             // The bonus is begin_bonus plus (level_value / 0.005) times
                             // bonus_distance. For example, begin 1.9, level 0.01 and distance 0.1
                             // give 1.9 + 2 × 0.1 = 2.100.
-                            var borun_itmemess = SystemTool.StringToDouble(Convert.ToString(row["begin_bonus"])) + SystemTool.StringToDouble(Convert.ToString(level_value / 0.005)) * SystemTool.StringToDouble(Convert.ToString(row["bonus_distance"]));
-                            bouns.Add(borun_itmemess.ToString("f3"));
+                            var bonus = SystemTool.StringToDouble(Convert.ToString(row["begin_bonus"])) + SystemTool.StringToDouble(Convert.ToString(level_value / 0.005)) * SystemTool.StringToDouble(Convert.ToString(row["bonus_distance"]));
+                            bonuses.Add(bonus.ToString("f3"));
                         }
                     }
-                    bet_bonus_begin = string.Join(",", bouns);
+                    bet_bonus_begin = string.Join(",", bonuses);
                 }
                 else
                 {
@@ -433,19 +423,19 @@ namespace SSC.API.Server.Betting
 
                 // The format is id|rule|bonus-0|unit|total|content. Bonus lists for niuniu hold
                 // commas, and the content can hold commas as well.
-                string status = string.Format("{0}|{1}|{2}-{3}|{4}|{5}|{6}", lottery_id, HomeRule_id, bet_bonus_begin, 0, unit_price, bet_total_money, sResult);
+                string bet_record = string.Format("{0}|{1}|{2}-{3}|{4}|{5}|{6}", lottery_id, HomeRule_id, bet_bonus_begin, 0, unit_price, bet_total_money, sResult);
 
-                string sx = clsservermain.saveBet(expect, status);
-                System.Xml.XmlDocument x = new System.Xml.XmlDocument();
+                string xml = clsservermain.saveBet(expect, bet_record);
+                System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
                 // saveBet returns XML with result, message, money_dongjie and user_money elements.
                 // A missing element throws, and the catch turns that into a failure.
-                x.LoadXml(sx);
-                if (x.GetElementsByTagName("result").Item(0).InnerText == "no")
+                doc.LoadXml(xml);
+                if (doc.GetElementsByTagName("result").Item(0).InnerText == "no")
                 {
                     //不成功
-                    if (x.GetElementsByTagName("message").Item(0).InnerText != "")
+                    if (doc.GetElementsByTagName("message").Item(0).InnerText != "")
                     {
-                        string str_message = x.GetElementsByTagName("message").Item(0).InnerText;
+                        string str_message = doc.GetElementsByTagName("message").Item(0).InnerText;
                         r = new ResultObj(false, null, str_message);
                     }
                     else
@@ -470,13 +460,13 @@ namespace SSC.API.Server.Betting
                     }
                 }
 
-                var money_dongjie = SSC.Entity.Common.SystemTool.StringToDecimal(x.GetElementsByTagName("money_dongjie").Item(0).InnerText);
-                var userMoney = SSC.Entity.Common.SystemTool.StringToDecimal(x.GetElementsByTagName("user_money").Item(0).InnerText);
+                var money_dongjie = SSC.Entity.Common.SystemTool.StringToDecimal(doc.GetElementsByTagName("money_dongjie").Item(0).InnerText);
+                var userMoney = SSC.Entity.Common.SystemTool.StringToDecimal(doc.GetElementsByTagName("user_money").Item(0).InnerText);
                 var final_result = new { message = message, dongjie_money = money_dongjie, user_money = userMoney, money = userMoney - money_dongjie };
                 r = new ResultObj(true, final_result, null);
 
             }
-            catch (Exception e)
+            catch (Exception)
             {
                 r = new ResultObj(false, null, "投注失败!!");
 

@@ -37,12 +37,12 @@ namespace mibelio.services
         }
 
         /// <summary>
-        /// 官方盘下注: status is the bet record; the answer is XML with result (yes/no), message,
+        /// 官方盘下注 of one bet record; the answer is XML with result (yes/no), message,
         /// money_dongjie and user_money.
         /// </summary>
-        public string saveBet(string expect, string status)
+        public string saveBet(string expect, string bet_record)
         {
-            string[] record = status.Split('|');
+            string[] record = bet_record.Split('|');
             int bet_id = Convert.ToInt32(record[1]);
             double total = SystemTool.StringToDouble(record[4]);
             DataView dv = new CDBlottery_setting().GetByBet_id(bet_id, lottery_class, user.lottery_pan);
@@ -50,7 +50,7 @@ namespace mibelio.services
             ResultObj r = refused != null ? new ResultObj(false, null, refused) : null;
             if (r == null)
             {
-                AddBet(bet_id, Convert.ToString(dv[0]["bet_name"]), total, status, "", 1, SystemTool.StringToDouble(record[2].Split('-', ',')[0]));
+                AddBet(bet_id, Convert.ToString(dv[0]["bet_name"]), total, bet_record, "", 1, SystemTool.StringToDouble(record[2].Split('-', ',')[0]));
                 r = Answer();
             }
             return string.Format("<root><result>{0}</result><message>{1}</message><money_dongjie>{2}</money_dongjie><user_money>{3}</user_money></root>",
