@@ -65,7 +65,7 @@ namespace ClsDatabase
         /// edate; lottery_id (empty: every lottery) and order_status (empty: all; 未结算 unsettled,
         /// 已结算 settled with a draw, 已撤单 cancelled) narrow it; total_count counts all its rows.
         /// </summary>
-        public DataTable loadUserLetteryBet(string user_id, System.DateTime bdate, System.DateTime edate, int page_size, int current_page, string lottery_id, string lottery_pan, string order_status, out int total_count)
+        public DataTable loadUserLotteryBet(string user_id, System.DateTime bdate, System.DateTime edate, int page_size, int current_page, string lottery_id, string lottery_pan, string order_status, out int total_count)
         {
             string sql = "SELECT * FROM lottery_bet WHERE user_id = @p0 AND lottery_pan = @p1 AND date_time >= @p2 AND date_time <= @p3";
             if (!string.IsNullOrWhiteSpace(lottery_id))

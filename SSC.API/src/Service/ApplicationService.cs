@@ -36,7 +36,7 @@ namespace SSC.API.Service
             {
                 CDBLottery_type db = new CDBLottery_type();
                 DataTable dt = db.GetAllOpenLottery();
-                LotteryMenu lotteryMeu = new LotteryMenu();
+                LotteryMenu lotteryMenu = new LotteryMenu();
                 List<object> listSSC = new List<object>();
                 List<object> list11X5 = new List<object>();
                 List<object> list3D = new List<object>();
@@ -64,7 +64,7 @@ namespace SSC.API.Service
                     int lotteryType = CUtil.string2int(dr["lottery_id"].ToString());
                     // Lottery type 18 skips all draw lookups, so its entry keeps empty expect,
                     // last expect and open numbers and a time_diff of 0.
-                    if (lotteryType != 18)
+                    if (lotteryType != (int)SSC.Entity.System.LotteryType.MMC)
                     {
                         // Matching is by string, because lottery_type on Lottery_Info is a string
                         // while the row id is parsed to int; a lottery with no open info yet keeps
@@ -79,7 +79,7 @@ namespace SSC.API.Service
                         //排程由LotterySchedule类来读取和控制时间
                         LotterySchedule ptime = null;
                         //六合彩由新规则控制
-                        if (lotteryType == 12)
+                        if (lotteryType == (int)SSC.Entity.System.LotteryType.HK6)
                         {
                             // The fallback to a new LotterySchedule keeps the EndTime subtraction
                             // below from throwing when no schedule is found; the countdown then
@@ -149,63 +149,63 @@ namespace SSC.API.Service
 
                 // All nine groups are always added in this fixed order, even when a group is
                 // empty, so clients get the same menu shape on every call.
-                lotteryMeu.lottery = new List<LotteryTemplate>();
+                lotteryMenu.lottery = new List<LotteryTemplate>();
 
-                lotteryMeu.lottery.Add(new LotteryTemplate()
+                lotteryMenu.lottery.Add(new LotteryTemplate()
                 {
                     display_template_name = "时时彩",
                     template_name = "SSC",
                     lottery = listSSC
                 });
 
-                lotteryMeu.lottery.Add(new LotteryTemplate()
+                lotteryMenu.lottery.Add(new LotteryTemplate()
                 {
                     display_template_name = "11选5",
                     template_name = "11X5",
                     lottery = list11X5
                 });
 
-                lotteryMeu.lottery.Add(new LotteryTemplate()
+                lotteryMenu.lottery.Add(new LotteryTemplate()
                 {
                     display_template_name = "3D",
                     template_name = "3D",
                     lottery = list3D
                 });
 
-                lotteryMeu.lottery.Add(new LotteryTemplate()
+                lotteryMenu.lottery.Add(new LotteryTemplate()
                 {
                     display_template_name = "六合彩",
                     template_name = "HK6",
                     lottery = listHK6
                 });
-                lotteryMeu.lottery.Add(new LotteryTemplate()
+                lotteryMenu.lottery.Add(new LotteryTemplate()
                 {
                     display_template_name = "快三",
                     template_name = "K3",
                     lottery = listK3
                 });
 
-                lotteryMeu.lottery.Add(new LotteryTemplate()
+                lotteryMenu.lottery.Add(new LotteryTemplate()
                 {
                     display_template_name = "快乐8",
                     template_name = "KL8",
                     lottery = listKL8
                 });
 
-                lotteryMeu.lottery.Add(new LotteryTemplate()
+                lotteryMenu.lottery.Add(new LotteryTemplate()
                 {
                     display_template_name = "幸运28",
                     template_name = "PCEGG",
                     lottery = listPCEGG
                 });
-                lotteryMeu.lottery.Add(new LotteryTemplate()
+                lotteryMenu.lottery.Add(new LotteryTemplate()
                 {
                     display_template_name = "PK10",
                     template_name = "PK10",
                     lottery = listPK10
                 });
 
-                lotteryMeu.lottery.Add(new LotteryTemplate()
+                lotteryMenu.lottery.Add(new LotteryTemplate()
                 {
                     display_template_name = "其他",
                     template_name = "Other",
@@ -215,7 +215,7 @@ namespace SSC.API.Service
                 result.status_code = 200;
 
 
-                result.result = lotteryMeu;
+                result.result = lotteryMenu;
             }
             catch (Exception ex)
             {
@@ -327,24 +327,24 @@ namespace SSC.API.Service
                 // databases, up to count·n rows can be returned.
                 Hashtable connectionStringHashTable = CUser_lottery_pan.GetAllConnectionString();
 
-                CDBlottery_bet currentDBLottert_bet = null;
+                CDBlottery_bet currentDBLottery_bet = null;
 
                 List<object> resultList = new List<object>();
                 foreach (string connectionString in connectionStringHashTable.Values)
                 {
                     // A new accessor is created for every database, so each query runs against its
                     // own connection string.
-                    currentDBLottert_bet = new CDBlottery_bet(connectionString);
+                    currentDBLottery_bet = new CDBlottery_bet(connectionString);
 
                     // Wins of at least 300 count.
-                    DataTable winnerBet = currentDBLottert_bet.GetTopBetWinner(count, 300);
+                    DataTable winnerBet = currentDBLottery_bet.GetTopBetWinner(count, 300);
                     if (winnerBet != null && winnerBet.Rows.Count > 0)
                     {
                         foreach (DataRow dr in winnerBet.Rows)
                         {
                             resultList.Add(new
                             {
-                                lotteryName = Convert.ToString(CMobileUtil.GetLotteryName(Convert.ToInt32(dr["lottery_type"]))), //彩种名称
+                                lotteryName = CMobileUtil.GetLotteryName(Convert.ToInt32(dr["lottery_type"])), //彩种名称
                                 expectNumber = Convert.ToString(dr["expect_number"]), //期数
                                 loginName = SSC.Entity.Common.SystemTool.FormatUserId(Convert.ToString(dr["user_id"])), //用户名
                                 betContent = Convert.ToString(dr["bet_content"]), //下注内容
@@ -388,13 +388,12 @@ namespace SSC.API.Service
                 // an empty list and status 200.
                 foreach (DataRow dr in dt.Rows)
                 {
-                    // Despite its name, this variable holds the numeric lottery type used both as
-                    // the id and to look up the display name.
-                    int lottery_name = Convert.ToInt32(dr["lottery_type"]);
+                    // The lottery type is used both as the id and to look up the display name.
+                    int lottery_type = Convert.ToInt32(dr["lottery_type"]);
                     resultList.Add(new
                     {
-                        lottery_type = lottery_name,
-                        lottery_name = CMobileUtil.GetLotteryName(lottery_name),
+                        lottery_type = lottery_type,
+                        lottery_name = CMobileUtil.GetLotteryName(lottery_type),
                         expect_number = Convert.ToString(dr["expect_number"]),
                         open_number = Convert.ToString(dr["open_number"]),
                         split_open_number = Convert.ToString(dr["open_number"]).Split(',')

@@ -16,6 +16,7 @@ using mibelio.services;
 using SSC.API.Server.Betting;
 using mibelio.SLApi;
 using UULottery.Entity;
+using SSC.Entity.System;
 
 namespace SSC.API.Service
 {
@@ -60,7 +61,7 @@ namespace SSC.API.Service
                 CDBHelper helper = new CDBHelper();
                 // The anonymous object is serialized as-is, so its property names form the
                 // response contract for the betting page.
-                dynamic res = new
+                var res = new
                 {
                     default_value = GetLotteryDefaultValue(lottery_class_id),
                     playred_panel = helper.GetBetTypePanels(user_type, userPan, _user.lottery_pan, lottery_class_id),
@@ -95,31 +96,31 @@ namespace SSC.API.Service
             Dictionary<string, object> dic = new Dictionary<string, object>();
             switch (lottery_class_id)
             {
-                case 1:
+                case (int)LotteryTemplate.SSC:
                     dic.Add("rule_id", "12");
                     dic.Add("rule_type", "后一直选");
                     break;
-                case 2:
+                case (int)LotteryTemplate.ElevenX5:
                     dic.Add("rule_id", "8");
                     dic.Add("rule_type", "三星直选");
                     break;
-                case 3:
+                case (int)LotteryTemplate.F3D:
                     dic.Add("rule_id", "44");
                     dic.Add("rule_type", "三星直选");
                     break;
-                case 4:
+                case (int)LotteryTemplate.HK6:
                     dic.Add("rule_id", "44");
                     dic.Add("rule_type", "3D直选");
                     break;
-                case 5:
+                case (int)LotteryTemplate.K3:
                     dic.Add("rule_id", "44");
                     dic.Add("rule_type", "后一直选");
                     break;
-                case 6:
+                case (int)LotteryTemplate.PCEGG:
                     dic.Add("rule_id", "8");
                     dic.Add("rule_type", "三星直选");
                     break;
-                case 10:
+                case (int)LotteryTemplate.PK10:
                     dic.Add("rule_id", "44");
                     dic.Add("rule_type", "3D直选");
                     break;
@@ -145,7 +146,7 @@ namespace SSC.API.Service
                     count = 20;
                 }
                 CDBLottery_info lotteryInfoData = new CDBLottery_info();
-                DataTable table = lotteryInfoData.QueryOpenNumberById(Convert.ToInt32(lottery_id), count);
+                DataTable table = lotteryInfoData.QueryOpenNumberById(lottery_id, count);
                 List<Record> list = new List<Record>();
                 Record record = null;
                 foreach (DataRow row in table.Rows)
@@ -188,7 +189,7 @@ namespace SSC.API.Service
                 foreach (System.Data.DataRow row in table.Rows)
                     lstLottery.Add(Convert.ToString(row["open_time"]));
                 settingClass cls = new settingClass();
-                var res = new { menu = cls.lotteryNamerray, time = lstLottery };
+                var res = new { menu = cls.lotteryNameArray, time = lstLottery };
                 model.status_code = 200;
                 model.result = res;
             }
@@ -215,10 +216,10 @@ namespace SSC.API.Service
             ResultViewModel model = new ResultViewModel();
             try
             {
-                var Clientnow = CDBServer.GetServerCurrentTime();                
+                var serverNow = CDBServer.GetServerCurrentTime();                
                // Lottery 18 has no shared draw. Its "draws" are read from this player's own bets
                // in their server zone, so the result depends on the signed-in user.
-               if(lottery_id == 18)
+               if(lottery_id == (int)LotteryType.MMC)
                 {
                     string connectionString = CUser_lottery_pan.GetConnectionString(this._user.server_zone);
                     CDBlottery_bet bet = new CDBlottery_bet(connectionString);
@@ -228,7 +229,7 @@ namespace SSC.API.Service
                     // server time as yyyyMMddHHmmss, e.g. 20240105093000. The interval is always
                     // 0.
                     string code = "0,0,0,0,0";
-                    string period = Clientnow.ToString("yyyyMMddHHmmss");
+                    string period = serverNow.ToString("yyyyMMddHHmmss");
                     if(dtBets !=null && dtBets.Rows.Count > 0)
                     {
                         // Row 0 is taken as the latest draw, so this relies on loadUserLotteryBet
@@ -264,7 +265,7 @@ namespace SSC.API.Service
                     // Lottery 12 has no LotteryPlan. Its schedule comes from a separate list, and
                     // a missing schedule becomes a default one so the time maths below does not
                     // hit null.
-                    if (lottery_id != 12)
+                    if (lottery_id != (int)LotteryType.HK6)
                     {
                         plan = new LotteryPlan(lottery_id);
                         schedule = plan.getCurrentLotterySchedule();
@@ -282,16 +283,16 @@ namespace SSC.API.Service
                     // Seconds left to bet. For example, EndTime 10:05:00 and now 10:03:20 gives
                     // 100. Once betting has closed it goes negative, and is clamped to 0 in the
                     // result.
-                    TimeSpan tsInterval = schedule.EndTime - Clientnow;
+                    TimeSpan tsInterval = schedule.EndTime - serverNow;
                     int interval_time = 0;
-                    if (lottery_id != 18)
+                    if (lottery_id != (int)LotteryType.MMC)
                     {
                         // award_interval is the wait before the result is announced, capped by the
                         // length of the gap between close and announcement. With EndTime 10:05,
                         // AnnounceTime 10:06 and now 10:05:40, the gap is 60 s and the time to
                         // announce is 20 s, so 20 is sent. Before close, the time to announce is
                         // longer than 60 s, so 60 is sent.
-                        TimeSpan tsawardNumberTime = schedule.AnnounceTime - Clientnow;
+                        TimeSpan tsawardNumberTime = schedule.AnnounceTime - serverNow;
                         TimeSpan tsawardIntervalTime = schedule.AnnounceTime - schedule.EndTime;
                         if (tsawardIntervalTime.TotalSeconds > tsawardNumberTime.TotalSeconds)
                             interval_time = tsawardNumberTime.TotalSeconds <= 0 ? 0 : Convert.ToInt32(tsawardNumberTime.TotalSeconds);
@@ -355,22 +356,22 @@ namespace SSC.API.Service
                 List<object> list = null;
                 switch (lottery_type)
                 {
-                    case 2://11选5
+                    case (int)LotteryTemplate.ElevenX5://11选5
                         list = Get11x5HistoryRecord(model.lottery_id, model.open_time, model.count);
                         break;
-                    case 3://3D
+                    case (int)LotteryTemplate.F3D://3D
                         list = Get3DHistoryRecord(model.lottery_id, model.open_time, model.count);
                         break;
-                    case 4://六合彩
+                    case (int)LotteryTemplate.HK6://六合彩
                         list = GetHK6HistoryRecord(model.lottery_id, model.open_time, model.count);
                         break;
-                    case 5://快3
+                    case (int)LotteryTemplate.K3://快3
                         list = GetK3HistoryRecord(model.lottery_id, model.open_time, model.count);
                         break;
-                    case 6://PCEGG
+                    case (int)LotteryTemplate.PCEGG://PCEGG
                         list = GetK8HistoryRecord(model.lottery_id, model.open_time, model.count);
                         break;
-                    case 10://北京赛车
+                    case (int)LotteryTemplate.PK10://北京赛车
                         list = GetPK10HistoryRecord(model.lottery_id, model.open_time, model.count);
                         break;
                     default://时时彩
@@ -414,7 +415,7 @@ namespace SSC.API.Service
                 // open_time must parse as a date. Otherwise Convert.ToDateTime throws and the
                 // caller reports a 400.
                 DateTime begin = Convert.ToDateTime(string.Format("{0} 00:00:00", open_time));
-                DateTime dd = Convert.ToDateTime(begin).AddDays(1);
+                DateTime dd = begin.AddDays(1);
                 // The end bound is rebuilt through the short date string, so it is the next
                 // midnight. For example, begin 2024-01-05 00:00 gives end 2024-01-06 00:00.
                 DateTime end = Convert.ToDateTime(string.Format("{0} 00:00:00", dd.ToShortDateString()));
@@ -431,15 +432,13 @@ namespace SSC.API.Service
                 string[] tempArr =new string[] { arr[0], arr[1] };
                 data.sum = LotteryTool.GetSum(tempArr);
                 data.sum_status = LotteryTool.GetSumStatus(data.sum, 3, 19);
-                object info1 = null;
                 data.digit_info = new List<object>();
                 for (int i = 0; i < arr.Length; i++)
                 {
                     // Each position is compared with its mirror position (0 with last, 1 with
                     // second-to-last, and so on) to decide dragon or tiger. Each number is rated
                     // big/small within 1..10.
-                    info1 = new { number = arr[i], sum_status = LotteryTool.GetSumStatus(Convert.ToInt32(arr[i]), 1, 10), dragon_tiger = LotteryTool.GetDragonOrTiger(arr, i, arr.Length - 1 - i) };
-                    data.digit_info.Add(info1);
+                    data.digit_info.Add(new { number = arr[i], sum_status = LotteryTool.GetSumStatus(Convert.ToInt32(arr[i]), 1, 10), dragon_tiger = LotteryTool.GetDragonOrTiger(arr, i, arr.Length - 1 - i) });
                 }
                 list.Add(data);
             }
@@ -463,7 +462,7 @@ namespace SSC.API.Service
             }
             else {
                 DateTime begin = Convert.ToDateTime(string.Format("{0} 00:00:00", open_time));
-                DateTime dd = Convert.ToDateTime(begin).AddDays(1);
+                DateTime dd = begin.AddDays(1);
                 DateTime end = Convert.ToDateTime(string.Format("{0} 00:00:00", dd.ToShortDateString()));
                 table = info.QueryOpenNumberByOpenTime(Convert.ToInt32(lottery_id), begin, end, count);
             }
@@ -477,12 +476,10 @@ namespace SSC.API.Service
                 // GetK8SumStatus.
                 data.sum = LotteryTool.GetSum(arr);
                 data.sum_status = LotteryTool.GetK8SumStatus(data.sum);
-                object info1 = null;
                 data.digit_info = new List<object>();
                 for (int i = 0; i < arr.Length; i++)
                 {
-                    info1 = new { number = arr[i] };
-                    data.digit_info.Add(info1);
+                    data.digit_info.Add(new { number = arr[i] });
                 }
                 list.Add(data);
             }
@@ -505,7 +502,7 @@ namespace SSC.API.Service
             }
             else {
                 DateTime begin = Convert.ToDateTime(string.Format("{0} 00:00:00", open_time));
-                DateTime dd = Convert.ToDateTime(begin).AddDays(1);
+                DateTime dd = begin.AddDays(1);
                 DateTime end = Convert.ToDateTime(string.Format("{0} 00:00:00", dd.ToShortDateString()));
                 table = info.QueryOpenNumberByOpenTime(Convert.ToInt32(lottery_id), begin, end, count);                
             }
@@ -522,12 +519,10 @@ namespace SSC.API.Service
                 // Three dice with 1–6 give a sum range of 3..18. For example, 2,5,6 gives 13.
                 data.sum_status = LotteryTool.GetSumStatus(data.sum, 3, 18);
                 data.number_status = LotteryTool.GetNumberStatus(arr);
-                object info1 = null;
                 data.digit_info = new List<object>();
                 for (int i = 0; i < arr.Length; i++)
                 {
-                    info1 = new { name = str[i], number = arr[i] };
-                    data.digit_info.Add(info1);
+                    data.digit_info.Add(new { name = str[i], number = arr[i] });
                 }
                 list.Add(data);
             }
@@ -550,7 +545,7 @@ namespace SSC.API.Service
             }
             else {
                 DateTime begin = Convert.ToDateTime(string.Format("{0} 00:00:00", open_time));
-                DateTime dd = Convert.ToDateTime(begin).AddDays(1);
+                DateTime dd = begin.AddDays(1);
                 DateTime end = Convert.ToDateTime(string.Format("{0} 00:00:00", dd.ToShortDateString()));
                 table = info.QueryOpenNumberByOpenTime(Convert.ToInt32(lottery_id), begin, end, count);
             }
@@ -570,12 +565,10 @@ namespace SSC.API.Service
                 data.sum_big_or_small = LotteryTool.GetHK6SumBigOrSmall(data.sum);
                 data.special_odd_or_even = LotteryTool.GetSumOddOrEvenStatus(Convert.ToInt32(arr[6]));
                 data.special_big_or_small = LotteryTool.GetHK6SpecialBigOrSmall(Convert.ToInt32(arr[6]));
-                object info1 = null;
                 data.digit_info = new List<object>();
                 for (int i = 0; i < arr.Length; i++)
                 {
-                    info1 = new { name = str[i], number = arr[i] };
-                    data.digit_info.Add(info1);
+                    data.digit_info.Add(new { name = str[i], number = arr[i] });
                 }
                 list.Add(data);
             }
@@ -598,7 +591,7 @@ namespace SSC.API.Service
             }
             else {
                 DateTime begin = Convert.ToDateTime(string.Format("{0} 00:00:00", open_time));
-                DateTime dd = Convert.ToDateTime(begin).AddDays(1);
+                DateTime dd = begin.AddDays(1);
                 DateTime end = Convert.ToDateTime(string.Format("{0} 00:00:00", dd.ToShortDateString()));
                 table = info.QueryOpenNumberByOpenTime(Convert.ToInt32(lottery_id), begin, end, count);
             }
@@ -615,12 +608,10 @@ namespace SSC.API.Service
                 // The group status, such as pair or all-distinct, is derived from the three digits
                 // together, not from the sum.
                 data.group_status = LotteryTool.GetGroupStatus(arr);
-                object info1 = null;
                 data.digit_info = new List<object>();
                 for (int i = 0; i < arr.Length; i++)
                 {
-                    info1 = new { name = str[i], number = arr[i] };
-                    data.digit_info.Add(info1);
+                    data.digit_info.Add(new { name = str[i], number = arr[i] });
                 }
                 list.Add(data);
             }
@@ -644,7 +635,7 @@ namespace SSC.API.Service
             }
             else {
                 DateTime begin = Convert.ToDateTime(string.Format("{0} 00:00:00", open_time));
-                DateTime dd = Convert.ToDateTime(begin).AddDays(1);
+                DateTime dd = begin.AddDays(1);
                 DateTime end = Convert.ToDateTime(string.Format("{0} 00:00:00", dd.ToShortDateString()));
                 table = info.QueryOpenNumberByOpenTime(Convert.ToInt32(lottery_id), begin, end, count);
             }
@@ -657,15 +648,14 @@ namespace SSC.API.Service
                 data = new SSCRecord();
                 data.issue_number = Convert.ToString(row["expect_number"]);
                 string[] arr = Convert.ToString(row["open_number"]).Split(',');
-                DigitInfo info1 = null;
+                DigitInfo digit = null;
                 data.digit_info = new List<object>();
                 for (int i = 0; i < arr.Length; i++)
                 {
                     // Each digit is rated on its own, both for status (e.g. big/small, odd/even)
                     // and attribute. The digits must be numeric.
-                    info1 = LotteryTool.GetNumberStatus(Convert.ToInt32(arr[i]));
-                    dynamic obj = new { name = str[i], number = arr[i], status = info1.digit_status, attribute = info1.attribute };
-                    data.digit_info.Add(obj);
+                    digit = LotteryTool.GetNumberStatus(Convert.ToInt32(arr[i]));
+                    data.digit_info.Add(new { name = str[i], number = arr[i], status = digit.digit_status, attribute = digit.attribute });
                 }
                 list.Add(data);
             }
@@ -688,7 +678,7 @@ namespace SSC.API.Service
             }
             else {
                 DateTime begin = Convert.ToDateTime(string.Format("{0} 00:00:00", open_time));
-                DateTime dd = Convert.ToDateTime(begin).AddDays(1);
+                DateTime dd = begin.AddDays(1);
                 DateTime end = Convert.ToDateTime(string.Format("{0} 00:00:00", dd.ToShortDateString()));
                 table = info.QueryOpenNumberByOpenTime(Convert.ToInt32(lottery_id), begin, end, count);
             }
@@ -702,12 +692,10 @@ namespace SSC.API.Service
                 data.issue_number = Convert.ToString(row["expect_number"]);
                 string[] arr = Convert.ToString(row["open_number"]).Split(',');
                 data.sum = LotteryTool.GetSum(arr);
-                object info1 = null;
                 data.digit_info = new List<object>();
                 for (int i = 0; i < arr.Length; i++)
                 {
-                    info1 = new { name = str[i], number = arr[i] };
-                    data.digit_info.Add(info1);
+                    data.digit_info.Add(new { name = str[i], number = arr[i] });
                 }
                 list.Add(data);
             }
@@ -734,7 +722,7 @@ namespace SSC.API.Service
                 {
                     // 六合彩 bets need the play type, count, total and content, and they are placed
                     // through BetHK6.
-                    case 4://六合彩
+                    case (int)LotteryTemplate.HK6://六合彩
                         if (string.IsNullOrEmpty(model.lottery_id) || string.IsNullOrEmpty(model.bet_type_id) || string.IsNullOrEmpty(model.bet_count) || string.IsNullOrEmpty(model.bet_total_money) || string.IsNullOrEmpty(model.bet_content))
                         {
                             response.status_code = 400;
@@ -748,7 +736,7 @@ namespace SSC.API.Service
                         }
                         reObj = server.BetHK6(_token,  model);
                         break;
-                    case 6://PCEGG
+                    case (int)LotteryTemplate.PCEGG://PCEGG
                         // PCEGG does not require bet_type_id.
                         if (string.IsNullOrEmpty(model.lottery_id) || string.IsNullOrEmpty(model.bet_count) || string.IsNullOrEmpty(model.bet_total_money) || string.IsNullOrEmpty(model.bet_content))
                         {
@@ -914,7 +902,7 @@ namespace SSC.API.Service
                         resultList.Add(new { betid = bet_id, bettype = bet_name, odds = Convert.ToString(realBonus), extralodds = bonusString });
                         // For class 2, the odds of 定位胆 are repeated under bet id 79 as 后一直选, which
                         // is the default play for class 1 in GetLotteryDefaultValue.
-                        if (lottery_class == 2 && bet_name.Equals("定位胆"))
+                        if (lottery_class == (int)LotteryTemplate.ElevenX5 && bet_name.Equals("定位胆"))
                         {
                             resultList.Add(new { betid = "79", bettype = "后一直选", odds = Convert.ToString(realBonus), extralodds = bonusString });
                         }

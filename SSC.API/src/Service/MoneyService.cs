@@ -66,8 +66,8 @@ namespace SSC.API.Service
                 // The balance comes from the user loaded at construction, not from the queried
                 // range.
                 decimal ye = Convert.ToDecimal(_user.user_money);
-                var usingDb = new CDBReport();
-                var dt = usingDb.GetUserAnalysisById(_user.user_id, queryModel.begin_date, queryModel.end_date);
+                var dataBase = new CDBReport();
+                var dt = dataBase.GetUserAnalysisById(_user.user_id, queryModel.begin_date, queryModel.end_date);
                 // This assumes the report always returns at least one row. An empty table throws,
                 // and the catch turns that into a 400.
                 var chongzhi = SystemTool.StringToDecimal(dt.Rows[0]["chongzhi"].ToString());
@@ -136,27 +136,27 @@ namespace SSC.API.Service
                 var dataBase = new CDBReport();
                 // This report is keyed by the token's user id string, while GetUserAnalysis uses
                 // _user.user_id.
-                var result1 = dataBase.GetUserReportByID(_userId, Convert.ToDateTime(queryModel.begin_date), Convert.ToDateTime(queryModel.end_date));
+                var report = dataBase.GetUserReportByID(_userId, Convert.ToDateTime(queryModel.begin_date), Convert.ToDateTime(queryModel.end_date));
 
                 // With no row, all report fields keep their defaults, and the user counts below
                 // are still filled in.
-                if (result1.Rows.Count > 0)
+                if (report.Rows.Count > 0)
                 {
-                    model.bet = SystemTool.StringToDecimal(result1.Rows[0]["bet"].ToString());
-                    model.bet_tuandui = SystemTool.StringToDecimal(result1.Rows[0]["bet_tuandui"].ToString());
-                    model.return_point = SystemTool.StringToDecimal(result1.Rows[0]["return_point"].ToString());
-                    model.return_point_tuandui = SystemTool.StringToDecimal(result1.Rows[0]["return_point_tuandui"].ToString());
-                    model.acount = SystemTool.StringToDecimal(result1.Rows[0]["acount"].ToString());
-                    model.acount_tuandui = SystemTool.StringToDecimal(result1.Rows[0]["acount_tuandui"].ToString());
-                    model.return_point_other = SystemTool.StringToDecimal(result1.Rows[0]["return_point_other"].ToString());
-                    model.return_point_other_tuandui = SystemTool.StringToDecimal(result1.Rows[0]["return_point_other_tuandui"].ToString());
-                    model.chongzhi = SystemTool.StringToDecimal(result1.Rows[0]["chongzhi"].ToString());
-                    model.chongzhi_tuandui = SystemTool.StringToDecimal(result1.Rows[0]["chongzhi_tuandui"].ToString());
-                    model.tixian = SystemTool.StringToDecimal(result1.Rows[0]["tixian"].ToString());
-                    model.tixian_tuandui = SystemTool.StringToDecimal(result1.Rows[0]["tixian_tuandui"].ToString());
-                    model.caijin = SystemTool.StringToDecimal(result1.Rows[0]["caijin"].ToString());
-                    model.caijin_tuandui = SystemTool.StringToDecimal(result1.Rows[0]["caijin_tuandui"].ToString());
-                    model.fenhong_tuandui = SystemTool.StringToDecimal(result1.Rows[0]["fenhong_tuandui"].ToString());
+                    model.bet = SystemTool.StringToDecimal(report.Rows[0]["bet"].ToString());
+                    model.bet_tuandui = SystemTool.StringToDecimal(report.Rows[0]["bet_tuandui"].ToString());
+                    model.return_point = SystemTool.StringToDecimal(report.Rows[0]["return_point"].ToString());
+                    model.return_point_tuandui = SystemTool.StringToDecimal(report.Rows[0]["return_point_tuandui"].ToString());
+                    model.acount = SystemTool.StringToDecimal(report.Rows[0]["acount"].ToString());
+                    model.acount_tuandui = SystemTool.StringToDecimal(report.Rows[0]["acount_tuandui"].ToString());
+                    model.return_point_other = SystemTool.StringToDecimal(report.Rows[0]["return_point_other"].ToString());
+                    model.return_point_other_tuandui = SystemTool.StringToDecimal(report.Rows[0]["return_point_other_tuandui"].ToString());
+                    model.chongzhi = SystemTool.StringToDecimal(report.Rows[0]["chongzhi"].ToString());
+                    model.chongzhi_tuandui = SystemTool.StringToDecimal(report.Rows[0]["chongzhi_tuandui"].ToString());
+                    model.tixian = SystemTool.StringToDecimal(report.Rows[0]["tixian"].ToString());
+                    model.tixian_tuandui = SystemTool.StringToDecimal(report.Rows[0]["tixian_tuandui"].ToString());
+                    model.caijin = SystemTool.StringToDecimal(report.Rows[0]["caijin"].ToString());
+                    model.caijin_tuandui = SystemTool.StringToDecimal(report.Rows[0]["caijin_tuandui"].ToString());
+                    model.fenhong_tuandui = SystemTool.StringToDecimal(report.Rows[0]["fenhong_tuandui"].ToString());
                 }
                 var mUser = new CDBUser();
                 model.cnt = mUser.GetUserCountByID(_userId, Convert.ToDateTime(queryModel.begin_date), Convert.ToDateTime(queryModel.end_date));
@@ -219,8 +219,8 @@ namespace SSC.API.Service
                 string table_name = $"money_order_{end.Year}{end.Month.ToString("00")}";
                 List<Object> listOrders = new List<object>();
                 var CDBMoney_order = new CDBMoney_order();
-                var result1 = CDBMoney_order.GetOrderByUserIDAndPeriod(_userId, table_name, date, end, queryModel.current_page, queryModel.page_size);
-                foreach (DataRow row in result1.Rows)
+                var orders = CDBMoney_order.GetOrderByUserIDAndPeriod(_userId, table_name, date, end, queryModel.current_page, queryModel.page_size);
+                foreach (DataRow row in orders.Rows)
                 {
                     listOrders.Add(new
                     {

@@ -117,18 +117,18 @@ namespace SSC.API.Service
                     if (record_bet.Length >= 6)
                     {
                         record.bet_unit_price = SystemTool.StringToDecimal(record_bet[3]);
-                        record.bet_amount = Convert.ToString(record_bet[4]);
+                        record.bet_amount = record_bet[4];
                         record.bet_count = Convert.ToString(SystemTool.StringToDecimal(record_bet[4]) / (record.bet_unit_price));
 
                         var arrReturnPoint = record_bet[2].Split("-".ToCharArray());
                         record.return_point = arrReturnPoint[1];
                         record.unit_payment_price = Convert.ToString(SystemTool.StringToDecimal(arrReturnPoint[0]) / 2);
 
-                        if (bet_mode.Equals(1))
+                        if (bet_mode.Equals((int)BetType.R))
                         {
                             record.bet_mode_name = Convert.ToString(BetType.R);
 
-                            if (record.lottery_id == 12 || record.lottery_id == 19)
+                            if (record.lottery_id == (int)SSC.Entity.System.LotteryType.HK6 || record.lottery_id == (int)SSC.Entity.System.LotteryType.PCEGG)
                             {
                                 record.bet_number = record_bet[5];
                             }
@@ -147,10 +147,10 @@ namespace SSC.API.Service
                     }
 
 
-                    if (bet_mode.Equals(1))
+                    if (bet_mode.Equals((int)BetType.R))
                     {
                         record.rule_id = Convert.ToString(dr["bet_id"]);
-                        if (record.lottery_id == 12 || record.lottery_id == 19)
+                        if (record.lottery_id == (int)SSC.Entity.System.LotteryType.HK6 || record.lottery_id == (int)SSC.Entity.System.LotteryType.PCEGG)
                         {
                             record.rule_name = Convert.ToString(dr["bet_content"]);
                         }
@@ -200,7 +200,7 @@ namespace SSC.API.Service
         /// </summary>
         /// <param name="model"></param>
         /// <returns></returns>
-        public SSC.Entity.Models.ResultViewModel GetUserBetRecord(SSC.Entity.Models.APIViewModel.Order.OrderQueryViewModel model)
+        public ResultViewModel GetUserBetRecord(OrderQueryViewModel model)
         {
             ResultViewModel vm = new ResultViewModel();
             try
@@ -253,13 +253,13 @@ namespace SSC.API.Service
 
                 List<object> saveLogs = new List<object>();
 
-                string cc = mibelio.SLApi.CUser_lottery_pan.GetConnectionString(_user.server_zone);
+                string connectionString = mibelio.SLApi.CUser_lottery_pan.GetConnectionString(_user.server_zone);
 
-                CDBlottery_bet cb = new CDBlottery_bet(cc);
+                CDBlottery_bet cb = new CDBlottery_bet(connectionString);
                 settingClass set = new settingClass();
 
                 int totalCount;
-                DataTable dtbet = cb.loadUserLetteryBet(_userId, bdate, edate, model.page_size, model.current_page, model.lottery_id, _user.lottery_pan, model.order_status, out totalCount);
+                DataTable dtbet = cb.loadUserLotteryBet(_userId, bdate, edate, model.page_size, model.current_page, model.lottery_id, _user.lottery_pan, model.order_status, out totalCount);
                 foreach (DataRow dr in dtbet.Rows)
                 {
                     int lottery_id = int.Parse(dr["lottery_type"].ToString());
@@ -285,7 +285,7 @@ namespace SSC.API.Service
                     string return_point = string.Empty;
                     if (beInfo.Length > 5)
                     {
-                        if (lottery_id == 12 || lottery_id == 14)
+                        if (lottery_id == (int)SSC.Entity.System.LotteryType.HK6 || lottery_id == (int)SSC.Entity.System.LotteryType.JSK3)
                         {
                             bet_number = beInfo[5];
                         }
@@ -311,7 +311,7 @@ namespace SSC.API.Service
                             decimal two_back = two / 2;
                             return_point = $"中二:{one.ToString("#0.00")}/{one_back.ToString("#0.00")}  中特:{two.ToString("#0.00")}/{two_back.ToString("#0.00")}";
                         }
-                        else if (bet_id == 80 || bet_id == 81)
+                        else if (bet_id == SSC.Entity.System.SSC_11X5_Home_Rule.牛牛 || bet_id == SSC.Entity.System.SSC_11X5_Home_Rule.斗牛大小单双)
                         {
                             return_point = beInfo[2].Split(new char[] { '-' })[0];
                         }
@@ -325,7 +325,7 @@ namespace SSC.API.Service
                     }
                     int bet_mode = Convert.ToInt32(dr["bet_mode"]);
                     string bet_mode_name = Convert.ToString(BetType.R);
-                    if (bet_mode.Equals(2))
+                    if (bet_mode.Equals((int)BetType.Z))
                     {
                         bet_mode_name = Convert.ToString(BetType.Z);
                     }
@@ -333,7 +333,7 @@ namespace SSC.API.Service
                     saveLogs.Add(new
                     {
                         order_id = Convert.ToString(dr["order_id"]),
-                        lottery_type = set.lotteryNamerray[lottery_id - 1],
+                        lottery_type = set.lotteryNameArray[lottery_id - 1],
                         bet_content = Convert.ToString(dr["bet_content"]),
                         issue_number = Convert.ToString(dr["expect_number"]),
                         order_status = order_status,
@@ -517,9 +517,9 @@ namespace SSC.API.Service
                 double chedan_val = double.Parse(bet_money) * Convert.ToDouble(setting_transaction[1]);      // 计算收费金额
                 orderClass order = new ssc.myadmin.money.orderClass();
                 string orders = order.make_order_id();
-                string str2 = string.Format("帐号({0})于{1}撤单,订单号:{2},手续费:{3}元", new object[] { _userId, DateTime.Now, order_id, chedan_val });
+                string order_bz = string.Format("帐号({0})于{1}撤单,订单号:{2},手续费:{3}元", _userId, DateTime.Now, order_id, chedan_val);
                 _user.addMoney(-chedan_val);   // 从用户账号减掉钱
-                order.add(_user.is_xuxian, orders, Convert.ToString(5), _userId, -chedan_val, Convert.ToDouble(_user.getUserInfo("user_money")), "撤单手续费", str2, order_id, "是");    // 创建一个手续费单
+                order.add(_user.is_xuxian, orders, Convert.ToString((int)SSC.Entity.System.OrderTypeEnum.cancel_order), _userId, -chedan_val, Convert.ToDouble(_user.getUserInfo("user_money")), "撤单手续费", order_bz, order_id, "是");    // 创建一个手续费单
                 return_strings = string.Format("撤单成功,本次撤单收取手续费:{0}元,请查看资金明细表!", chedan_val);
                 cedan_cis = 0;
             }
@@ -531,8 +531,8 @@ namespace SSC.API.Service
             CDBUser cuser = new CDBUser();
             cuser.UpdateChedan(_userId, date_string);   // 更新撤单次数和时间
             cb.updateStatus(string.Format("(于{0}撤单成功){1}", DateTime.Now, bz_record), order_id);  // 更新注单状态为已撤单
-            double mode = _user.mone_dongjie(); // 更新帐号冻结余额
-            _user.updateMoney_dongjie(mode);
+            double money_dongjie = _user.mone_dongjie(); // 更新帐号冻结余额
+            _user.updateMoney_dongjie(money_dongjie);
 
             result[0] = true;
             result[1] = return_strings;

@@ -97,25 +97,25 @@ namespace SSC.API.Service
 
                     txpassword = SSC.API.Common.Security.Md5(txpassword);
 
-                    string data2 = server.moneyGet(DateTime.Now.AddSeconds(-5d).ToString(), txmoney, txpassword);
-                    XmlDocument doc2 = new XmlDocument();
-                    doc2.LoadXml(data2);
-                    if (doc2.GetElementsByTagName("result").Item(0).InnerText == "no")
+                    string xml = server.moneyGet(DateTime.Now.AddSeconds(-5d).ToString(), txmoney, txpassword);
+                    XmlDocument doc = new XmlDocument();
+                    doc.LoadXml(xml);
+                    if (doc.GetElementsByTagName("result").Item(0).InnerText == "no")
                     {
                         vm.status_code = 400;
-                        if (doc2.GetElementsByTagName("message").Item(0).InnerText != "")
+                        if (doc.GetElementsByTagName("message").Item(0).InnerText != "")
                         {
                             vm.error = new Error()
                             {
                                 error_id = 0,
-                                message = doc2.GetElementsByTagName("message").Item(0).InnerText
+                                message = doc.GetElementsByTagName("message").Item(0).InnerText
                             };
                         }
                     }
                     else
                     {
                         vm.status_code = 200;
-                        vm.result = doc2.GetElementsByTagName("message").Item(0).InnerText;
+                        vm.result = doc.GetElementsByTagName("message").Item(0).InnerText;
                     }
                 }
                 else
@@ -265,16 +265,16 @@ namespace SSC.API.Service
         /// <summary>
         /// 平台额度转换
         /// </summary>
-        /// <param name="mondel"></param>
+        /// <param name="model"></param>
         /// <param name="user_ip"></param>
         /// <returns></returns>
-        public ResultViewModel TransferMoney(TransferMoneyViewModel mondel, string user_ip)
+        public ResultViewModel TransferMoney(TransferMoneyViewModel model, string user_ip)
         {
             ResultViewModel vm = new ResultViewModel();
             try
             {
                 Transfer transfer = new Transfer();
-                string result = transfer.Exchange(_token, mondel.transfer_code, mondel.transfer_money, user_ip);
+                string result = transfer.Exchange(_token, model.transfer_code, model.transfer_money, user_ip);
                 TransferBalanceModel balanceCls = JsonConvert.DeserializeObject<TransferBalanceModel>(result);
                 if (balanceCls.status.Equals(string.Empty))
                 {

@@ -139,7 +139,7 @@ namespace SSC.API.Service
             try
             {
                 object[] obs = _myserverUser.UpdateUserBank("", "", "", model.bank_name, model.bank_number, model.bank_user);
-                if (System.Convert.ToBoolean(obs[0]) == true)
+                if (System.Convert.ToBoolean(obs[0]))
                 {
                     result.status_code = 200;
                     result.result = obs[1];
@@ -200,7 +200,7 @@ namespace SSC.API.Service
                 string oldpassword = SSC.API.Common.Security.Md5(model.old_password);
                 string newpassword = SSC.API.Common.Security.Md5(model.new_password);
                 object[] obs = _myserverUser.UpdateUserLoginPassword(newpassword, oldpassword);
-                if (System.Convert.ToBoolean(obs[0]) == true)
+                if (System.Convert.ToBoolean(obs[0]))
                 {
                     result.status_code = 200;
                     result.result = obs[1];
@@ -236,7 +236,7 @@ namespace SSC.API.Service
                 string oldpassword = SSC.API.Common.Security.Md5(model.old_password);
                 string newpassword = SSC.API.Common.Security.Md5(model.new_password);
                 object[] obs = _myserverUser.UpdateUserPassword(newpassword, oldpassword);
-                if (System.Convert.ToBoolean(obs[0]) == true)
+                if (System.Convert.ToBoolean(obs[0]))
                 {
                     result.status_code = 200;
                     result.result = obs[1];

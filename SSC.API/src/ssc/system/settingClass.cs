@@ -13,15 +13,15 @@ namespace ssc.system
         /// <summary>
         /// 彩种名称, indexed by lottery id − 1.
         /// </summary>
-        public string[] lotteryNamerray;
+        public string[] lotteryNameArray;
 
         public settingClass()
         {
             DataTable dt = new CDBServer().Query("SELECT lottery_id, lottery_name FROM lottery_type ORDER BY lottery_id");
-            lotteryNamerray = new string[dt.Rows.Count == 0 ? 0 : Convert.ToInt32(dt.Rows[dt.Rows.Count - 1]["lottery_id"])];
+            lotteryNameArray = new string[dt.Rows.Count == 0 ? 0 : Convert.ToInt32(dt.Rows[dt.Rows.Count - 1]["lottery_id"])];
             foreach (DataRow dr in dt.Rows)
             {
-                lotteryNamerray[Convert.ToInt32(dr["lottery_id"]) - 1] = Convert.ToString(dr["lottery_name"]);
+                lotteryNameArray[Convert.ToInt32(dr["lottery_id"]) - 1] = Convert.ToString(dr["lottery_name"]);
             }
         }
 
