@@ -28,8 +28,8 @@ namespace TALTANOR.Redis
         /// </summary>
         public RedisHelper()
         {
-            string ConfigurationOptions = $"{ConnectionString},password={Pwd}";
-            _connection = ConnectionMultiplexer.Connect(ConfigurationOptions);
+            string configuration = $"{ConnectionString},password={Pwd}";
+            _connection = ConnectionMultiplexer.Connect(configuration);
         }
 
         public static IServer RedisServer;

@@ -81,7 +81,7 @@ namespace TALTANOR.Redis.Service
         /// <param name="userId">用户ID</param>
         /// <param name="msg">发言信息</param>
         /// <returns></returns>
-        public ResultViewModel InserChatContent(int type, string userId, string msg)
+        public ResultViewModel InsertChatContent(int type, string userId, string msg)
         {
             ResultViewModel ret = new ResultViewModel();
             var chatContent = new ChatContent();
@@ -333,7 +333,7 @@ namespace TALTANOR.Redis.Service
                         DateTime thisTime = DateTime.Parse(Convert.ToString(htChatLastTime[userId]));
                         // Posts less than 2 seconds apart are refused; the time is updated even when
                         // refused, so a user posting continuously stays blocked.
-                        if (((TimeSpan)(now - thisTime)).TotalSeconds < 2)
+                        if ((now - thisTime).TotalSeconds < 2)
                         {
                             ret = false;
                         }
@@ -422,7 +422,7 @@ namespace TALTANOR.Redis.Service
                 contents = _redisHelper.GetList("ChatContent",40);
             }
 
-            return contents.ConvertAll<ChatContent>(new Converter<string, ChatContent>(TransToChatContent));
+            return contents.ConvertAll(TransToChatContent);
         }
 
         private ChatContent TransToChatContent(string msg)
@@ -450,8 +450,7 @@ namespace TALTANOR.Redis.Service
                 contents = _redisHelper.GetRangeList("ChatContent", fromIndex,pageCount);
             }
 
-            List<ChatContent> chatList=new List<ChatContent>();
-            chatList = contents.ConvertAll<ChatContent>(new Converter<string, ChatContent>(TransToChatContent));
+            List<ChatContent> chatList = contents.ConvertAll(TransToChatContent);
 
             // The user filter runs after paging, so a filtered page can hold fewer than pageCount
             // items.
@@ -483,8 +482,7 @@ namespace TALTANOR.Redis.Service
             // Loads and decodes the whole list on every call; a missing key gives an empty list
             // and a count of 0.
             List<string> contents = _redisHelper.GetAllList("ChatContent");
-            List<ChatContent> chatList = new List<ChatContent>();
-            chatList = contents.ConvertAll<ChatContent>(new Converter<string, ChatContent>(TransToChatContent));
+            List<ChatContent> chatList = contents.ConvertAll(TransToChatContent);
 
             List<ChatContent> ret = new List<ChatContent>();
 
@@ -511,7 +509,7 @@ namespace TALTANOR.Redis.Service
             {
                 // The position in the decoded list matches the Redis index only if no post is
                 // added or removed between the read and the delete.
-                var contents = _redisHelper.GetAllList("ChatContent").ConvertAll<ChatContent>(new Converter<string, ChatContent>(TransToChatContent));
+                var contents = _redisHelper.GetAllList("ChatContent").ConvertAll(TransToChatContent);
                 for (int i = 0; i < contents.Count;i++) {
                     if (contents[i].id .Equals( id)) {
                         _redisHelper.DeleteByIndex("ChatContent", i);
