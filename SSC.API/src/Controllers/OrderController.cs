@@ -30,8 +30,8 @@ namespace SSC.API.Controllers
         /// <param name="order_id">注單編號</param>
         /// <returns></returns>
         [HttpGet, Route("bet-record")]
-        [SwaggerResponse(HttpStatusCode.OK, Description = ("{'status_code': 200,'result': { 'total_pages' : Int , 'total_count' : Int , 'current_page' : Int , 'bet_records' : { 'user_name' : String , 'order_id' : String , 'issue_number' : String , 'lottery_id' : Int , 'lottery_name' : String , 'rule_id' : String , 'rule_name' : String , 'insert_date' : String , 'bet_mode' : Int , 'bet_mode_name' : String , 'bet_unit_price' : String , 'order_status' : String , 'open_number' : String , 'bet_amount' : String , 'unit_payment_price' : String , 'return_point' : String , 'bet_count' : String , 'bet_number' : String , 'win_amount' : Int }},'error': null }"))]
-        [SwaggerResponse(HttpStatusCode.BadRequest, Description = ("{'status_code': 400,'result': null,'error': {'error_id':Int,'message':String}}"))]
+        [SwaggerResponse(HttpStatusCode.OK, Description = "{'status_code': 200,'result': { 'total_pages' : Int , 'total_count' : Int , 'current_page' : Int , 'bet_records' : { 'user_name' : String , 'order_id' : String , 'issue_number' : String , 'lottery_id' : Int , 'lottery_name' : String , 'rule_id' : String , 'rule_name' : String , 'insert_date' : String , 'bet_mode' : Int , 'bet_mode_name' : String , 'bet_unit_price' : String , 'order_status' : String , 'open_number' : String , 'bet_amount' : String , 'unit_payment_price' : String , 'return_point' : String , 'bet_count' : String , 'bet_number' : String , 'win_amount' : Int }},'error': null }")]
+        [SwaggerResponse(HttpStatusCode.BadRequest, Description = "{'status_code': 400,'result': null,'error': {'error_id':Int,'message':String}}")]
         public IHttpActionResult BetRecord(string order_id)
         {
             // The raw bearer token is handed to the service, which works out the member from it;
@@ -52,8 +52,8 @@ namespace SSC.API.Controllers
         /// <param name="current_page">頁數</param>
         /// <returns></returns>
         [HttpGet, Route("bet-records")]
-        [SwaggerResponse(HttpStatusCode.OK, Description = ("{'status_code': 200,'result': { 'total_pages' : Int , 'total_count' : Int , 'current_page' : Int , 'bet_records' : { 'user_name' : String , 'order_id' : String , 'issue_number' : String , 'lottery_id' : Int , 'lottery_name' : String , 'rule_id' : String , 'rule_name' : String , 'insert_date' : String , 'bet_mode' : Int , 'bet_mode_name' : String , 'bet_unit_price' : String , 'order_status' : String , 'open_number' : String , 'bet_amount' : String , 'unit_payment_price' : String , 'return_point' : String , 'bet_count' : String , 'bet_number' : String , 'win_amount' : Int }},'error': null }"))]
-        [SwaggerResponse(HttpStatusCode.BadRequest, Description = ("{'status_code': 400,'result': null,'error': {'error_id':Int,'message':String}}"))]
+        [SwaggerResponse(HttpStatusCode.OK, Description = "{'status_code': 200,'result': { 'total_pages' : Int , 'total_count' : Int , 'current_page' : Int , 'bet_records' : { 'user_name' : String , 'order_id' : String , 'issue_number' : String , 'lottery_id' : Int , 'lottery_name' : String , 'rule_id' : String , 'rule_name' : String , 'insert_date' : String , 'bet_mode' : Int , 'bet_mode_name' : String , 'bet_unit_price' : String , 'order_status' : String , 'open_number' : String , 'bet_amount' : String , 'unit_payment_price' : String , 'return_point' : String , 'bet_count' : String , 'bet_number' : String , 'win_amount' : Int }},'error': null }")]
+        [SwaggerResponse(HttpStatusCode.BadRequest, Description = "{'status_code': 400,'result': null,'error': {'error_id':Int,'message':String}}")]
         public IHttpActionResult BetRecords(int current_page = 1)
         {
             OrderService orderService = new OrderService(Request.Headers.Authorization.Parameter);
@@ -72,8 +72,8 @@ namespace SSC.API.Controllers
         /// <param name="lottery_id">彩種編號</param>
         /// <returns></returns>
         [HttpGet, Route("last-open-number")]
-        [SwaggerResponse(HttpStatusCode.OK, Description = ("{'status_code': 200,'result': [{ 'id' : String , 'lottery_name' : String , 'lottery_type' : String , 'expect_number' : String , 'open_number' : String , 'fenxi' : String , 'open_time' : String , 'accountTimes' : String , 'accountTime' : String }],'error': null }"))]
-        [SwaggerResponse(HttpStatusCode.BadRequest, Description = ("{'status_code': 400,'result': null,'error': {'error_id':Int,'message':String}}"))]
+        [SwaggerResponse(HttpStatusCode.OK, Description = "{'status_code': 200,'result': [{ 'id' : String , 'lottery_name' : String , 'lottery_type' : String , 'expect_number' : String , 'open_number' : String , 'fenxi' : String , 'open_time' : String , 'accountTimes' : String , 'accountTime' : String }],'error': null }")]
+        [SwaggerResponse(HttpStatusCode.BadRequest, Description = "{'status_code': 400,'result': null,'error': {'error_id':Int,'message':String}}")]
         public IHttpActionResult GetLastOpenNumber(int lottery_id)
         {
             OrderService orderService = new OrderService(Request.Headers.Authorization.Parameter);
@@ -92,8 +92,8 @@ namespace SSC.API.Controllers
         /// <param name="queryModel"></param>
         /// <returns></returns>
         [HttpPost, Route("user-bet-record")]
-        [SwaggerResponse(HttpStatusCode.OK, Description = ("{'status_code': 200,'result': { 'begin_date' : String , 'end_date' : String , 'current_page' : Int , 'page_size' : Int , 'rows' : { 'order_id' : String , 'lottery_name' : String , 'rule_name' : String , 'issue_number' : String , 'order_status' : String , 'order_date' : String , 'bet_money' : Double , 'profit_and_loss' : Double , 'reward' : Double , 'open_number' : String , 'order_rate' : String , 'bet_content' : String , 'bet_mode_name' : String } },'error': null }"))]
-        [SwaggerResponse(HttpStatusCode.BadRequest, Description = ("{'status_code': 400,'result': null,'error': {'error_id':Int,'message':String}}"))]
+        [SwaggerResponse(HttpStatusCode.OK, Description = "{'status_code': 200,'result': { 'begin_date' : String , 'end_date' : String , 'current_page' : Int , 'page_size' : Int , 'rows' : { 'order_id' : String , 'lottery_name' : String , 'rule_name' : String , 'issue_number' : String , 'order_status' : String , 'order_date' : String , 'bet_money' : Double , 'profit_and_loss' : Double , 'reward' : Double , 'open_number' : String , 'order_rate' : String , 'bet_content' : String , 'bet_mode_name' : String } },'error': null }")]
+        [SwaggerResponse(HttpStatusCode.BadRequest, Description = "{'status_code': 400,'result': null,'error': {'error_id':Int,'message':String}}")]
         public IHttpActionResult UserBetRecord([FromBody]OrderQueryViewModel queryModel)
         {
             // A missing or unparsable JSON body binds to null. It is answered with 403 and
@@ -119,8 +119,8 @@ namespace SSC.API.Controllers
         /// <param name="order_id">訂單號</param>
         /// <returns></returns>
         [HttpGet, Route("cancel-order")]
-        [SwaggerResponse(HttpStatusCode.OK, Description = ("{'status_code': 200,'result': String ,'error': null }"))]
-        [SwaggerResponse(HttpStatusCode.BadRequest, Description = ("{'status_code': 400,'result': null,'error': {'error_id':Int,'message':String}}"))]
+        [SwaggerResponse(HttpStatusCode.OK, Description = "{'status_code': 200,'result': String ,'error': null }")]
+        [SwaggerResponse(HttpStatusCode.BadRequest, Description = "{'status_code': 400,'result': null,'error': {'error_id':Int,'message':String}}")]
         public IHttpActionResult CancelOrder(string order_id)
         {
             // This is a GET that changes state, so it depends only on the bearer token and

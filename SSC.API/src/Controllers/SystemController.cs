@@ -30,8 +30,8 @@ namespace SSC.API.Controllers
         /// <param name="model"></param>
         /// <returns></returns>
         [HttpPost, Route("bank-withdraw")]
-        [SwaggerResponse(HttpStatusCode.OK, Description = ("{'status_code': 200,'result': String ,'error': null }"))]
-        [SwaggerResponse(HttpStatusCode.BadRequest, Description = ("{'status_code': 400,'result': null,'error': {'error_id':Int,'message':String}}"))]
+        [SwaggerResponse(HttpStatusCode.OK, Description = "{'status_code': 200,'result': String ,'error': null }")]
+        [SwaggerResponse(HttpStatusCode.BadRequest, Description = "{'status_code': 400,'result': null,'error': {'error_id':Int,'message':String}}")]
         public IHttpActionResult UserWithdraw([FromBody]WithdrawViewModel model)
         {
             // A null body gets the shared 403 / error_id 2 response before any service is created,
@@ -55,8 +55,8 @@ namespace SSC.API.Controllers
         /// </summary>
         /// <returns></returns>
         [HttpGet, Route("platform-balance-items")]
-        [SwaggerResponse(HttpStatusCode.OK, Description = ("{'status_code': 200,'result': { { 'name' : String , 'platform_code' : String } },'error': null }"))]
-        [SwaggerResponse(HttpStatusCode.BadRequest, Description = ("{'status_code': 400,'result': null,'error': {'error_id':Int,'message':String}}"))]
+        [SwaggerResponse(HttpStatusCode.OK, Description = "{'status_code': 200,'result': { { 'name' : String , 'platform_code' : String } },'error': null }")]
+        [SwaggerResponse(HttpStatusCode.BadRequest, Description = "{'status_code': 400,'result': null,'error': {'error_id':Int,'message':String}}")]
         public IHttpActionResult PlatformBalanceItems()
         {
             SystemService systemService = new SystemService(Request.Headers.Authorization.Parameter);
@@ -73,8 +73,8 @@ namespace SSC.API.Controllers
         /// </summary>
         /// <returns></returns>
         [HttpGet, Route("platform-balance")]
-        [SwaggerResponse(HttpStatusCode.OK, Description = ("{'status_code': 200,'result': { 'platform_code' : String , 'platform_balance' : String , 'user_money' : String , 'message' : String },'error': null }"))]
-        [SwaggerResponse(HttpStatusCode.BadRequest, Description = ("{'status_code': 400,'result': null,'error': {'error_id':Int,'message':String}}"))]
+        [SwaggerResponse(HttpStatusCode.OK, Description = "{'status_code': 200,'result': { 'platform_code' : String , 'platform_balance' : String , 'user_money' : String , 'message' : String },'error': null }")]
+        [SwaggerResponse(HttpStatusCode.BadRequest, Description = "{'status_code': 400,'result': null,'error': {'error_id':Int,'message':String}}")]
         public IHttpActionResult PlatformBalance(string platform_code)
         {
             SystemService systemService = new SystemService(Request.Headers.Authorization.Parameter);
@@ -92,8 +92,8 @@ namespace SSC.API.Controllers
         /// </summary>
         /// <returns></returns>
         [HttpGet, Route("transfer-platform-items")]
-        [SwaggerResponse(HttpStatusCode.OK, Description = ("{'status_code': 200,'result': { {  'action_name' : String , 'transfer_code' : String } },'error': null }"))]
-        [SwaggerResponse(HttpStatusCode.BadRequest, Description = ("{'status_code': 400,'result': null,'error': {'error_id':Int,'message':String}}"))]
+        [SwaggerResponse(HttpStatusCode.OK, Description = "{'status_code': 200,'result': { {  'action_name' : String , 'transfer_code' : String } },'error': null }")]
+        [SwaggerResponse(HttpStatusCode.BadRequest, Description = "{'status_code': 400,'result': null,'error': {'error_id':Int,'message':String}}")]
         public IHttpActionResult TransferPlatformItems()
         {
             SystemService systemService = new SystemService(Request.Headers.Authorization.Parameter);
@@ -111,8 +111,8 @@ namespace SSC.API.Controllers
         /// </summary>
         /// <returns></returns>
         [HttpPost, Route("transfer-money")]
-        [SwaggerResponse(HttpStatusCode.OK, Description = ("{'status_code': 200,'result': String ,'error': null }"))]
-        [SwaggerResponse(HttpStatusCode.BadRequest, Description = ("{'status_code': 400,'result': null,'error': {'error_id':Int,'message':String}}"))]
+        [SwaggerResponse(HttpStatusCode.OK, Description = "{'status_code': 200,'result': String ,'error': null }")]
+        [SwaggerResponse(HttpStatusCode.BadRequest, Description = "{'status_code': 400,'result': null,'error': {'error_id':Int,'message':String}}")]
         public IHttpActionResult TransferMoney([FromBody]TransferMoneyViewModel model)
         {
             if (model == null)

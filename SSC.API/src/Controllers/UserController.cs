@@ -31,8 +31,8 @@ namespace SSC.API.Controllers
         /// </summary>
         /// <returns></returns>
         [HttpGet, Route("user")]
-        [SwaggerResponse(HttpStatusCode.OK, Description = ("{'status_code': 200,'result': { 'user_id' : String , 'user_type' : Int , 'user_number' : String , 'vip_code' : String , 'vip_code_image_url' : String , 'vip_name' : String , 'vip_customer_service_url' : String , 'freeze_point' : Double , 'user_money' : Double , 'available_point' : Double , 'bank_name' : String , 'bank_user_name' : String , 'bank_number' : String , 'encryt_user_id' : String , 'encryt_user_type' : String , 'encryt_user_number' : String , 'user_payment_type' : String , 'update_time' : String , 'is_bet_alert' : String , 'is_show_bet_confirm' : String , 'system_deposit_url' : String },'error': null }"))]
-        [SwaggerResponse(HttpStatusCode.BadRequest, Description = ("{'status_code': 400,'result': null,'error': {'error_id':Int,'message':String}}"))]
+        [SwaggerResponse(HttpStatusCode.OK, Description = "{'status_code': 200,'result': { 'user_id' : String , 'user_type' : Int , 'user_number' : String , 'vip_code' : String , 'vip_code_image_url' : String , 'vip_name' : String , 'vip_customer_service_url' : String , 'freeze_point' : Double , 'user_money' : Double , 'available_point' : Double , 'bank_name' : String , 'bank_user_name' : String , 'bank_number' : String , 'encryt_user_id' : String , 'encryt_user_type' : String , 'encryt_user_number' : String , 'user_payment_type' : String , 'update_time' : String , 'is_bet_alert' : String , 'is_show_bet_confirm' : String , 'system_deposit_url' : String },'error': null }")]
+        [SwaggerResponse(HttpStatusCode.BadRequest, Description = "{'status_code': 400,'result': null,'error': {'error_id':Int,'message':String}}")]
         public IHttpActionResult User()
         {
             // The profile includes balance, frozen and available points and bank details, all
@@ -49,8 +49,8 @@ namespace SSC.API.Controllers
         /// </summary>
         /// <returns></returns>
         [HttpGet, Route("user-money")]
-        [SwaggerResponse(HttpStatusCode.OK, Description = ("{'status_code': 200,'result': { 'user_money' : Double , 'freeze_point' : Double },'error': null }"))]
-        [SwaggerResponse(HttpStatusCode.BadRequest, Description = ("{'status_code': 400,'result': null,'error': {'error_id':Int,'message':String}}"))]
+        [SwaggerResponse(HttpStatusCode.OK, Description = "{'status_code': 200,'result': { 'user_money' : Double , 'freeze_point' : Double },'error': null }")]
+        [SwaggerResponse(HttpStatusCode.BadRequest, Description = "{'status_code': 400,'result': null,'error': {'error_id':Int,'message':String}}")]
         public IHttpActionResult UserMoney()
         {
             UserService userService = new UserService(Request.Headers.Authorization.Parameter);
@@ -65,8 +65,8 @@ namespace SSC.API.Controllers
         /// </summary>
         /// <returns></returns>
         [HttpGet, Route("user-bank")]
-        [SwaggerResponse(HttpStatusCode.OK, Description = ("{'status_code': 200,'result': { 'bank_list' : [] },'error': null }"))]
-        [SwaggerResponse(HttpStatusCode.BadRequest, Description = ("{'status_code': 400,'result': null,'error': {'error_id':Int,'message':String}}"))]
+        [SwaggerResponse(HttpStatusCode.OK, Description = "{'status_code': 200,'result': { 'bank_list' : [] },'error': null }")]
+        [SwaggerResponse(HttpStatusCode.BadRequest, Description = "{'status_code': 400,'result': null,'error': {'error_id':Int,'message':String}}")]
         public IHttpActionResult UserBankAccount()
         {
             UserService userService = new UserService(Request.Headers.Authorization.Parameter);
@@ -82,8 +82,8 @@ namespace SSC.API.Controllers
         /// <param name="model"></param>
         /// <returns></returns>
         [HttpPost, Route("user-bind-bank")]
-        [SwaggerResponse(HttpStatusCode.OK, Description = ("{'status_code': 200,'result': String ,'error': null }"))]
-        [SwaggerResponse(HttpStatusCode.BadRequest, Description = ("{'status_code': 400,'result': null,'error': {'error_id':Int,'message':String}}"))]
+        [SwaggerResponse(HttpStatusCode.OK, Description = "{'status_code': 200,'result': String ,'error': null }")]
+        [SwaggerResponse(HttpStatusCode.BadRequest, Description = "{'status_code': 400,'result': null,'error': {'error_id':Int,'message':String}}")]
         public IHttpActionResult UserBindBankAccount([FromBody]UserBankBindingModel model)
         {
             // Null is checked before ModelState because an absent body can leave ModelState valid,
@@ -112,8 +112,8 @@ namespace SSC.API.Controllers
         /// </summary>
         /// <returns></returns>
         [HttpGet, Route("unread-messages")]
-        [SwaggerResponse(HttpStatusCode.OK, Description = ("{'status_code': 200,'result': Int ,'error': null }"))]
-        [SwaggerResponse(HttpStatusCode.BadRequest, Description = ("{'status_code': 400,'result': null,'error': {'error_id':Int,'message':String}}"))]
+        [SwaggerResponse(HttpStatusCode.OK, Description = "{'status_code': 200,'result': Int ,'error': null }")]
+        [SwaggerResponse(HttpStatusCode.BadRequest, Description = "{'status_code': 400,'result': null,'error': {'error_id':Int,'message':String}}")]
         public IHttpActionResult UnReadMessages()
         {
             UserService userService = new UserService(Request.Headers.Authorization.Parameter);
@@ -128,8 +128,8 @@ namespace SSC.API.Controllers
         /// </summary>
         /// <returns></returns>
         [HttpGet, Route("depositurl")]
-        [SwaggerResponse(HttpStatusCode.OK, Description = ("{'status_code': 200,'result': String ,'error': null }"))]
-        [SwaggerResponse(HttpStatusCode.BadRequest, Description = ("{'status_code': 400,'result': null,'error': {'error_id':Int,'message':String}}"))]
+        [SwaggerResponse(HttpStatusCode.OK, Description = "{'status_code': 200,'result': String ,'error': null }")]
+        [SwaggerResponse(HttpStatusCode.BadRequest, Description = "{'status_code': 400,'result': null,'error': {'error_id':Int,'message':String}}")]
         public IHttpActionResult DepositUrl()
         {
             UserService userService = new UserService(Request.Headers.Authorization.Parameter);
@@ -148,8 +148,8 @@ namespace SSC.API.Controllers
         /// </summary>
         /// <returns></returns>
         [HttpGet, Route("user-bank-information")]
-        [SwaggerResponse(HttpStatusCode.OK, Description = ("{'status_code': 200,'result': { 'bank_name' : String , 'bank_user_name' : String , 'bank_number' : String },'error': null }"))]
-        [SwaggerResponse(HttpStatusCode.BadRequest, Description = ("{'status_code': 400,'result': null,'error': {'error_id':Int,'message':String}}"))]
+        [SwaggerResponse(HttpStatusCode.OK, Description = "{'status_code': 200,'result': { 'bank_name' : String , 'bank_user_name' : String , 'bank_number' : String },'error': null }")]
+        [SwaggerResponse(HttpStatusCode.BadRequest, Description = "{'status_code': 400,'result': null,'error': {'error_id':Int,'message':String}}")]
         public IHttpActionResult UserBankInformation()
         {
             UserService userService = new UserService(Request.Headers.Authorization.Parameter);
@@ -166,8 +166,8 @@ namespace SSC.API.Controllers
         /// <param name="model"></param>
         /// <returns></returns>
         [HttpPost, Route("user-password")]
-        [SwaggerResponse(HttpStatusCode.OK, Description = ("{'status_code': 200,'result': String ,'error': null }"))]
-        [SwaggerResponse(HttpStatusCode.BadRequest, Description = ("{'status_code': 400,'result': null,'error': {'error_id':Int,'message':String}}"))]
+        [SwaggerResponse(HttpStatusCode.OK, Description = "{'status_code': 200,'result': String ,'error': null }")]
+        [SwaggerResponse(HttpStatusCode.BadRequest, Description = "{'status_code': 400,'result': null,'error': {'error_id':Int,'message':String}}")]
         public IHttpActionResult UpdateUserPassword([FromBody]UpdateLoginPassword model)
         {
             if (model == null)
@@ -196,8 +196,8 @@ namespace SSC.API.Controllers
         /// <param name="nick_name"></param>
         /// <returns></returns>
         [HttpGet, Route("user-name")]
-        [SwaggerResponse(HttpStatusCode.OK, Description = ("{'status_code': 200,'result': String ,'error': null }"))]
-        [SwaggerResponse(HttpStatusCode.BadRequest, Description = ("{'status_code': 400,'result': null,'error': {'error_id':Int,'message':String}}"))]
+        [SwaggerResponse(HttpStatusCode.OK, Description = "{'status_code': 200,'result': String ,'error': null }")]
+        [SwaggerResponse(HttpStatusCode.BadRequest, Description = "{'status_code': 400,'result': null,'error': {'error_id':Int,'message':String}}")]
         public IHttpActionResult UpdateUserName(string nick_name)
         {
             UserService userService = new UserService(Request.Headers.Authorization.Parameter);
@@ -216,8 +216,8 @@ namespace SSC.API.Controllers
         /// <param name="model"></param>
         /// <returns></returns>
         [HttpPost, Route("user-bank-password")]
-        [SwaggerResponse(HttpStatusCode.OK, Description = ("{'status_code': 200,'result': String ,'error': null }"))]
-        [SwaggerResponse(HttpStatusCode.BadRequest, Description = ("{'status_code': 400,'result': null,'error': {'error_id':Int,'message':String}}"))]
+        [SwaggerResponse(HttpStatusCode.OK, Description = "{'status_code': 200,'result': String ,'error': null }")]
+        [SwaggerResponse(HttpStatusCode.BadRequest, Description = "{'status_code': 400,'result': null,'error': {'error_id':Int,'message':String}}")]
         public IHttpActionResult UpdateUserBankPassword([FromBody]UpdateBankPassword model)
         {
             if (model == null)
@@ -245,8 +245,8 @@ namespace SSC.API.Controllers
         /// <param name="setting"></param>
         /// <returns></returns>
         [HttpGet, Route("user-alert-setting")]
-        [SwaggerResponse(HttpStatusCode.OK, Description = ("{'status_code': 200,'result': String ,'error': null }"))]
-        [SwaggerResponse(HttpStatusCode.BadRequest, Description = ("{'status_code': 400,'result': null,'error': {'error_id':Int,'message':String}}"))]
+        [SwaggerResponse(HttpStatusCode.OK, Description = "{'status_code': 200,'result': String ,'error': null }")]
+        [SwaggerResponse(HttpStatusCode.BadRequest, Description = "{'status_code': 400,'result': null,'error': {'error_id':Int,'message':String}}")]
         public IHttpActionResult UpdateAlertSetting(string type, string setting)
         {
             UserService userService = new UserService(Request.Headers.Authorization.Parameter);
@@ -264,8 +264,8 @@ namespace SSC.API.Controllers
         /// </summary>
         /// <returns></returns>
         [HttpGet, Route("user-address")]
-        [SwaggerResponse(HttpStatusCode.OK, Description = ("{'status_code': 200,'result': { 'contact_name' : String , 'phone_number' : String , 'address' : String },'error': null }"))]
-        [SwaggerResponse(HttpStatusCode.BadRequest, Description = ("{'status_code': 400,'result': null,'error': {'error_id':Int,'message':String}}"))]
+        [SwaggerResponse(HttpStatusCode.OK, Description = "{'status_code': 200,'result': { 'contact_name' : String , 'phone_number' : String , 'address' : String },'error': null }")]
+        [SwaggerResponse(HttpStatusCode.BadRequest, Description = "{'status_code': 400,'result': null,'error': {'error_id':Int,'message':String}}")]
         public IHttpActionResult UserAddress()
         {
             UserService userService = new UserService(Request.Headers.Authorization.Parameter);
@@ -281,8 +281,8 @@ namespace SSC.API.Controllers
         /// <param name="model"></param>
         /// <returns></returns>
         [HttpPost, Route("user-address")]
-        [SwaggerResponse(HttpStatusCode.OK, Description = ("{'status_code': 200,'result': { 'message' : String , 'name' : String , 'phone_number' : String , 'address' : String },'error': null }"))]
-        [SwaggerResponse(HttpStatusCode.BadRequest, Description = ("{'status_code': 400,'result': null,'error': {'error_id':Int,'message':String}}"))]
+        [SwaggerResponse(HttpStatusCode.OK, Description = "{'status_code': 200,'result': { 'message' : String , 'name' : String , 'phone_number' : String , 'address' : String },'error': null }")]
+        [SwaggerResponse(HttpStatusCode.BadRequest, Description = "{'status_code': 400,'result': null,'error': {'error_id':Int,'message':String}}")]
         public IHttpActionResult UpdateUserAddress([FromBody]UserAddressViewModel model)
         {
             if (model == null)
@@ -309,8 +309,8 @@ namespace SSC.API.Controllers
         /// <param name="current_page"></param>
         /// <returns></returns>
         [HttpGet, Route("user-message")]
-        [SwaggerResponse(HttpStatusCode.OK, Description = ("{'status_code': 200,'result': { 'current_page' : Int , 'messages' : [{ 'id' ; String  'user_id' ; String  'message_type' ; String  'message_title' ; String  'message_content' ; String  'date_time' ; String }]},'error': null }"))]
-        [SwaggerResponse(HttpStatusCode.BadRequest, Description = ("{'status_code': 400,'result': null,'error': {'error_id':Int,'message':String}}"))]
+        [SwaggerResponse(HttpStatusCode.OK, Description = "{'status_code': 200,'result': { 'current_page' : Int , 'messages' : [{ 'id' ; String  'user_id' ; String  'message_type' ; String  'message_title' ; String  'message_content' ; String  'date_time' ; String }]},'error': null }")]
+        [SwaggerResponse(HttpStatusCode.BadRequest, Description = "{'status_code': 400,'result': null,'error': {'error_id':Int,'message':String}}")]
         public IHttpActionResult UserMessages(int current_page = 1)
         {
             UserService userService = new UserService(Request.Headers.Authorization.Parameter);
@@ -326,8 +326,8 @@ namespace SSC.API.Controllers
         /// </summary>
         /// <returns></returns>
         [HttpGet, Route("user-recommend-url")]
-        [SwaggerResponse(HttpStatusCode.OK, Description = ("{'status_code': 200,'result': { 'system_name' : String  'recommend_url' : String  'message' : String , 'recommend_list' : [{ 'user_id' : String , 'register_date' : String , 'deposit_times' : String , 'deposit_amount' : String , 'bet_amount' : String }] },'error': null }"))]
-        [SwaggerResponse(HttpStatusCode.BadRequest, Description = ("{'status_code': 400,'result': null,'error': {'error_id':Int,'message':String}}"))]
+        [SwaggerResponse(HttpStatusCode.OK, Description = "{'status_code': 200,'result': { 'system_name' : String  'recommend_url' : String  'message' : String , 'recommend_list' : [{ 'user_id' : String , 'register_date' : String , 'deposit_times' : String , 'deposit_amount' : String , 'bet_amount' : String }] },'error': null }")]
+        [SwaggerResponse(HttpStatusCode.BadRequest, Description = "{'status_code': 400,'result': null,'error': {'error_id':Int,'message':String}}")]
         public IHttpActionResult UserRecommendUrl()
         {
             UserService userService = new UserService(Request.Headers.Authorization.Parameter);
@@ -343,8 +343,8 @@ namespace SSC.API.Controllers
         /// </summary>
         /// <returns></returns>
         [HttpGet, Route("logout")]
-        [SwaggerResponse(HttpStatusCode.OK, Description = ("{'status_code': 200,'result': String ,'error': null }"))]
-        [SwaggerResponse(HttpStatusCode.BadRequest, Description = ("{'status_code': 400,'result': null,'error': {'error_id':Int,'message':String}}"))]
+        [SwaggerResponse(HttpStatusCode.OK, Description = "{'status_code': 200,'result': String ,'error': null }")]
+        [SwaggerResponse(HttpStatusCode.BadRequest, Description = "{'status_code': 400,'result': null,'error': {'error_id':Int,'message':String}}")]
         public IHttpActionResult Logout()
         {
             UserService userService = new UserService(Request.Headers.Authorization.Parameter);
