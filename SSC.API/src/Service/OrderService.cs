@@ -552,7 +552,7 @@ namespace SSC.API.Service
             {
                 List<LotteryInfo> gList = new List<LotteryInfo>();
 
-                if (lottery_id == 18)
+                if (lottery_id == (int)SSC.Entity.System.LotteryType.MMC)
                 {
                     string connectionString = mibelio.SLApi.CUser_lottery_pan.GetConnectionString(_user.server_zone);
 
