@@ -99,7 +99,7 @@ namespace SSC.API.Tests
 
         /// <summary>
         /// transfer-money reads the client IP from HttpContext.Current, which the in-memory host
-        /// has not: the job is called through SystemService.TransferMoney as the controller does.
+        /// has not: the service is called through SystemService.TransferMoney as the controller does.
         /// </summary>
         [Fact]
         public void TransferMoneyMovesBetweenBalanceAndAWalletWithinWhatTheSourceHolds()

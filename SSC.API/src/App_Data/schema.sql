@@ -1,4 +1,4 @@
--- The program's SQLite database: tables and the seed data that the jobs need.
+-- The program's SQLite database: tables and the seed data that the routes need.
 -- The start script and the tests make the database file from this file.
 
 -- 会员: passwords are md5 (upper-case hex); money_dongjie is the frozen sum of unsettled bets.
@@ -211,7 +211,7 @@ CREATE TABLE message (
 INSERT INTO users (user_id, password, user_type, user_number, user_money, vip, register_time, update_time) VALUES
     ('demo01', '6E9BECE1914809FB8493146417E722F6', 1, '10214', 1000, 'VIP2', datetime('now','localtime','-60 days'), datetime('now','localtime','-60 days'));
 
--- 会员资料 (the user jobs) --------------------------------------------------------------
+-- 会员资料
 -- 开户省份, 开户城市, 开户支行 of the bound card (user-bind-bank leaves them empty).
 ALTER TABLE users ADD COLUMN bank_province TEXT NOT NULL DEFAULT '';
 ALTER TABLE users ADD COLUMN bank_city TEXT NOT NULL DEFAULT '';
@@ -285,7 +285,7 @@ INSERT INTO lottery_setting_sub (lottery_class, bet_id, bet_name, begin_bonus, b
     (1, 80, '牛8', 10, 0.05), (1, 80, '牛9', 10, 0.05), (1, 80, '牛牛', 10, 0.05),
     (1, 81, '牛大', 2.4, 0.01), (1, 81, '牛小', 2.4, 0.01), (1, 81, '牛单', 2.4, 0.01), (1, 81, '牛双', 2.4, 0.01);
 
--- 应用 (the application jobs): news, promotions and some settled winning bets.
+-- 应用: news, promotions and some settled winning bets.
 -- 公告: news_type 1 = 一般公告, 2 = 弹窗公告; status 是 = shown.
 CREATE TABLE news (
     id INTEGER PRIMARY KEY AUTOINCREMENT,
