@@ -52,12 +52,12 @@ namespace SSC.API.Filters
         }
 
 
-        private static bool ValidateToken(string token, out string guid)
+        private static bool ValidateToken(string token, out string userId)
         {
-            guid = null;
+            userId = null;
 
-            var simplePrinciple = JwtManager.GetPrincipal(token);
-            var identity = simplePrinciple?.Identity as ClaimsIdentity;
+            var simplePrincipal = JwtManager.GetPrincipal(token);
+            var identity = simplePrincipal?.Identity as ClaimsIdentity;
 
             if (identity == null)
                 return false;
@@ -68,8 +68,8 @@ namespace SSC.API.Filters
             // A token is valid only if its principal is authenticated and carries a non-empty
             // NameIdentifier claim. That claim's value is copied into a new principal.
             var userIdClaim = identity.FindFirst(ClaimTypes.NameIdentifier);
-            guid = userIdClaim?.Value;
-            if (string.IsNullOrEmpty(guid))
+            userId = userIdClaim?.Value;
+            if (string.IsNullOrEmpty(userId))
                 return false;
 
 
@@ -79,10 +79,10 @@ namespace SSC.API.Filters
 
         protected Task<IPrincipal> AuthenticateJwtToken(string token)
         {
-            string guid;
-            if (ValidateToken(token, out guid))
+            string userId;
+            if (ValidateToken(token, out userId))
             {
-                var claims = new List<Claim> { new Claim(ClaimTypes.NameIdentifier, guid) };
+                var claims = new List<Claim> { new Claim(ClaimTypes.NameIdentifier, userId) };
 
                 var identity = new ClaimsIdentity(claims, "Jwt");
                 IPrincipal principal = new ClaimsPrincipal(identity);
