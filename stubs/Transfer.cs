@@ -65,7 +65,7 @@ namespace mibelio.services
             lock (wallets)
             {
                 double wallet = Wallet(platform, user.user_id);
-                double source = toPlatform ? Convert.ToDouble(user.getUserInfo("user_money")) - user.mone_dongjie() : wallet;
+                double source = toPlatform ? Convert.ToDouble(user.getUserInfo("user_money")) - user.money_dongjie() : wallet;
                 if (money > source)
                 {
                     return Answer("error", transfer_code, wallet, user.user_money, toPlatform ? "钱包可用余额不足！" : platform + "钱包余额不足！");

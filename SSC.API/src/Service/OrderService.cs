@@ -531,7 +531,7 @@ namespace SSC.API.Service
             CDBUser cuser = new CDBUser();
             cuser.UpdateChedan(_userId, date_string);   // 更新撤单次数和时间
             cb.updateStatus(string.Format("(于{0}撤单成功){1}", DateTime.Now, bz_record), order_id);  // 更新注单状态为已撤单
-            double money_dongjie = _user.mone_dongjie(); // 更新帐号冻结余额
+            double money_dongjie = _user.money_dongjie(); // 更新帐号冻结余额
             _user.updateMoney_dongjie(money_dongjie);
 
             result[0] = true;

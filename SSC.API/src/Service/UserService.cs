@@ -49,7 +49,7 @@ namespace SSC.API.Service
                 model.vip_code_image_url = String.Format("/images/vip/{0}.png", _user.vip.vipCode);
                 model.vip_name = _user.vipName;
                 model.vip_customer_service_url = _user.vip.vipKefu;//客服地址
-                model.freeze_point = _user.mone_dongjie();
+                model.freeze_point = _user.money_dongjie();
                 model.user_money = _user.user_money;
                 model.available_point = model.user_money - model.freeze_point;
                 model.bank_name = _user.bank_name;

@@ -15,7 +15,7 @@ namespace mibelio.services
     /// <summary>
     /// 下注服务 (官方盘), and the base of the other betting engines: the member signs in with the
     /// session token for one lottery; a bet is checked against the current issue and the member's
-    /// available money (user_money − mone_dongjie()), written unsettled (status 否, so its money
+    /// available money (user_money − money_dongjie()), written unsettled (status 否, so its money
     /// is frozen) into the lottery_bet table of the member's server_zone with the bet record
     /// "lottery_id|rule|bonus-0|unit|total|content", and answered with the frozen money and the
     /// balance. 秒秒彩 draws at the bet: its issue number is the bet's time (yyyyMMddHHmmss) and
@@ -79,7 +79,7 @@ namespace mibelio.services
                     return "投注失败,期号错误,请返回等待下一期!";
                 }
             }
-            if (user.user_money - user.mone_dongjie() < total)
+            if (user.user_money - user.money_dongjie() < total)
             {
                 return "您的可用余额不足,请充值后再投注!";
             }
@@ -120,7 +120,7 @@ namespace mibelio.services
         /// </summary>
         protected ResultObj Answer()
         {
-            double dongjie = user.mone_dongjie();
+            double dongjie = user.money_dongjie();
             user.updateMoney_dongjie(dongjie);
             return new ResultObj(true, null, "") { money_dongjie = Convert.ToString(dongjie), userMoney = Convert.ToString(user.user_money) };
         }

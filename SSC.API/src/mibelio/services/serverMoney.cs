@@ -50,7 +50,7 @@ namespace mibelio.services
             }
             lock (moneyLock)
             {
-                double available = Convert.ToDouble(user.getUserInfo("user_money")) - user.mone_dongjie();
+                double available = Convert.ToDouble(user.getUserInfo("user_money")) - user.money_dongjie();
                 if (txmoney > available)
                 {
                     return Answer("no", string.Format("可用余额不足，当前可提款{0}元！", Math.Round(available, 2)));

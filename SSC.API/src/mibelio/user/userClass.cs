@@ -8,7 +8,7 @@ namespace mibelio.user
     /// <summary>
     /// 会员: one row of the users table, as loaded when the session was checked. user_money is the
     /// balance; the money of unsettled bets stays in it and is frozen (money_dongjie), so the
-    /// available money is user_money − mone_dongjie().
+    /// available money is user_money − money_dongjie().
     /// </summary>
     public class userClass
     {
@@ -90,7 +90,7 @@ namespace mibelio.user
         /// <summary>
         /// 冻结金额: the sum of the member's unsettled bets.
         /// </summary>
-        public double mone_dongjie()
+        public double money_dongjie()
         {
             return new CDBlottery_bet(CUser_lottery_pan.GetConnectionString(server_zone)).GetUnsettledMoney(user_id);
         }
